@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class photo_page : MonoBehaviour
+{
+	public static photo_page _instance = null;
+
+	public GameObject m_gui;
+
+	public GameObject m_photo_gui;
+
+	private GameObject m_callTarget;
+	
+	/// <summary>
+	/// First instance wins; later copies leave _instance pointing at the first.
+	/// </summary>
+	void Awake()
+	{
+		if (_instance == null)
+		{
+			_instance = this;
+		}
+	}
+
+	private void click(GameObject obj)
+	{
+		if (obj.name == "bt_main")
+		{
+			s_message s_message = new s_message();
+			s_message.m_type = "play_director";
+			s_message.m_string.Add("Start_ViewMode");
+			s_message.m_string.Add("ViewAction_close");
+			cmessage_center._instance.add_message(s_message);
+			this.m_gui.SetActive(false);
+		}
+		else if (obj.name == "bt_begin")
+		{
+			this.m_gui.SetActive(false);
+			this.openShopGUI(MakeupPage._instance.m_gui);
+		}
+		else if (obj.name == "bt_cam")
+		{
+			PhotoManager._instance.openPhotoCam(this.m_gui);
+		}
+		else if (obj.name == "bt_FBAD")
+		{
+			ShopManager._instance.Primaryclothing(base.gameObject);
+		}
+		else if (obj.name == "bt_Attention")
+		{
+			Application.OpenURL(game_data._instance.m_AttentionURL);
+		}
+		// Sent after every click, including names matched by no branch.
+		s_message s_message2 = new s_message();
+		s_message2.m_type = "Click_Any_Button";
+		cmessage_center._instance.add_message(s_message2);
+	}
+
+	/// <summary>
+	/// CallTarget is hidden now and shown again on close; a null argument keeps the earlier target.
+	/// </summary>
+	public void openShopGUI(GameObject CallTarget = null)
+	{
+		if (CallTarget != null)
+		{
+			this.m_callTarget = CallTarget;
+			this.m_callTarget.SetActive(false);
+		}
+		List<sBoothTypes> list = new List<sBoothTypes>();
+		sBoothTypes sBoothTypes = new sBoothTypes();
+		sBoothTypes.sName = "Pose";
+		sBoothTypes.iType = 19;
+		list.Add(sBoothTypes);
+		this.m_photo_gui.GetComponent<photo_gui>().open_shop(list, 19);
+	}
+
+	/// <summary>
+	/// With no stored target, falls back to TrainMainPage's GUI and keeps it for later closes.
+	/// </summary>
+	public void closeShopGUI()
+	{
+		if (this.m_callTarget)
+		{
+			this.m_callTarget.SetActive(true);
+		}
+		else
+		{
+			this.m_callTarget = TrainMainPage._instance.m_gui;
+			this.m_callTarget.SetActive(true);
+		}
+	}
+}
