@@ -84,7 +84,7 @@ public class AppearPage : MonoBehaviour
     public void danceEnd()
     {
         director._instance.girl01PlayStandby();
-		CamRootControl._instance.resetCam ();
+		CharacterCameraCtrl._instance.resetCam ();
 
         m_danceGUI.SetActive(false);
         m_gui.SetActive(true);

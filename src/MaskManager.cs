@@ -26,6 +26,11 @@ public class MaskManager : MonoBehaviour, IMessage
         m_alpha.y = -1;
     }
 
+    void Start()
+    {
+        cmessage_center._instance.add_handle(this);
+    }
+
     void OnDestroy()
     {
         if (_instance != null)

@@ -183,7 +183,7 @@ public class RandomReward_gui : MonoBehaviour
 
     }
 
-    public void AddGameReward(bool isDia)
+    public void AddGameReward(bool isDia = false)
     {
         if (isDia)
         {

@@ -321,6 +321,17 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		}
 	}
 
+	/// <summary>
+	/// Resets the worn makeup: lips, eyeopen, cheek and eyeshadow back to index 0.
+	/// </summary>
+	public void initMakeup()
+	{
+		ShopManager._instance.setUsedItemIndex(eBoothType.lips, 0);
+		ShopManager._instance.setUsedItemIndex(eBoothType.eyeopen, 0);
+		ShopManager._instance.setUsedItemIndex(eBoothType.cheek, 0);
+		ShopManager._instance.setUsedItemIndex(eBoothType.eyeshadow, 0);
+	}
+
 //    [检测一天]--[检测时间]-------------------
     private void updateShowTime(string time) 
     {

@@ -29,10 +29,16 @@ public class buy_dialog_box : MonoBehaviour
     {
         if (obj.transform.name == "ok")
         {
-            // Purchase goes through ShopManager with the stored call target. If the dialog was
-            // opened by Primaryclothing, m_targetItem is whatever a previous open left behind, or
-            // null.
-            ShopManager._instance.buyItem(this.m_targetItem, false, this.m_callTarget, null);
+            // Purchase goes through ShopManager with the stored call target. A dialog opened by
+            // Primaryclothing holds no item: its ok sends the prepared message instead.
+            if (this.is_Primaryclothing)
+            {
+                cmessage_center._instance.add_message(this.m_ok_message);
+            }
+            else
+            {
+                ShopManager._instance.buyItem(this.m_targetItem, false, this.m_callTarget, null);
+            }
         }
         else if (obj.transform.name == "no")
         {

@@ -1,0 +1,102 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The start: Unity's part and no more. It builds the main scene, activates it and runs the player
+/// loop on commands read from standard input, one a line, echoing each.
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        PlayerLoop.Activate(MainScene.Build());
+        PlayerLoop.Frame(0.05f);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line);
+            if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
+            {
+                break;
+            }
+        }
+        PlayerPrefs.Save();
+        return 0;
+    }
+
+    /// <summary>
+    /// Carries out one command; false on quit.
+    /// </summary>
+    static bool Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "send":
+                GameObject target = Find(words[1]);
+                object value = words.Length > 3 ? Find(words[3]) : null;
+                if (target != null && (words.Length <= 3 || value != null))
+                {
+                    target.SendMessage(words[2], value);
+                    PlayerLoop.Frame(0.05f);
+                }
+                break;
+            case "wait":
+                PlayerLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                break;
+            case "show":
+                GameObject shown = Find(words[1]);
+                if (shown != null)
+                {
+                    Describe(shown.transform, 0);
+                }
+                break;
+            case "pause":
+                PlayerLoop.SendApplicationPause(true);
+                break;
+            case "resume":
+                PlayerLoop.SendApplicationPause(false);
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Prints the subtree: each object's name, whether it is active, and its widgets' text or sprite.
+    /// </summary>
+    static void Describe(Transform node, int depth)
+    {
+        string line = new string(' ', depth * 2) + node.name + (node.gameObject.activeSelf ? "" : " (inactive)");
+        UILabel label = node.GetComponent<UILabel>();
+        UISprite sprite = node.GetComponent<UISprite>();
+        UITexture texture = node.GetComponent<UITexture>();
+        if (label != null) line += " text=\"" + label.text + "\"";
+        if (sprite != null) line += " sprite=" + sprite.spriteName + " width=" + sprite.width;
+        if (texture != null && texture.mainTexture != null) line += " texture=" + texture.mainTexture.name;
+        Console.WriteLine(line);
+        foreach (Transform child in node)
+        {
+            Describe(child, depth + 1);
+        }
+    }
+
+    static GameObject Find(string path)
+    {
+        GameObject found = PlayerLoop.Find(path);
+        if (found == null)
+        {
+            Console.WriteLine("no object at " + path);
+        }
+        return found;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The training values kept by TrainValueManager.
+/// </summary>
+public enum TrainValueTag
+{
+    GoodFeeling,
+}

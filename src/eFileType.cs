@@ -1,0 +1,7 @@
+/// <summary>
+/// What a saved file holds: a makeup or a pose.
+/// </summary>
+public enum eFileType {
+	MAKEUP,
+	POSE
+}
