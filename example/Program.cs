@@ -57,10 +57,10 @@ public static class Program
                 }
                 break;
             case "pause":
-                PlayerLoop.SendApplicationPause(true);
-                break;
             case "resume":
-                PlayerLoop.SendApplicationPause(false);
+                // The frame ends as the app is suspended or comes back: pending destroys complete.
+                PlayerLoop.SendApplicationPause(words[0] == "pause");
+                PlayerLoop.Frame(0.05f);
                 break;
             case "quit":
                 return false;

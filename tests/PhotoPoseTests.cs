@@ -1,0 +1,207 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Photo mode (hide the UI, take and save a picture), the photo pose picker and the pose page.
+/// </summary>
+public class PhotoPoseTests
+{
+    const string Main = "UI/TrainMainPage";
+    const string Photo = "UI/PhotoManager";
+    const string Pose = "UI/PosePage";
+
+    static bool Active(string path)
+    {
+        return GameScene.Find(path).activeSelf;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(expected == actual, "expected " + expected + ", got " + actual);
+    }
+
+    [Fact]
+    public void HidingTheUiOpensThePhotoCameraWhichSavesAPng()
+    {
+        using (GameScene game = new GameScene())
+        {
+            game.SaveInGame(36000);
+            game.Start();
+            Transform pickups = GameScene.Find("UI/RandomReward/DiaRoot").transform;
+            Assert.True(pickups.childCount > 0);
+            GameObject toggle = GameScene.Find(Main + "/bt_hideAndShow");
+
+            GameScene.Click(Main, Main + "/bt_hideAndShow");
+            GameScene.Run(0.6f);
+            Near(Vector3.zero, GameScene.Find(Main + "/gui").transform.localScale);
+            Near(new Vector3(0, 0, 135), toggle.transform.localEulerAngles);
+            Near(Vector3.zero, pickups.GetChild(0).localScale);
+            Assert.True(Active(Photo + "/cam"));
+
+            GameScene.Click(Photo, Photo + "/cam/bt_photo");
+            Assert.False(Active(Photo + "/cam"));
+            Assert.Equal(1280, GameScene.Find(Photo + "/PhotoView/tex").GetComponent<UITexture>().mainTexture.width);
+            GameScene.Click(Photo + "/PhotoView", Photo + "/PhotoView/bt_seve");
+            Assert.Single(Directory.GetFiles(game.SaveDir, "Girl_*.png"));
+            Assert.False(Active(Photo + "/PhotoView"));
+            Assert.True(Active(Photo + "/cam"));
+
+            // Closing a picture saves nothing.
+            GameScene.Click(Photo, Photo + "/cam/bt_photo");
+            GameScene.Click(Photo + "/PhotoView", Photo + "/PhotoView/close");
+            Assert.Single(Directory.GetFiles(game.SaveDir, "Girl_*.png"));
+            Assert.True(Active(Photo + "/cam"));
+
+            GameScene.Run(1);
+            GameScene.Click(Main, Main + "/bt_hideAndShow");
+            GameScene.Run(1.1f);
+            Assert.False(Active(Photo + "/cam"));
+            Near(Vector3.one, GameScene.Find(Main + "/gui").transform.localScale);
+            Near(Vector3.one, pickups.GetChild(0).localScale);
+            Assert.True(Active(Main + "/bt_hideAndShow/Sprite"));
+        }
+    }
+
+    [Fact]
+    public void PosePickerListsPosesAndClosesWhenOneIsUsed()
+    {
+        using (GameScene game = new GameScene())
+        {
+            PlayerPrefs.SetInt("item_19001", 1);
+            game.SaveInGame(36000);
+            game.Start();
+            string page = "UI/photo_page";
+            GameScene.Find(page + "/gui").SetActive(true);
+
+            GameScene.Click(page, page + "/gui/bt_begin");
+            GameScene.Run(1);
+            Assert.False(Active(page + "/gui"));
+            Assert.True(Active(page + "/photo_gui"));
+            Assert.Equal("Pose", GameScene.Text(page + "/photo_gui/boothRoot/19/Label"));
+            Assert.Equal("Wave pose", GameScene.Text(page + "/photo_gui/root/19001/name"));
+            Assert.Equal("Sitting pose", GameScene.Text(page + "/photo_gui/root/19002/name"));
+
+            // An owned pose is used: the picker closes and its caller shows again.
+            GameScene.Click(page + "/photo_gui/root/19001", page + "/photo_gui/root/19001");
+            GameScene.Run(0.1f);
+            Assert.False(Active(page + "/photo_gui"));
+            Assert.Equal(0, GameScene.Find(page + "/photo_gui/root").transform.childCount);
+            Assert.True(MakeupPage._instance.m_gui.activeSelf);
+
+            GameScene.Find(page + "/gui").SetActive(true);
+            GameScene.Click(page, page + "/gui/bt_cam");
+            Assert.True(Active(Photo + "/cam"));
+            Assert.False(Active(page + "/gui"));
+            GameScene.Click(Photo, Photo + "/cam/close");
+            Assert.True(Active(page + "/gui"));
+
+            GameScene.Click(page, page + "/gui/bt_main");
+            Assert.Equal("Start_ViewMode,ViewAction_close", director._instance.m_last_director);
+            Assert.False(Active(page + "/gui"));
+        }
+    }
+
+    [Fact]
+    public void PosePageButtonsOpenTheirPanels()
+    {
+        using (GameScene game = new GameScene())
+        {
+            game.SaveInGame(36000);
+            game.Start();
+            GameObject gui = GameScene.Find(Pose + "/gui");
+            PosePage._instance.showPoseMode();
+
+            GameScene.Click(Pose, Pose + "/gui/bt_begin");
+            Assert.True(Active("UI/PoseManager/edit"));
+            Assert.False(gui.activeSelf);
+            GameScene.Click(Pose, Pose + "/gui/bt_expression");
+            Assert.True(Active("UI/PoseManager/expression"));
+
+            PosePage._instance.showPoseMode();
+            GameScene.Click(Pose, Pose + "/gui/bt_folder");
+            Assert.True(Active("UI/FileManager/file_folder/gui"));
+            Assert.Equal(eFileType.POSE, FileManager._instance.m_folder.m_type);
+            Assert.False(gui.activeSelf);
+            GameScene.Click("UI/FileManager/file_folder", "UI/FileManager/file_folder/gui/close");
+            Assert.True(gui.activeSelf);
+
+            GameScene.Click(Pose, Pose + "/gui/bt_save");
+            Assert.True(Active("UI/FileManager/save_file/gui"));
+            Assert.Equal(eFileType.POSE, save_file._instance.m_type);
+            GameScene.Click(Pose, Pose + "/gui/bt_share");
+            Assert.True(Active("UI/ShareManager/share"));
+            Assert.Equal(eFileType.POSE, ShareManager._instance.m_type);
+            GameScene.Click(Pose, Pose + "/gui/bt_cam");
+            Assert.True(Active(Photo + "/cam"));
+            GameScene.Click(Pose, Pose + "/gui/bt_FBAD");
+            Assert.True(Active("UI/Shop/BuyDialog"));
+            GameScene.Click(Pose, Pose + "/gui/bt_Attention");
+            Assert.True(GameScene.Logged("OpenURL " + game_data._instance.m_AttentionURL));
+        }
+    }
+
+    [Fact]
+    public void NewPoseAsksFirstThenSavesOrResetsThePose()
+    {
+        using (GameScene game = new GameScene())
+        {
+            game.SaveInGame(36000);
+            game.Start();
+            string dialog = "UI/SelectDialog/gui";
+            PosePage._instance.showPoseMode();
+
+            GameScene.Send(Pose, "folderEvent", Pose + "/folder/new");
+            Assert.True(Active(dialog));
+            Assert.Equal("Notice", GameScene.Text(dialog + "/title"));
+            Assert.Equal("Save the current pose first?", GameScene.Text(dialog + "/message"));
+
+            // "No": every joint back to its rest pose (base + add from its ranges).
+            GameScene.Click("UI/SelectDialog", dialog + "/right");
+            Assert.False(Active(dialog));
+            Near(new Vector3(60, 60, 60), GameScene.Find("UI/PoseManager/spine").transform.localEulerAngles);
+            Near(new Vector3(60, 60, 10), GameScene.Find("UI/PoseManager/head").transform.localEulerAngles);
+
+            // "Yes": the save dialog for a pose, over the pose page.
+            GameScene.Send(Pose, "folderEvent", Pose + "/folder/new");
+            GameScene.Click("UI/SelectDialog", dialog + "/left");
+            Assert.False(Active(dialog));
+            Assert.True(Active("UI/FileManager/save_file/gui"));
+            Assert.Equal(eFileType.POSE, save_file._instance.m_type);
+            Assert.False(Active(Pose + "/gui"));
+
+            // A dialog opened with no events only closes.
+            select_dialog_box._instance.openSelectDialogBox("t", "m", "l", "r", null, null);
+            GameScene.Click("UI/SelectDialog", dialog + "/left");
+            Assert.False(Active(dialog));
+        }
+    }
+
+    [Fact]
+    public void PoseValueResetAndRefreshMapRangesToAxes()
+    {
+        pose_value joint = new pose_value();
+        // Ranges map to axes by the letters of m_range_name; only the first three set m_add.
+        joint.m_range_name = "yxzw";
+        joint.m_range = new List<Vector3>
+        {
+            new Vector3(-30, 30, 0), new Vector3(-10, 50, 0), new Vector3(0, 20, 0), new Vector3(-4, 4, 0),
+        };
+
+        joint.reset();
+        Near(new Vector3(100, 60, 40), joint.m_add);
+        Assert.Equal(0.5f, joint.m_range[0].z, 4);
+        Assert.Equal(50f / 60f, joint.m_range[1].z, 4);
+        Assert.Equal(1f, joint.m_range[2].z, 4);
+        Assert.Equal(0.5f, joint.m_range[3].z, 4);
+
+        // refresh reads the positions back from m_add; an axis with no letter reads 0.
+        joint.m_add.y = 30;
+        joint.refresh();
+        Assert.Equal(0f, joint.m_range[0].z, 4);
+        Assert.Equal(50f / 60f, joint.m_range[1].z, 4);
+        Assert.Equal(1f, joint.m_range[2].z, 4);
+        Assert.Equal(-0.5f, joint.m_range[3].z, 4);
+    }
+}
