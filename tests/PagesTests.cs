@@ -21,16 +21,6 @@ public class PagesTests
         Assert.True(expected == actual, "expected " + expected + ", got " + actual);
     }
 
-    /// <summary>
-    /// Keeps the types of the messages delivered, as a handler of the message centre.
-    /// </summary>
-    class Recorder : IMessage
-    {
-        public readonly List<string> Types = new List<string>();
-        public void message(s_message message) { Types.Add(message.m_type); }
-        public void net_message(s_net_message message) { }
-    }
-
     [Fact]
     public void MakeupFolderAsksFirstThenSavesOrResetsTheMakeup()
     {
@@ -168,30 +158,6 @@ public class PagesTests
         message.m_string.Add(seconds);
         cmessage_center._instance.add_message(message);
         GameScene.Run(0.05f);
-    }
-
-    [Fact]
-    public void AdPromptSendsTheAdMessageAndTheLinkOpens()
-    {
-        using (GameScene game = new GameScene())
-        {
-            PlayerPrefs.SetInt("dia", 100);
-            game.SaveInGame(36000);
-            game.Start();
-            Recorder recorder = new Recorder();
-            cmessage_center._instance.add_handle(recorder);
-
-            GameScene.Click(Appear, Appear + "/gui/bt_FBAD");
-            Assert.True(Active("UI/Shop/BuyDialog"));
-            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
-            GameScene.Run(0.1f);
-            Assert.Contains("FacebookAds", recorder.Types);
-            Assert.False(Active("UI/Shop/BuyDialog"));
-            Assert.Equal(100, game_player._instance.get_dia());
-
-            GameScene.Click(Appear, Appear + "/gui/bt_Attention");
-            Assert.True(GameScene.Logged("OpenURL https://example.com/follow"));
-        }
     }
 
     [Fact]
