@@ -77,6 +77,28 @@ public class GameScene : IDisposable
         PlayerLoop.Run(seconds);
     }
 
+    public static bool Active(string path)
+    {
+        return Find(path).activeSelf;
+    }
+
+    /// <summary>
+    /// A message as a scene script or another page sends it, delivered on the next frames.
+    /// </summary>
+    public static void Message(string type, params object[] strings)
+    {
+        s_message message = new s_message();
+        message.m_type = type;
+        message.m_string.AddRange(strings);
+        cmessage_center._instance.add_message(message);
+        Run(0.1f);
+    }
+
+    public static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(expected == actual, "expected " + expected + ", got " + actual);
+    }
+
     public static string Text(string path)
     {
         return Find(path).GetComponent<UILabel>().text;

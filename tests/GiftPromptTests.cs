@@ -10,20 +10,6 @@ public class GiftPromptTests
     const string Main = "UI/TrainMainPage/gui";
     const string Speak = "UI/PromptPage/SpeakBox/Speak";
 
-    static void Message(string type, params object[] strings)
-    {
-        s_message message = new s_message();
-        message.m_type = type;
-        message.m_string.AddRange(strings);
-        cmessage_center._instance.add_message(message);
-        GameScene.Run(0.1f);
-    }
-
-    static bool Active(string path)
-    {
-        return GameScene.Find(path).activeSelf;
-    }
-
     /// <summary>
     /// Clicks the gift button and gives the speech box time to type what it says.
     /// </summary>
@@ -31,8 +17,8 @@ public class GiftPromptTests
     {
         GameScene.Click("UI/TrainMainPage", Main + "/bt_grft");
         GameScene.Run(3f);
-        Assert.False(Active("UI/GiftManagerPage/gui"));
-        Assert.False(Active("UI/PromptPage/SpeakBox/bt_share"));
+        Assert.False(GameScene.Active("UI/GiftManagerPage/gui"));
+        Assert.False(GameScene.Active("UI/PromptPage/SpeakBox/bt_share"));
         return GameScene.Text(Speak);
     }
 
@@ -49,22 +35,22 @@ public class GiftPromptTests
             game.SaveInGame(23400); // 06:30, no gear for the morning exercise: leisure
             game.Start(3);
             Assert.Equal(11, PlayerPrefs.GetInt("now_schedule_type"));
-            Assert.True(Active(Main + "/bt_grft"));
+            Assert.True(GameScene.Active(Main + "/bt_grft"));
 
             GameScene.Click("UI/TrainMainPage", Main + "/bt_grft");
-            Assert.True(Active("UI/GiftManagerPage/gui"));
-            Assert.False(Active(Main));
+            Assert.True(GameScene.Active("UI/GiftManagerPage/gui"));
+            Assert.False(GameScene.Active(Main));
             GameScene.Click("UI/GiftManagerPage", "UI/GiftManagerPage/gui/ok");
-            Assert.False(Active("UI/GiftManagerPage/gui"));
+            Assert.False(GameScene.Active("UI/GiftManagerPage/gui"));
             Assert.Equal(1, PlayerPrefs.GetInt("IsThereTodayGift"));
             Assert.Equal("Start_Hostel,GiveGift", director._instance.m_last_director);
-            Assert.False(Active(Main + "/bt_grft"));
+            Assert.False(GameScene.Active(Main + "/bt_grft"));
 
             // The gift scene ends: the main page comes back, without the button today.
             ManagerCtrl._instance.EndGiftsBehavior();
             GameScene.Run(1.5f);
-            Assert.True(Active(Main));
-            Assert.False(Active(Main + "/bt_grft"));
+            Assert.True(GameScene.Active(Main));
+            Assert.False(GameScene.Active(Main + "/bt_grft"));
 
             // Seven hours later it is the next game day; the button is back when the page shows.
             MoveWorldTimeBack(7 * 3600);
@@ -73,7 +59,7 @@ public class GiftPromptTests
             Assert.False(PlayerPrefs.HasKey("IsThereTodayGift"));
             GameScene.Click("UI/TrainMainPage", Main + "/bt_calendar");
             GameScene.Click("UI/Calendar", "UI/Calendar/gui/close");
-            Assert.True(Active(Main + "/bt_grft"));
+            Assert.True(GameScene.Active(Main + "/bt_grft"));
         }
     }
 
@@ -101,7 +87,7 @@ public class GiftPromptTests
             // With no activity stored she is free.
             PlayerPrefs.DeleteKey("now_schedule_type");
             GameScene.Click("UI/TrainMainPage", Main + "/bt_grft");
-            Assert.True(Active("UI/GiftManagerPage/gui"));
+            Assert.True(GameScene.Active("UI/GiftManagerPage/gui"));
         }
     }
 
@@ -112,23 +98,23 @@ public class GiftPromptTests
         {
             game.SaveInGame(59400); // 16:30, training with no gear: she asks for it
             game.Start(3);
-            Assert.True(Active(Main + "/bt_help"));
+            Assert.True(GameScene.Active(Main + "/bt_help"));
 
             GameScene.Click("UI/TrainMainPage", Main + "/bt_help");
             Assert.False(GameScene.Find(Main + "/bt_help").GetComponent<BoxCollider>().enabled);
             GameScene.Run(1.5f);
             Assert.Equal("Time to exercise.", GameScene.Text(Speak));
             Assert.True(GameScene.Find(Main + "/bt_help").GetComponent<BoxCollider>().enabled);
-            Assert.True(Active("UI/PromptPage/hide_gui"));
+            Assert.True(GameScene.Active("UI/PromptPage/hide_gui"));
 
             // The speech box's button leads to the shop; hide_gui closes the box.
             GameScene.Click("UI/PromptPage", "UI/PromptPage/SpeakBox/bt_share");
-            Assert.False(Active("UI/PromptPage/SpeakBox"));
-            Assert.True(Active("UI/Shop/SelectPage"));
+            Assert.False(GameScene.Active("UI/PromptPage/SpeakBox"));
+            Assert.True(GameScene.Active("UI/Shop/SelectPage"));
             GameScene.Click("UI/TrainMainPage", Main + "/bt_help");
             GameScene.Click("UI/PromptPage", "UI/PromptPage/hide_gui");
-            Assert.False(Active("UI/PromptPage/SpeakBox"));
-            Assert.False(Active("UI/PromptPage/hide_gui"));
+            Assert.False(GameScene.Active("UI/PromptPage/SpeakBox"));
+            Assert.False(GameScene.Active("UI/PromptPage/hide_gui"));
         }
     }
 
@@ -139,38 +125,38 @@ public class GiftPromptTests
         {
             game.Start();
             Assert.Equal("NewBieGuide,New_BieGuide", director._instance.m_last_director);
-            Message("New_BieGuide_Over");
+            GameScene.Message("New_BieGuide_Over");
             Assert.Equal(1, PlayerPrefs.GetInt("NewTrainGameInitValue"));
-            Message("Show_MainGUI");
+            GameScene.Message("Show_MainGUI");
             GameScene.Run(2f);
-            Assert.True(Active(Main));
+            Assert.True(GameScene.Active(Main));
 
             // As the opening scene leaves it at 07:00: stage 2, then its end moves on to 3.
             PlayerPrefs.SetInt("NewTrainGameInitValue", 2);
-            Message("New_BieGuide_Over");
+            GameScene.Message("New_BieGuide_Over");
             Assert.Equal(3, PlayerPrefs.GetInt("NewTrainGameInitValue"));
 
-            Message("show_learn_text", "", "waltman_hint05", "learn01", "", "1");
-            Assert.True(Active("UI/PromptPage/speakGui"));
-            Assert.False(Active(Main));
+            GameScene.Message("show_learn_text", "", "waltman_hint05", "learn01", "", "1");
+            Assert.True(GameScene.Active("UI/PromptPage/speakGui"));
+            Assert.False(GameScene.Active(Main));
             Assert.Equal("Time to study.", GameScene.Text("UI/PromptPage/speakGui/text"));
-            Assert.False(Active("UI/PromptPage/speakGui/StartGame"));
+            Assert.False(GameScene.Active("UI/PromptPage/speakGui/StartGame"));
             GameScene.Run(2.5f); // no voice clip: two seconds
-            Assert.True(Active("UI/PromptPage/speakGui/StartGame"));
+            Assert.True(GameScene.Active("UI/PromptPage/speakGui/StartGame"));
 
             GameScene.Click("UI/PromptPage", "UI/PromptPage/speakGui/StartGame");
             Assert.Equal("game,kaichang2", director._instance.m_last_director);
             Assert.Equal(4, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             Assert.Equal(25500, PlayerPrefs.GetInt("game_time"));
-            Assert.False(Active("UI/PromptPage/speakGui"));
+            Assert.False(GameScene.Active("UI/PromptPage/speakGui"));
 
             // Later presses only bring the main page back; after an upgrade prompt the press
             // restarts the clock, which catches up on the time away.
-            Message("show_learn_text", "", "waltman_hint05", "learn01", "", "1");
+            GameScene.Message("show_learn_text", "", "waltman_hint05", "learn01", "", "1");
             GameScene.Click("UI/PromptPage", "UI/PromptPage/speakGui/StartGame");
-            Assert.True(Active(Main));
-            Assert.False(Active("UI/PromptPage/speakGui"));
-            Message("Update_Upgrade_Prompt");
+            Assert.True(GameScene.Active(Main));
+            Assert.False(GameScene.Active("UI/PromptPage/speakGui"));
+            GameScene.Message("Update_Upgrade_Prompt");
             MoveWorldTimeBack(100);
             GameScene.Click("UI/PromptPage", "UI/PromptPage/speakGui/StartGame");
             Assert.Equal(25800, PlayerPrefs.GetInt("game_time"));
@@ -184,21 +170,21 @@ public class GiftPromptTests
         {
             game.SaveInGame(36000);
             game.Start(3);
-            Message("Update_Speak_text", "waltman_hint11");
-            Assert.True(Active("UI/PromptPage/SpeakBox"));
-            Assert.False(Active("UI/PromptPage/SpeakBox/bt_share"));
+            GameScene.Message("Update_Speak_text", "waltman_hint11");
+            Assert.True(GameScene.Active("UI/PromptPage/SpeakBox"));
+            Assert.False(GameScene.Active("UI/PromptPage/SpeakBox/bt_share"));
             GameScene.Run(1f);
             Assert.Equal("Time to rest.", GameScene.Text(Speak));
 
-            Message("Update_Speak_Position", "10,20,0");
+            GameScene.Message("Update_Speak_Position", "10,20,0");
             Assert.Equal(new Vector3(10, 20, 0), GameScene.Find("UI/PromptPage/SpeakBox").transform.localPosition);
-            Message("Update_Speak_Position", "30,40");
+            GameScene.Message("Update_Speak_Position", "30,40");
             Assert.Equal(new Vector3(10, 20, 0), GameScene.Find("UI/PromptPage/SpeakBox").transform.localPosition);
 
-            Message("Hide_SpeakBox");
-            Assert.False(Active("UI/PromptPage/SpeakBox"));
-            Message("Open_SpeakBox");
-            Assert.True(Active("UI/PromptPage/SpeakBox"));
+            GameScene.Message("Hide_SpeakBox");
+            Assert.False(GameScene.Active("UI/PromptPage/SpeakBox"));
+            GameScene.Message("Open_SpeakBox");
+            Assert.True(GameScene.Active("UI/PromptPage/SpeakBox"));
             Assert.Equal(Vector3.zero, GameScene.Find("UI/PromptPage/SpeakBox").transform.localPosition);
         }
     }
@@ -210,29 +196,29 @@ public class GiftPromptTests
         {
             game.SaveInGame(36000);
             game.Start(3);
-            Message("light_state");
-            Message("bad_state");
-            Assert.True(Active(Main + "/bt_closeLight"));
-            Assert.True(Active(Main + "/bt_covered"));
+            GameScene.Message("light_state");
+            GameScene.Message("bad_state");
+            Assert.True(GameScene.Active(Main + "/bt_closeLight"));
+            Assert.True(GameScene.Active(Main + "/bt_covered"));
             GameScene.Click("UI/TrainMainPage", Main + "/bt_closeLight");
             GameScene.Click("UI/TrainMainPage", Main + "/bt_covered");
-            Assert.False(Active(Main + "/bt_closeLight"));
-            Assert.False(Active(Main + "/bt_covered"));
+            Assert.False(GameScene.Active(Main + "/bt_closeLight"));
+            Assert.False(GameScene.Active(Main + "/bt_covered"));
 
-            Message("Hide_GrftUI");
-            Assert.False(Active(Main + "/bt_grft"));
-            Message("Show_GrftUI");
-            Assert.True(Active(Main + "/bt_grft"));
+            GameScene.Message("Hide_GrftUI");
+            Assert.False(GameScene.Active(Main + "/bt_grft"));
+            GameScene.Message("Show_GrftUI");
+            Assert.True(GameScene.Active(Main + "/bt_grft"));
 
             // The pickups and the hide toggle follow the page.
-            Message("Hide_MainGUi");
-            Assert.False(Active(Main));
+            GameScene.Message("Hide_MainGUi");
+            Assert.False(GameScene.Active(Main));
             Assert.Equal(new Vector3(0, -2000, 0), GameScene.Find("UI/RandomReward").transform.localPosition);
-            Assert.False(Active("UI/TrainMainPage/bt_hideAndShow"));
-            Message("Show_Main_m_gui");
-            Assert.True(Active(Main));
+            Assert.False(GameScene.Active("UI/TrainMainPage/bt_hideAndShow"));
+            GameScene.Message("Show_Main_m_gui");
+            Assert.True(GameScene.Active(Main));
             Assert.Equal(Vector3.zero, GameScene.Find("UI/RandomReward").transform.localPosition);
-            Assert.True(Active("UI/TrainMainPage/bt_hideAndShow"));
+            Assert.True(GameScene.Active("UI/TrainMainPage/bt_hideAndShow"));
         }
     }
 }

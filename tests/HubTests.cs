@@ -20,11 +20,6 @@ public class HubTests
         GameScene.Run(1);
     }
 
-    static bool Active(string path)
-    {
-        return GameScene.Find(path).activeSelf;
-    }
-
     [Fact]
     public void HubShowsAlbumAndShowroomAndClosesBackToTheMainPage()
     {
@@ -37,20 +32,20 @@ public class HubTests
             game.Start();
 
             OpenHub();
-            Assert.False(Active(Main + "/gui"));
+            Assert.False(GameScene.Active(Main + "/gui"));
             Assert.Equal(3, GameScene.Find(Hub + "/select_gui/select").transform.childCount);
 
             // Album: the collected photo with the day it was collected, one of three collected.
             OpenPanel("album_gui");
             Assert.Equal("2020/07/27", GameScene.Text(Hub + "/album_gui/root/1/time"));
-            Assert.False(Active(Hub + "/album_gui/root/1/Mask"));
+            Assert.False(GameScene.Active(Hub + "/album_gui/root/1/Mask"));
             Assert.Equal("33%", GameScene.Text(Hub + "/album_gui/scheduleNum"));
             GameScene.Click(Hub + "/album_gui/root/1", Hub + "/album_gui/root/1");
-            Assert.True(Active(Hub + "/AlbumShaer"));
-            Assert.False(Active(Hub + "/AlbumShaer/lock"));
+            Assert.True(GameScene.Active(Hub + "/AlbumShaer"));
+            Assert.False(GameScene.Active(Hub + "/AlbumShaer/lock"));
             GameScene.Click(Hub + "/AlbumShaer", Hub + "/AlbumShaer/close");
             GameScene.Click(Hub, Hub + "/album_gui/close");
-            Assert.True(Active(Hub + "/select_gui"));
+            Assert.True(GameScene.Active(Hub + "/select_gui"));
 
             // Showroom: only the produced compose; its dialog falls back to the compose table.
             OpenPanel("showroom_gui");
@@ -58,16 +53,16 @@ public class HubTests
             Assert.Equal(1, room.childCount);
             Assert.Equal("Handmade towel", GameScene.Text(Hub + "/showroom_gui/root/50002/name"));
             GameScene.Click(Hub, Hub + "/showroom_gui/root/50002/bt");
-            Assert.True(Active(Hub + "/buy_gui"));
+            Assert.True(GameScene.Active(Hub + "/buy_gui"));
             Assert.Equal("Handmade towel", GameScene.Text(Hub + "/buy_gui/des"));
-            Assert.False(Active(Hub + "/buy_gui/lock/lockl"));
+            Assert.False(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
             GameScene.Click(Hub, Hub + "/buy_gui/closeBuyBox");
-            Assert.True(Active(Hub + "/showroom_gui"));
+            Assert.True(GameScene.Active(Hub + "/showroom_gui"));
             GameScene.Click(Hub, Hub + "/showroom_gui/close");
 
             GameScene.Click(Hub, Hub + "/select_gui/closeHolding");
-            Assert.False(Active(Hub + "/select_gui"));
-            Assert.True(Active(Main + "/gui"));
+            Assert.False(GameScene.Active(Hub + "/select_gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
         }
     }
 
@@ -91,8 +86,8 @@ public class HubTests
 
             GameScene.Send(Hub + "/memories_gui", "select", items + "2/memory,memory02");
             Assert.Equal("memory,memory02", director._instance.m_last_director);
-            Assert.False(Active(Hub + "/memories_gui"));
-            Assert.False(Active(Hub + "/select_gui"));
+            Assert.False(GameScene.Active(Hub + "/memories_gui"));
+            Assert.False(GameScene.Active(Hub + "/select_gui"));
 
             // Reopened with more affection, the list is rebuilt.
             PlayerPrefs.SetInt("TrainValue_GoodFeeling", 1000);
@@ -115,14 +110,14 @@ public class HubTests
             HoldingPageManager._instance.OpenHoldingPupup(HoldingPopup.gift);
             GameScene.Run(1);
             GameScene.Click(Hub, Hub + "/gift_gui/root/30002/bt");
-            Assert.True(Active(Hub + "/buy_gui/lock/lockl"));
+            Assert.True(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
             Assert.Equal("Locked", GameScene.Text(Hub + "/buy_gui/des"));
             Assert.Equal("Buy it in the shop", GameScene.Text(Hub + "/buy_gui/lock/Label"));
-            Assert.False(Active(Hub + "/gift_gui"));
+            Assert.False(GameScene.Active(Hub + "/gift_gui"));
             GameScene.Click(Hub, Hub + "/buy_gui/closeBuyBox");
 
             GameScene.Click(Hub, Hub + "/gift_gui/root/30001/bt");
-            Assert.False(Active(Hub + "/buy_gui/lock/lockl"));
+            Assert.False(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
             Assert.Equal("Treadmill", GameScene.Text(Hub + "/buy_gui/des"));
         }
     }
@@ -154,7 +149,7 @@ public class HubTests
             Assert.Equal("130", GameScene.Text(Main + "/gui/dia/Label"));
             Assert.Equal(1, PlayerPrefs.GetInt("collectionphoto02"));
             Assert.Equal(PlayerPrefs.GetInt("DaysOfGameOperation"), PlayerPrefs.GetInt("collectionphoto02_time"));
-            Assert.True(Active(Hub + "/AlbumShaer"));
+            Assert.True(GameScene.Active(Hub + "/AlbumShaer"));
             Assert.Equal("Reward: 30 diamonds", GameScene.Text(Hub + "/AlbumShaer/reward"));
 
             GameScene.Run(6);

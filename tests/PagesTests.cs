@@ -11,16 +11,6 @@ public class PagesTests
     const string Main = "UI/TrainMainPage";
     const string Appear = "UI/AppearPage";
 
-    static bool Active(string path)
-    {
-        return GameScene.Find(path).activeSelf;
-    }
-
-    static void Near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(expected == actual, "expected " + expected + ", got " + actual);
-    }
-
     [Fact]
     public void MakeupFolderAsksFirstThenSavesOrResetsTheMakeup()
     {
@@ -45,18 +35,18 @@ public class PagesTests
 
             GameScene.Send(Main, "folderEvent", Main + "/folder/new");
             GameScene.Click("UI/SelectDialog", dialog + "/left");
-            Assert.True(Active("UI/FileManager/save_file/gui"));
+            Assert.True(GameScene.Active("UI/FileManager/save_file/gui"));
             Assert.Equal(eFileType.MAKEUP, save_file._instance.m_type);
-            Assert.False(Active(Main + "/gui"));
+            Assert.False(GameScene.Active(Main + "/gui"));
             GameScene.Click("UI/FileManager/save_file", "UI/FileManager/save_file/gui/close");
-            Assert.True(Active(Main + "/gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
 
             GameScene.Send(Main, "folderEvent", Main + "/folder/import");
-            Assert.True(Active("UI/ShareManager/import"));
+            Assert.True(GameScene.Active("UI/ShareManager/import"));
             Assert.Equal(eFileType.MAKEUP, ShareManager._instance.m_type);
-            Assert.False(Active(Main + "/gui"));
+            Assert.False(GameScene.Active(Main + "/gui"));
             GameScene.Click("UI/ShareManager", "UI/ShareManager/import/close");
-            Assert.True(Active(Main + "/gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
         }
     }
 
@@ -72,20 +62,20 @@ public class PagesTests
             Assert.Equal("August", GameScene.Text(Main + "/gui/month"));
 
             GameScene.Click(Main, Main + "/gui/bt_lockers");
-            Assert.True(Active("UI/Backpack/gui"));
-            Assert.False(Active(Main + "/gui"));
+            Assert.True(GameScene.Active("UI/Backpack/gui"));
+            Assert.False(GameScene.Active(Main + "/gui"));
             GameScene.Click("UI/Backpack", "UI/Backpack/gui/close");
-            Assert.True(Active(Main + "/gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
 
             GameScene.Click(Main, Main + "/gui/bt_calendar");
             Assert.Equal("2020/08/03", GameScene.Text("UI/Calendar/gui/date"));
-            Assert.False(Active(Main + "/gui"));
+            Assert.False(GameScene.Active(Main + "/gui"));
             GameScene.Click("UI/Calendar", "UI/Calendar/gui/close");
-            Assert.True(Active(Main + "/gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
 
             GameScene.Click(Main, Main + "/gui/bt_Dress");
             GameScene.Run(0.2f);
-            Assert.True(Active("UI/Loading/gui"));
+            Assert.True(GameScene.Active("UI/Loading/gui"));
             Assert.True(GameScene.Logged("LoadSceneAsync 2"));
         }
     }
@@ -104,22 +94,22 @@ public class PagesTests
             AppearPage._instance.playDance("dance,folk_dance");
             GameScene.Run(0.1f);
             Assert.Equal("dance,folk_dance", director._instance.m_last_director);
-            Assert.False(Active(Appear + "/gui"));
-            Assert.True(Active(Appear + "/dance"));
+            Assert.False(GameScene.Active(Appear + "/gui"));
+            Assert.True(GameScene.Active(Appear + "/dance"));
 
             GameScene.Click(Appear, Appear + "/dance/bt_break");
             Assert.True(mask.activeSelf);
-            Assert.True(Active(Appear + "/dance"));
+            Assert.True(GameScene.Active(Appear + "/dance"));
             GameScene.Run(1.1f);
             // danceEnd ran once the mask was black: scene reset, then the mask fades out.
-            Assert.False(Active(Appear + "/dance"));
-            Assert.True(Active(Appear + "/gui"));
+            Assert.False(GameScene.Active(Appear + "/dance"));
+            Assert.True(GameScene.Active(Appear + "/gui"));
             Assert.Equal(0.85f, GameScene.Find(Appear + "/gui/height").GetComponent<UISlider>().value);
             Assert.Equal("standby", director._instance.get_unit("girl01").GetComponent<Animator>().LastState);
-            Assert.False(Active("World/Pole"));
-            Assert.False(Active("World/ChairDance_chair"));
-            Near(camStart + new Vector3(0.055f, -0.06f, 0.504f), cam.localPosition);
-            Near(new Vector3(17.02219f, -175.5533f, 0), cam.eulerAngles);
+            Assert.False(GameScene.Active("World/Pole"));
+            Assert.False(GameScene.Active("World/ChairDance_chair"));
+            GameScene.Near(camStart + new Vector3(0.055f, -0.06f, 0.504f), cam.localPosition);
+            GameScene.Near(new Vector3(17.02219f, -175.5533f, 0), cam.eulerAngles);
             Assert.True(mask.activeSelf);
             GameScene.Run(1.1f);
             Assert.False(mask.activeSelf);
@@ -171,35 +161,35 @@ public class PagesTests
             Transform cam = ctrl.m_cam.transform;
 
             ctrl.moveCamForTarot();
-            Near(new Vector3(0, 1.462f, 0.001f), ctrl.transform.localPosition);
-            Near(new Vector3(0, 0, 1.15f), cam.localPosition);
+            GameScene.Near(new Vector3(0, 1.462f, 0.001f), ctrl.transform.localPosition);
+            GameScene.Near(new Vector3(0, 0, 1.15f), cam.localPosition);
             // The makeup move and resetCam undo each other.
             ctrl.MoveCamForMakeup();
-            Near(new Vector3(-0.055f, 0.06f, 1.15f - 0.504f), cam.localPosition);
+            GameScene.Near(new Vector3(-0.055f, 0.06f, 1.15f - 0.504f), cam.localPosition);
             ctrl.resetCam();
-            Near(new Vector3(0, 0, 1.15f), cam.localPosition);
+            GameScene.Near(new Vector3(0, 0, 1.15f), cam.localPosition);
 
             // The map marker mirrors the main camera's x and z.
             string room = "UI/RoomCamera";
             GameScene.Find("World/Cameras/main_cam").transform.localPosition = new Vector3(1, 5, 2);
             RoomCameraCtrl._instance.OpenGUI(TrainMainPage._instance.m_gui);
-            Assert.False(Active(Main + "/gui"));
-            Near(new Vector3(-28, -56, 0), GameScene.Find(room + "/gui/marker").transform.localPosition);
+            Assert.False(GameScene.Active(Main + "/gui"));
+            GameScene.Near(new Vector3(-28, -56, 0), GameScene.Find(room + "/gui/marker").transform.localPosition);
 
             GameScene.Send(room, "OnClick", room + "/gui/cam01");
-            Assert.True(Active("World/Cameras/cam01"));
-            Assert.False(Active("World/Cameras/main_cam"));
-            Assert.False(Active(room + "/gui"));
-            Assert.True(Active(Main + "/gui"));
+            Assert.True(GameScene.Active("World/Cameras/cam01"));
+            Assert.False(GameScene.Active("World/Cameras/main_cam"));
+            Assert.False(GameScene.Active(room + "/gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
 
             RoomCameraCtrl._instance.OpenGUI();
             GameScene.Send(room, "OnClick", room + "/gui/main_cam");
-            Assert.True(Active("World/Cameras/main_cam"));
-            Assert.False(Active("World/Cameras/cam01"));
-            Assert.True(Active(room + "/gui"));
+            Assert.True(GameScene.Active("World/Cameras/main_cam"));
+            Assert.False(GameScene.Active("World/Cameras/cam01"));
+            Assert.True(GameScene.Active(room + "/gui"));
             GameScene.Send(room, "OnClick", room + "/gui/close");
-            Assert.False(Active(room + "/gui"));
-            Assert.True(Active(Main + "/gui"));
+            Assert.False(GameScene.Active(room + "/gui"));
+            Assert.True(GameScene.Active(Main + "/gui"));
         }
     }
 
@@ -218,7 +208,7 @@ public class PagesTests
             // The gift scene shows the page.
             GameObject page = GameScene.Find("UI/StartGiftShare");
             page.SetActive(true);
-            Assert.True(Active("UI/StartGiftShare/root/pack"));
+            Assert.True(GameScene.Active("UI/StartGiftShare/root/pack"));
             Assert.Equal("Little poem", GameScene.Text("UI/StartGiftShare/root/pack/Sprite/Label"));
             Assert.Equal(2, game_player._instance.get_item_num("50001"));
             Assert.False(PlayerPrefs.HasKey("produce"));

@@ -12,16 +12,6 @@ public class PhotoPoseTests
     const string Photo = "UI/PhotoManager";
     const string Pose = "UI/PosePage";
 
-    static bool Active(string path)
-    {
-        return GameScene.Find(path).activeSelf;
-    }
-
-    static void Near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(expected == actual, "expected " + expected + ", got " + actual);
-    }
-
     [Fact]
     public void HidingTheUiOpensThePhotoCameraWhichSavesAPng()
     {
@@ -35,32 +25,32 @@ public class PhotoPoseTests
 
             GameScene.Click(Main, Main + "/bt_hideAndShow");
             GameScene.Run(0.6f);
-            Near(Vector3.zero, GameScene.Find(Main + "/gui").transform.localScale);
-            Near(new Vector3(0, 0, 135), toggle.transform.localEulerAngles);
-            Near(Vector3.zero, pickups.GetChild(0).localScale);
-            Assert.True(Active(Photo + "/cam"));
+            GameScene.Near(Vector3.zero, GameScene.Find(Main + "/gui").transform.localScale);
+            GameScene.Near(new Vector3(0, 0, 135), toggle.transform.localEulerAngles);
+            GameScene.Near(Vector3.zero, pickups.GetChild(0).localScale);
+            Assert.True(GameScene.Active(Photo + "/cam"));
 
             GameScene.Click(Photo, Photo + "/cam/bt_photo");
-            Assert.False(Active(Photo + "/cam"));
+            Assert.False(GameScene.Active(Photo + "/cam"));
             Assert.Equal(1280, GameScene.Find(Photo + "/PhotoView/tex").GetComponent<UITexture>().mainTexture.width);
             GameScene.Click(Photo + "/PhotoView", Photo + "/PhotoView/bt_seve");
             Assert.Single(Directory.GetFiles(game.SaveDir, "Girl_*.png"));
-            Assert.False(Active(Photo + "/PhotoView"));
-            Assert.True(Active(Photo + "/cam"));
+            Assert.False(GameScene.Active(Photo + "/PhotoView"));
+            Assert.True(GameScene.Active(Photo + "/cam"));
 
             // Closing a picture saves nothing.
             GameScene.Click(Photo, Photo + "/cam/bt_photo");
             GameScene.Click(Photo + "/PhotoView", Photo + "/PhotoView/close");
             Assert.Single(Directory.GetFiles(game.SaveDir, "Girl_*.png"));
-            Assert.True(Active(Photo + "/cam"));
+            Assert.True(GameScene.Active(Photo + "/cam"));
 
             GameScene.Run(1);
             GameScene.Click(Main, Main + "/bt_hideAndShow");
             GameScene.Run(1.1f);
-            Assert.False(Active(Photo + "/cam"));
-            Near(Vector3.one, GameScene.Find(Main + "/gui").transform.localScale);
-            Near(Vector3.one, pickups.GetChild(0).localScale);
-            Assert.True(Active(Main + "/bt_hideAndShow/Sprite"));
+            Assert.False(GameScene.Active(Photo + "/cam"));
+            GameScene.Near(Vector3.one, GameScene.Find(Main + "/gui").transform.localScale);
+            GameScene.Near(Vector3.one, pickups.GetChild(0).localScale);
+            Assert.True(GameScene.Active(Main + "/bt_hideAndShow/Sprite"));
         }
     }
 
@@ -77,8 +67,8 @@ public class PhotoPoseTests
 
             GameScene.Click(page, page + "/gui/bt_begin");
             GameScene.Run(1);
-            Assert.False(Active(page + "/gui"));
-            Assert.True(Active(page + "/photo_gui"));
+            Assert.False(GameScene.Active(page + "/gui"));
+            Assert.True(GameScene.Active(page + "/photo_gui"));
             Assert.Equal("Pose", GameScene.Text(page + "/photo_gui/boothRoot/19/Label"));
             Assert.Equal("Wave pose", GameScene.Text(page + "/photo_gui/root/19001/name"));
             Assert.Equal("Sitting pose", GameScene.Text(page + "/photo_gui/root/19002/name"));
@@ -86,20 +76,20 @@ public class PhotoPoseTests
             // An owned pose is used: the picker closes and its caller shows again.
             GameScene.Click(page + "/photo_gui/root/19001", page + "/photo_gui/root/19001");
             GameScene.Run(0.1f);
-            Assert.False(Active(page + "/photo_gui"));
+            Assert.False(GameScene.Active(page + "/photo_gui"));
             Assert.Equal(0, GameScene.Find(page + "/photo_gui/root").transform.childCount);
             Assert.True(MakeupPage._instance.m_gui.activeSelf);
 
             GameScene.Find(page + "/gui").SetActive(true);
             GameScene.Click(page, page + "/gui/bt_cam");
-            Assert.True(Active(Photo + "/cam"));
-            Assert.False(Active(page + "/gui"));
+            Assert.True(GameScene.Active(Photo + "/cam"));
+            Assert.False(GameScene.Active(page + "/gui"));
             GameScene.Click(Photo, Photo + "/cam/close");
-            Assert.True(Active(page + "/gui"));
+            Assert.True(GameScene.Active(page + "/gui"));
 
             GameScene.Click(page, page + "/gui/bt_main");
             Assert.Equal("Start_ViewMode,ViewAction_close", director._instance.m_last_director);
-            Assert.False(Active(page + "/gui"));
+            Assert.False(GameScene.Active(page + "/gui"));
         }
     }
 
@@ -114,29 +104,29 @@ public class PhotoPoseTests
             PosePage._instance.showPoseMode();
 
             GameScene.Click(Pose, Pose + "/gui/bt_begin");
-            Assert.True(Active("UI/PoseManager/edit"));
+            Assert.True(GameScene.Active("UI/PoseManager/edit"));
             Assert.False(gui.activeSelf);
             GameScene.Click(Pose, Pose + "/gui/bt_expression");
-            Assert.True(Active("UI/PoseManager/expression"));
+            Assert.True(GameScene.Active("UI/PoseManager/expression"));
 
             PosePage._instance.showPoseMode();
             GameScene.Click(Pose, Pose + "/gui/bt_folder");
-            Assert.True(Active("UI/FileManager/file_folder/gui"));
+            Assert.True(GameScene.Active("UI/FileManager/file_folder/gui"));
             Assert.Equal(eFileType.POSE, FileManager._instance.m_folder.m_type);
             Assert.False(gui.activeSelf);
             GameScene.Click("UI/FileManager/file_folder", "UI/FileManager/file_folder/gui/close");
             Assert.True(gui.activeSelf);
 
             GameScene.Click(Pose, Pose + "/gui/bt_save");
-            Assert.True(Active("UI/FileManager/save_file/gui"));
+            Assert.True(GameScene.Active("UI/FileManager/save_file/gui"));
             Assert.Equal(eFileType.POSE, save_file._instance.m_type);
             GameScene.Click(Pose, Pose + "/gui/bt_share");
-            Assert.True(Active("UI/ShareManager/share"));
+            Assert.True(GameScene.Active("UI/ShareManager/share"));
             Assert.Equal(eFileType.POSE, ShareManager._instance.m_type);
             GameScene.Click(Pose, Pose + "/gui/bt_cam");
-            Assert.True(Active(Photo + "/cam"));
+            Assert.True(GameScene.Active(Photo + "/cam"));
             GameScene.Click(Pose, Pose + "/gui/bt_FBAD");
-            Assert.True(Active("UI/Shop/BuyDialog"));
+            Assert.True(GameScene.Active("UI/Shop/BuyDialog"));
             GameScene.Click(Pose, Pose + "/gui/bt_Attention");
             Assert.True(GameScene.Logged("OpenURL " + game_data._instance.m_AttentionURL));
         }
@@ -153,28 +143,28 @@ public class PhotoPoseTests
             PosePage._instance.showPoseMode();
 
             GameScene.Send(Pose, "folderEvent", Pose + "/folder/new");
-            Assert.True(Active(dialog));
+            Assert.True(GameScene.Active(dialog));
             Assert.Equal("Notice", GameScene.Text(dialog + "/title"));
             Assert.Equal("Save the current pose first?", GameScene.Text(dialog + "/message"));
 
             // "No": every joint back to its rest pose (base + add from its ranges).
             GameScene.Click("UI/SelectDialog", dialog + "/right");
-            Assert.False(Active(dialog));
-            Near(new Vector3(60, 60, 60), GameScene.Find("UI/PoseManager/spine").transform.localEulerAngles);
-            Near(new Vector3(60, 60, 10), GameScene.Find("UI/PoseManager/head").transform.localEulerAngles);
+            Assert.False(GameScene.Active(dialog));
+            GameScene.Near(new Vector3(60, 60, 60), GameScene.Find("UI/PoseManager/spine").transform.localEulerAngles);
+            GameScene.Near(new Vector3(60, 60, 10), GameScene.Find("UI/PoseManager/head").transform.localEulerAngles);
 
             // "Yes": the save dialog for a pose, over the pose page.
             GameScene.Send(Pose, "folderEvent", Pose + "/folder/new");
             GameScene.Click("UI/SelectDialog", dialog + "/left");
-            Assert.False(Active(dialog));
-            Assert.True(Active("UI/FileManager/save_file/gui"));
+            Assert.False(GameScene.Active(dialog));
+            Assert.True(GameScene.Active("UI/FileManager/save_file/gui"));
             Assert.Equal(eFileType.POSE, save_file._instance.m_type);
-            Assert.False(Active(Pose + "/gui"));
+            Assert.False(GameScene.Active(Pose + "/gui"));
 
             // A dialog opened with no events only closes.
             select_dialog_box._instance.openSelectDialogBox("t", "m", "l", "r", null, null);
             GameScene.Click("UI/SelectDialog", dialog + "/left");
-            Assert.False(Active(dialog));
+            Assert.False(GameScene.Active(dialog));
         }
     }
 
@@ -190,7 +180,7 @@ public class PhotoPoseTests
         };
 
         joint.reset();
-        Near(new Vector3(100, 60, 40), joint.m_add);
+        GameScene.Near(new Vector3(100, 60, 40), joint.m_add);
         Assert.Equal(0.5f, joint.m_range[0].z, 4);
         Assert.Equal(50f / 60f, joint.m_range[1].z, 4);
         Assert.Equal(1f, joint.m_range[2].z, 4);

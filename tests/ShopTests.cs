@@ -26,15 +26,6 @@ public class ShopTests
         game.Start(3);
     }
 
-    static void Message(string type, params object[] strings)
-    {
-        s_message message = new s_message();
-        message.m_type = type;
-        message.m_string.AddRange(strings);
-        cmessage_center._instance.add_message(message);
-        GameScene.Run(0.1f);
-    }
-
     static void ClickCell(string id)
     {
         GameScene.Click(Grid + id, Grid + id);
@@ -46,11 +37,6 @@ public class ShopTests
         GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
     }
 
-    static bool Active(string path)
-    {
-        return GameScene.Find(path).activeSelf;
-    }
-
     [Fact]
     public void AnItemBoughtFromTheRoomCardCostsDiamondsAndCloseGoesBack()
     {
@@ -58,30 +44,30 @@ public class ShopTests
         {
             StartWith(game, 500);
             GameScene.Click("UI/TrainMainPage", Main + "/bt_shop");
-            Assert.False(Active(Main));
+            Assert.False(GameScene.Active(Main));
             Assert.Equal(3, GameScene.Find("UI/Shop/SelectPage/select").transform.childCount);
             Assert.Equal("500", GameScene.Text("UI/Shop/SelectPage/theme/dia/Label"));
 
             GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/1");
-            Assert.False(Active("UI/Shop/SelectPage"));
+            Assert.False(GameScene.Active("UI/Shop/SelectPage"));
             Assert.Equal("Decorations", GameScene.Text("UI/Shop/ShopGui/boothRoot/9/Label"));
             ClickCell("9001");
-            Assert.True(Active("UI/Shop/BuyDialog"));
+            Assert.True(GameScene.Active("UI/Shop/BuyDialog"));
             Assert.Equal("Buy Flower vase?", GameScene.Text("UI/Shop/BuyDialog/des"));
 
             GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
-            Assert.False(Active("UI/Shop/BuyDialog"));
+            Assert.False(GameScene.Active("UI/Shop/BuyDialog"));
             Assert.Equal(480, PlayerPrefs.GetInt("dia"));
             Assert.Equal(1, PlayerPrefs.GetInt("item_9001"));
             Assert.Equal("Flower vase bought.", GameScene.Text("Systems/Prompt/Label"));
             Assert.Equal("480", GameScene.Text("UI/Shop/ShopGui/dia"));
             // Owned now: a click uses it instead of offering it again.
             ClickCell("9001");
-            Assert.False(Active("UI/Shop/BuyDialog"));
+            Assert.False(GameScene.Active("UI/Shop/BuyDialog"));
 
             GameScene.Click("UI/Shop/ShopGui", "UI/Shop/ShopGui/close");
-            Assert.False(Active("UI/Shop/ShopGui"));
-            Assert.True(Active(Main));
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
+            Assert.True(GameScene.Active(Main));
             Assert.Equal("480", GameScene.Text(Main + "/dia/Label"));
         }
     }
@@ -96,7 +82,7 @@ public class ShopTests
             Assert.Equal(15, PlayerPrefs.GetInt("dia"));
             Assert.Equal(0, PlayerPrefs.GetInt("item_9001"));
             Assert.Equal("Not enough diamonds.", GameScene.Text("Systems/Prompt/Label"));
-            Assert.False(Active("UI/Shop/BuyDialog"));
+            Assert.False(GameScene.Active("UI/Shop/BuyDialog"));
 
             Buy(24001); // 10 diamonds for five seed bags
             Assert.Equal(5, PlayerPrefs.GetInt("dia"));
@@ -116,15 +102,15 @@ public class ShopTests
             Assert.Equal(400, PlayerPrefs.GetInt("dia"));
             Assert.Equal(1, PlayerPrefs.GetInt("item_30001"));
             Assert.Equal("game,learn_treadmill", director._instance.m_last_director);
-            Assert.False(Active("UI/Shop/ShopGui"));
-            Assert.False(Active(Main));
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
+            Assert.False(GameScene.Active(Main));
 
             GameScene.Run(10.5f);
-            Assert.True(Active("UI/Shop/ShopGui"));
+            Assert.True(GameScene.Active("UI/Shop/ShopGui"));
             GameScene.Find(Grid + "30001");
             GameScene.Find(Grid + "30002");
             Assert.Equal(2, GameScene.Find("UI/Shop/ShopGui/root").transform.childCount);
-            Assert.True(Active(Main)); // the time update opens the main page again
+            Assert.True(GameScene.Active(Main)); // the time update opens the main page again
         }
     }
 
@@ -135,7 +121,7 @@ public class ShopTests
         {
             StartWith(game, 500);
             // As a guide scene opens the shop: with the apparel card.
-            Message("Init_Select_type");
+            GameScene.Message("Init_Select_type");
             Assert.Equal(4, GameScene.Find("UI/Shop/SelectPage/select").transform.childCount);
             GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/0");
             GameScene.Find(Grid + "2001");
@@ -146,7 +132,7 @@ public class ShopTests
             ClickCell("1001");
             Assert.Equal(1001, PlayerPrefs.GetInt("AutonomyItemPart1"));
             Assert.Equal("She will wear it next time she changes.", GameScene.Text("Systems/Prompt/Label"));
-            Assert.False(Active("UI/Shop/BuyDialog"));
+            Assert.False(GameScene.Active("UI/Shop/BuyDialog"));
 
             // During leisure a dress closes the shop, plays its scene and is put on a second later.
             PlayerPrefs.SetInt("now_schedule_type", 11);
@@ -154,7 +140,7 @@ public class ShopTests
             GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/2");
             ClickCell("2001");
             GameScene.Run(1.5f);
-            Assert.False(Active("UI/Shop/ShopGui"));
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.Equal(2001, PlayerPrefs.GetInt("AutonomyItemPart2"));
             Assert.Equal("game,change_dress01", director._instance.m_last_director);
             Assert.True(GameScene.Find("World/Units/girl01").GetComponent<unit>().m_parts.ContainsKey("dress01"));
@@ -168,18 +154,18 @@ public class ShopTests
         {
             PlayerPrefs.SetInt("gold", 1000);
             StartWith(game, 500);
-            Message("Open_Shop_type", "2");
+            GameScene.Message("Open_Shop_type", "2");
             GameScene.Find(Grid + "13001");
-            Message("Close_Shop");
-            Assert.False(Active("UI/Shop/ShopGui"));
+            GameScene.Message("Close_Shop");
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
 
-            Message("show_recharge_gui");
+            GameScene.Message("show_recharge_gui");
             GameScene.Find(Grid + "8001");
-            Message("OpenMystrcalGUI");
-            Assert.True(Active("UI/Shop/Mystery"));
-            Message("Close_Shop");
-            Message("UpdateMystrcalGUI");
-            Assert.True(Active("UI/Shop/Mystery"));
+            GameScene.Message("OpenMystrcalGUI");
+            Assert.True(GameScene.Active("UI/Shop/Mystery"));
+            GameScene.Message("Close_Shop");
+            GameScene.Message("UpdateMystrcalGUI");
+            Assert.True(GameScene.Active("UI/Shop/Mystery"));
 
             s_message buy = new s_message();
             buy.m_type = "buy_item";
@@ -190,8 +176,8 @@ public class ShopTests
             Assert.Equal(800, PlayerPrefs.GetInt("gold"));
             Assert.Equal(500, PlayerPrefs.GetInt("dia"));
             Assert.Equal(3001, PlayerPrefs.GetInt("AutonomyItemPart3"));
-            Assert.False(Active("UI/Shop/Mystery"));
-            Assert.True(Active(Main));
+            Assert.False(GameScene.Active("UI/Shop/Mystery"));
+            Assert.True(GameScene.Active(Main));
 
             s_message level = new s_message();
             level.m_type = "Lever_Upgrade_Prompt";
@@ -213,7 +199,7 @@ public class ShopTests
             Assert.Equal("60 diamonds", GameScene.Text(Grid + "8001/name"));
 
             ClickCell("8001");
-            Assert.False(Active("UI/Loading/gui"));
+            Assert.False(GameScene.Active("UI/Loading/gui"));
             Assert.Equal(500, PlayerPrefs.GetInt("dia"));
 
             Stores.StoreService.PayForTests = true;
@@ -221,7 +207,7 @@ public class ShopTests
             Assert.Equal(560, PlayerPrefs.GetInt("dia"));
             Assert.Equal("Diamonds added.", GameScene.Text("Systems/Prompt/Label"));
             Assert.Equal("560", GameScene.Text(Main + "/dia/Label"));
-            Assert.False(Active("UI/Loading/gui"));
+            Assert.False(GameScene.Active("UI/Loading/gui"));
         }
     }
 
@@ -234,13 +220,13 @@ public class ShopTests
             Recorder recorder = new Recorder();
             cmessage_center._instance.add_handle(recorder);
             GameScene.Click("UI/PosePage", "UI/PosePage/gui/bt_FBAD");
-            Assert.True(Active("UI/Shop/BuyDialog"));
+            Assert.True(GameScene.Active("UI/Shop/BuyDialog"));
             Assert.Equal("Watch a short ad for a reward?", GameScene.Text("UI/Shop/BuyDialog/des_2"));
 
             GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
             GameScene.Run(0.1f);
             Assert.Contains("FacebookAds", recorder.Types);
-            Assert.False(Active("UI/Shop/BuyDialog"));
+            Assert.False(GameScene.Active("UI/Shop/BuyDialog"));
             Assert.Equal(500, PlayerPrefs.GetInt("dia"));
 
             // A buy dialog opened afterwards buys again.
