@@ -39,10 +39,30 @@ public static class Program
         {
             case "send":
                 GameObject target = Find(words[1]);
-                object value = words.Length > 3 ? Find(words[3]) : null;
-                if (target != null && (words.Length <= 3 || value != null))
+                // The argument is the object at that path, or else the text itself.
+                object value = words.Length > 3 ? (object)PlayerLoop.Find(words[3]) ?? words[3] : null;
+                if (target != null)
                 {
                     target.SendMessage(words[2], value);
+                    PlayerLoop.Frame(0.05f);
+                }
+                break;
+            case "message":
+                // Posted as a scene script posts it: the type and its texts, nothing else.
+                s_message message = new s_message();
+                message.m_type = words[1];
+                for (int i = 2; i < words.Length; i++)
+                {
+                    message.m_string.Add(words[i]);
+                }
+                cmessage_center._instance.add_message(message);
+                PlayerLoop.Frame(0.05f);
+                break;
+            case "activate":
+                GameObject shown = Find(words[1]);
+                if (shown != null)
+                {
+                    shown.SetActive(true);
                     PlayerLoop.Frame(0.05f);
                 }
                 break;
@@ -50,10 +70,10 @@ public static class Program
                 PlayerLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "show":
-                GameObject shown = Find(words[1]);
-                if (shown != null)
+                GameObject described = Find(words[1]);
+                if (described != null)
                 {
-                    Describe(shown.transform, 0);
+                    Describe(described.transform, 0);
                 }
                 break;
             case "pause":

@@ -76,16 +76,26 @@ namespace UnityEngine
         // "Root/child/grandchild" from the scene roots, inactive objects included; null when none.
         public static GameObject Find(string path)
         {
-            int slash = path.IndexOf('/');
-            string first = slash < 0 ? path : path.Substring(0, slash);
+            string[] steps = path.Split('/');
+            Transform found = null;
             foreach (GameObject root in roots)
+                if (root.name == steps[0]) { found = root.transform; break; }
+            for (int i = 1; i < steps.Length && found != null; i++)
+                found = Step(found, steps[i]);
+            return found == null ? null : found.gameObject;
+        }
+
+        // Where several siblings share a name (pooled clones), the first active one, else the first.
+        static Transform Step(Transform parent, string name)
+        {
+            Transform first = null;
+            foreach (Transform child in parent)
             {
-                if (root.name != first) continue;
-                if (slash < 0) return root;
-                Transform t = root.transform.Find(path.Substring(slash + 1));
-                if (t != null) return t.gameObject;
+                if (child.gameObject.name != name) continue;
+                if (child.gameObject.activeSelf) return child;
+                if (first == null) first = child;
             }
-            return null;
+            return first;
         }
 
         // Destroys every object now and starts over from an empty scene at time 0.
