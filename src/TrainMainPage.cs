@@ -448,7 +448,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 
 		// The level table is expected in ascending experience order. Below the first threshold,
 		// level 0 is shown and the bar fills toward the first level.
-		lever = levlist[0].level.ToString();
+		lever = "0";
 		if (TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) < levlist[0].experience)
 		{
 			m_feel.transform.Find("BG/lever").GetComponent<UILabel>().text = "0";

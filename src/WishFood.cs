@@ -181,6 +181,7 @@ public class WishFood : MonoBehaviour {
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
 					time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
 			return "10:00~10:30";
@@ -214,6 +215,7 @@ public class WishFood : MonoBehaviour {
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
 					time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
 
@@ -243,8 +245,8 @@ public class WishFood : MonoBehaviour {
 		{
 			if (m_foodTyge != 6)
 			{
-				time_actionmWishWater(64800,8,ManagerCtrl._instance.m_schedule.m_schedules);
-				time_action(66600,5,ManagerCtrl._instance.m_schedule.m_schedules);
+				time_actionmWishWater(66600,8,ManagerCtrl._instance.m_schedule.m_schedules);
+				time_action(64800,5,ManagerCtrl._instance.m_schedule.m_schedules);
 				PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				PlayerPrefs.SetInt("WishFoodID",m_foodID);
 				m_foodTyge = 6;
@@ -267,6 +269,7 @@ public class WishFood : MonoBehaviour {
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
 					time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
 			return "18:30~19:00";

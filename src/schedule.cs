@@ -374,9 +374,9 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         else if (taskId == m_now_task.m_id && t + d * 3 >= m_now_task.m_end_time * 60 * 60)
         {
             int ss = d * 3;
-            // Time left after the current task ends. Example: t=30000, d=1000, end=9h (32400)
-            // gives d=600 and t=32400.
-            d = t + ss - (int)(m_now_task.m_end_time * 60 * 60);
+            // Real time left after the current task ends. Example: t=30000, d=1000, end=9h (32400)
+            // leaves 600 game seconds, so d=200 and t=32400.
+            d = (t + ss - (int)(m_now_task.m_end_time * 60 * 60)) / 3;
             t = (int)(m_now_task.m_end_time * 60 * 60);
         }
 
@@ -402,7 +402,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
                     break;
                 }
 
-                if (d < d_r)
+                if (d <= d_r)
                 {
                     m_task_index = 1;
                     t = game_time(t + d * 3);

@@ -19,7 +19,7 @@ public class ClockTests
     }
 
     // A save in game at that time and absence, with "key=value" keys, then the start.
-    static void Start(GameScene game, int gameTime, int away, params string[] keys)
+    internal static void Start(GameScene game, int gameTime, int away, params string[] keys)
     {
         game.SaveInGame(gameTime, away);
         foreach (string key in keys)
@@ -111,12 +111,18 @@ public class ClockTests
     {
         using (GameScene game = new GameScene())
         {
-            // 12:13 in chores (ends 12:30), 1000 s away: the 2000 game s left past the end are
-            // replayed as real seconds (x3, in 300 s steps), to 14:10, the nap
-            Start(game, 44000, 1000, "now_task_id=6");
-            Assert.Equal("14:10", GameScene.Text(Clock));
+            // 13:00 in the drink (ends 13:30), 1010 s away: the 1230 game s left past the end are
+            // 410 real s, replayed in 300 s steps, to 13:50:30, the nap
+            Start(game, 46800, 1010, "now_task_id=8");
+            Assert.Equal("13:50", GameScene.Text(Clock));
             Assert.Contains(Played, Sleep);
             Assert.Equal(9, PlayerPrefs.GetInt("now_task_id"));
+        }
+        using (GameScene game = new GameScene())
+        {
+            // 10:00, 600 s away: two steps, the last exactly 300 s, to 10:30
+            Start(game, 36000, 600);
+            Assert.Equal("10:30", GameScene.Text(Clock));
         }
     }
 

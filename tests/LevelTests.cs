@@ -3,7 +3,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs 4 (affection level: bar, upgrade prompt) and 22 (analytics).
-/// Levels (level.txt): 1 at 100, 2 at 300, 3 at 600, 4 at 1000, 5 at 1500.
+/// Levels (level.txt): 1 at 100, 2 at 300, 3 at 600, 4 at 1000, 5 at 1500, then up to 50 at
+/// 127500 with no reward items.
 /// </summary>
 public class LevelTests
 {
@@ -102,8 +103,14 @@ public class LevelTests
             Assert.True(Prompted);
             Assert.Equal(new[] { "5001 Round glasses" }, PromptItems());
 
+            // a level with no reward items: no prompt
+            GameScene.Find("UI/LevelUp/gui").SetActive(false);
+            Level(2100);
+            Assert.Equal("6", GameScene.Text(Feel + "lever"));
+            Assert.False(Prompted);
+
             // the last level: MAX and a full bar
-            Level(2000);
+            Level(127500);
             Assert.Equal("MAX", GameScene.Text(Feel + "experience"));
             Assert.Equal("50", GameScene.Text(Feel + "lever"));
             Assert.Equal(300, BarWidth);
@@ -116,15 +123,18 @@ public class LevelTests
         using (GameScene game = new GameScene())
         {
             game.SaveInGame(49800);
-            PlayerPrefs.SetInt("TrainValue_GoodFeeling", 90);
             game.Start();
-            RandomReward_gui._instance.AddSuperReward();
-            // the bonus (10 to 30) reaches level 1 while the popup is up
-            GameScene.Send("UI/RandomReward", "OnClick", "UI/RandomReward/GoodSuperRoot/AddSuperGood");
-            Assert.Equal("1", GameScene.Text(Feel + "lever"));
-            Assert.False(Prompted);
-            GameScene.Click("UI/GoodSuperRandom", "UI/GoodSuperRandom/SuperReward/close");
-            Assert.True(Prompted);
+            // the bonus (10 to 30) from 40 stays below level 1; from 90 it reaches it while the popup is up
+            foreach ((int affection, string level) in new[] { (40, "0"), (90, "1") })
+            {
+                PlayerPrefs.SetInt("TrainValue_GoodFeeling", affection);
+                RandomReward_gui._instance.AddSuperReward();
+                GameScene.Send("UI/RandomReward", "OnClick", "UI/RandomReward/GoodSuperRoot/AddSuperGood");
+                Assert.Equal(level, GameScene.Text(Feel + "lever"));
+                Assert.False(Prompted);
+                GameScene.Click("UI/GoodSuperRandom", "UI/GoodSuperRandom/SuperReward/close");
+                Assert.Equal(level == "1", Prompted);
+            }
             Assert.Equal("Affection up! LV1", GameScene.Text("UI/LevelUp/gui/LevelNum"));
         }
     }

@@ -100,10 +100,39 @@ public class WishFoodTests
             Assert.Equal("14:30~15:00", GameScene.Text(Page + "one/time"));
             CloseWishPage();
 
-            // Evening band: a juice at 18:00 and a sandwich at 18:30.
+            // Evening band: a sandwich at 18:00 and a juice at 18:30.
             WishFood._instance.ShowWishFood(60000);
             Assert.Equal(22002, PlayerPrefs.GetInt("WishFoodID"));
             Assert.Equal(21001, PlayerPrefs.GetInt("WishWaterID"));
+        }
+    }
+
+    [Fact]
+    public void BetweenTwoWishesTheDrinkDrawnIsStoredAndShown()
+    {
+        using (GameScene game = new GameScene())
+        {
+            game.SaveInGame(36000); // 10:00, no wish stored yet
+            game.Start(3);
+            OpenWishPage();
+            Assert.Equal(21001, PlayerPrefs.GetInt("WishWaterID"));
+            Assert.True(GameScene.Find(Page + "one").activeSelf);
+            Assert.Equal("Juice", GameScene.Text(Page + "one/des"));
+        }
+    }
+
+    [Fact]
+    public void TheEveningFoodWishIsMetAtDinner()
+    {
+        using (GameScene game = new GameScene())
+        {
+            // 17:30 in chores, its action replayed: the evening band draws its wishes
+            ClockTests.Start(game, 63000, 0, "now_task_id=13", "now_action_name=game,water_flowers", "item_22002=1");
+            ManagerCtrl._instance.JumpToNextNode();
+            GameScene.Run(1);
+            Assert.Equal("game,eat_sandwich", director._instance.m_last_director);
+            Assert.Equal(0, PlayerPrefs.GetInt("item_22002"));
+            Assert.Equal(1, PlayerPrefs.GetInt("SuperRewardNum"));
         }
     }
 
