@@ -525,7 +525,7 @@ public static class MainScene
         joint.m_add = new Vector3(10, 10, 10);
         foreach (char axis in axes)
         {
-            joint.m_range.Add(new Vector3(-30, 30, 0));
+            joint.m_range.Add(new Vector3(30, -30, 0));
         }
         return joint;
     }

@@ -14,8 +14,8 @@ public static class eBoothType
     public const int Bottom = 11;
     public const int Sundries = 12;
     public const int Cosmetics = 13;
-    public const int magicWant = 14;
-    public const int Clothmaterial = 15;
+    public const int magicWant = 30;
+    public const int Clothmaterial = 24;
     public const int lips = 16;
     public const int eyeopen = 17;
     public const int cheek = 18;

@@ -12,26 +12,22 @@ public class pack_res : MonoBehaviour
     public bool m_isLock;
     // The item of a cell set up by init; null for gift and compose cells.
     s_t_item m_item;
-    int m_index;
 
     public void init(int id, int index)
     {
         m_item = game_data._instance.get_t_item(id);
-        m_index = index;
         m_isLock = false;
         show(m_item.name, m_item.icon);
     }
 
     public void initGift(s_t_item item, int index, bool isLock)
     {
-        m_index = index;
         m_isLock = isLock;
         show(item.name, item.icon);
     }
 
     public void InitCompose(s_t_compose compose, int index)
     {
-        m_index = index;
         m_isLock = false;
         // A compose's icon is named by its id.
         show(game_data._instance.get_t_language(compose.key), compose.id.ToString());
@@ -45,7 +41,7 @@ public class pack_res : MonoBehaviour
 
     /// <summary>
     /// A recharge item goes to the store; an owned item is worn or used; any other item opens the
-    /// buy dialog over the shop.
+    /// buy dialog over the page the cell lies in.
     /// </summary>
     void click(GameObject obj)
     {
@@ -79,7 +75,8 @@ public class pack_res : MonoBehaviour
         }
         else
         {
-            ShopManager._instance.OpenBuyDialog(item, ShopManager._instance.m_shop.gameObject);
+            // The cell lies in its page's grid root: the dialog returns to that page.
+            ShopManager._instance.OpenBuyDialog(item, transform.parent.parent.gameObject);
         }
     }
 }

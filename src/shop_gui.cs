@@ -311,6 +311,7 @@ public class shop_gui : MonoBehaviour, IMessage
     public void show_type(int type)
     {
         ShopManager._instance.setStartType(type);
+        this.m_root.SetActive(true);
         if (this.m_root.GetComponent<SpringPanel>() != null)
         {
             this.m_root.GetComponent<SpringPanel>().enabled = false;
@@ -528,6 +529,7 @@ public class shop_gui : MonoBehaviour, IMessage
     public void show_typeApparel(int type)
     {
         ShopManager._instance.setStartType(type);
+        this.m_root.SetActive(true);
         if (this.m_root.GetComponent<SpringPanel>() != null)
         {
             this.m_root.GetComponent<SpringPanel>().enabled = false;

@@ -43,7 +43,7 @@ public class GiftPromptTests
             GameScene.Click("UI/GiftManagerPage", "UI/GiftManagerPage/gui/ok");
             Assert.False(GameScene.Active("UI/GiftManagerPage/gui"));
             Assert.Equal(1, PlayerPrefs.GetInt("IsThereTodayGift"));
-            Assert.Equal("Start_Hostel,GiveGift", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director Start_Hostel,GiveGift"));
             Assert.False(GameScene.Active(Main + "/bt_grft"));
 
             // The gift scene ends: the main page comes back, without the button today.
@@ -124,7 +124,7 @@ public class GiftPromptTests
         using (GameScene game = new GameScene())
         {
             game.Start();
-            Assert.Equal("NewBieGuide,New_BieGuide", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director NewBieGuide,New_BieGuide"));
             GameScene.Message("New_BieGuide_Over");
             Assert.Equal(1, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             GameScene.Message("Show_MainGUI");
@@ -145,7 +145,7 @@ public class GiftPromptTests
             Assert.True(GameScene.Active("UI/PromptPage/speakGui/StartGame"));
 
             GameScene.Click("UI/PromptPage", "UI/PromptPage/speakGui/StartGame");
-            Assert.Equal("game,kaichang2", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director game,kaichang2"));
             Assert.Equal(4, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             Assert.Equal(25500, PlayerPrefs.GetInt("game_time"));
             Assert.False(GameScene.Active("UI/PromptPage/speakGui"));

@@ -85,7 +85,7 @@ public class HubTests
             Assert.Equal("Unlocks at 1000 affection.", GameScene.Text(items + "3/Explanation"));
 
             GameScene.Send(Hub + "/memories_gui", "select", items + "2/memory,memory02");
-            Assert.Equal("memory,memory02", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director memory,memory02"));
             Assert.False(GameScene.Active(Hub + "/memories_gui"));
             Assert.False(GameScene.Active(Hub + "/select_gui"));
 
@@ -139,7 +139,7 @@ public class HubTests
             OpenHub();
             PlayerPrefs.SetString("world_time", (timer.now() - 20000).ToString());
             GameScene.Run(25);
-            Assert.Equal("game,treadmill_run", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director game,treadmill_run"));
             Assert.Equal(100, game_player._instance.get_dia());
             Assert.False(PlayerPrefs.HasKey("collectionphoto02"));
 

@@ -93,7 +93,7 @@ public class PagesTests
 
             AppearPage._instance.playDance("dance,folk_dance");
             GameScene.Run(0.1f);
-            Assert.Equal("dance,folk_dance", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director dance,folk_dance"));
             Assert.False(GameScene.Active(Appear + "/gui"));
             Assert.True(GameScene.Active(Appear + "/dance"));
 
@@ -201,7 +201,7 @@ public class PagesTests
             PlayerPrefs.SetInt("produce", 50001);
             game.SaveInGame(36000);
             game.Start();
-            Assert.Equal("game,songli", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director game,songli"));
             Assert.False(ManagerCtrl.IsGameNormalRuntime);
             Assert.Equal(1, game_player._instance.get_item_num("50001"));
 

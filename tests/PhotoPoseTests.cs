@@ -73,6 +73,12 @@ public class PhotoPoseTests
             Assert.Equal("Wave pose", GameScene.Text(page + "/photo_gui/root/19001/name"));
             Assert.Equal("Sitting pose", GameScene.Text(page + "/photo_gui/root/19002/name"));
 
+            // An unowned pose offers itself; "no" goes back to the picker.
+            GameScene.Click(page + "/photo_gui/root/19002", page + "/photo_gui/root/19002");
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/no");
+            Assert.True(GameScene.Active(page + "/photo_gui"));
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
+
             // An owned pose is used: the picker closes and its caller shows again.
             GameScene.Click(page + "/photo_gui/root/19001", page + "/photo_gui/root/19001");
             GameScene.Run(0.1f);
@@ -88,7 +94,7 @@ public class PhotoPoseTests
             Assert.True(GameScene.Active(page + "/gui"));
 
             GameScene.Click(page, page + "/gui/bt_main");
-            Assert.Equal("Start_ViewMode,ViewAction_close", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director Start_ViewMode,ViewAction_close"));
             Assert.False(GameScene.Active(page + "/gui"));
         }
     }
@@ -147,11 +153,11 @@ public class PhotoPoseTests
             Assert.Equal("Notice", GameScene.Text(dialog + "/title"));
             Assert.Equal("Save the current pose first?", GameScene.Text(dialog + "/message"));
 
-            // "No": every joint back to its rest pose (base + add from its ranges).
+            // "No": every joint back to its rest pose, 0 on each axis with a range of +-30.
             GameScene.Click("UI/SelectDialog", dialog + "/right");
             Assert.False(GameScene.Active(dialog));
-            GameScene.Near(new Vector3(60, 60, 60), GameScene.Find("UI/PoseManager/spine").transform.localEulerAngles);
-            GameScene.Near(new Vector3(60, 60, 10), GameScene.Find("UI/PoseManager/head").transform.localEulerAngles);
+            GameScene.Near(Vector3.zero, GameScene.Find("UI/PoseManager/spine").transform.localEulerAngles);
+            GameScene.Near(new Vector3(0, 0, 10), GameScene.Find("UI/PoseManager/head").transform.localEulerAngles);
 
             // "Yes": the save dialog for a pose, over the pose page.
             GameScene.Send(Pose, "folderEvent", Pose + "/folder/new");

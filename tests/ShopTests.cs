@@ -91,17 +91,25 @@ public class ShopTests
     }
 
     [Fact]
-    public void AStructurePlaysItsSceneThenTheShopShowsStructures()
+    public void AStructureFromItsTabPlaysItsSceneThenTheShopShowsStructures()
     {
         using (GameScene game = new GameScene())
         {
             StartWith(game, 500);
             GameScene.Click("UI/TrainMainPage", Main + "/bt_shop");
-            GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/1");
-            Buy(30001); // the treadmill, 100 diamonds
+            GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/2");
+            // Back from the recharge view to the tabs, a tab's grid shows again.
+            GameScene.Click("UI/Shop/ShopGui", "UI/Shop/ShopGui/showRecharge");
+            GameScene.Click("UI/Shop/ShopGui", "UI/Shop/ShopGui/close");
+            GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/24");
+            Assert.True(GameScene.Active("UI/Shop/ShopGui/root"));
+            GameScene.Find(Grid + "24001");
+            GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/30");
+            ClickCell("30001"); // the treadmill, 100 diamonds
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
             Assert.Equal(400, PlayerPrefs.GetInt("dia"));
             Assert.Equal(1, PlayerPrefs.GetInt("item_30001"));
-            Assert.Equal("game,learn_treadmill", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director game,learn_treadmill"));
             Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.False(GameScene.Active(Main));
 
@@ -142,7 +150,7 @@ public class ShopTests
             GameScene.Run(1.5f);
             Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.Equal(2001, PlayerPrefs.GetInt("AutonomyItemPart2"));
-            Assert.Equal("game,change_dress01", director._instance.m_last_director);
+            Assert.True(GameScene.Logged("play_director game,change_dress01"));
             Assert.True(GameScene.Find("World/Units/girl01").GetComponent<unit>().m_parts.ContainsKey("dress01"));
         }
     }
