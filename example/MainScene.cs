@@ -174,6 +174,8 @@ public static class MainScene
         Sprite(booth.transform, "icon");
         Set(select, "m_boothRes", booth.gameObject);
         Button(select.transform, "closeHolding");
+        // Outside the list that HoldingSelect_gui rebuilds on each opening.
+        Button(select.transform, "gift_gui");
         holding.select_gui = select.gameObject;
 
         Memories_gui memories = Add<Memories_gui>(h, "memories_gui", false);

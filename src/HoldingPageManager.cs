@@ -170,7 +170,9 @@ public class HoldingPageManager : MonoBehaviour
         else
        if (obj.name == "gift_gui")
         {
-            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.gift, obj);
+            // The gift button lies outside the rebuilt list: the panel it lies on is hidden, not
+            // the button.
+            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.gift, select_gui);
         }
         else
        if (obj.name == "showroom_gui")

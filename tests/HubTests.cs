@@ -107,7 +107,8 @@ public class HubTests
             game.Start();
 
             // The gift panel's cells: owned structures open, the others locked.
-            HoldingPageManager._instance.OpenHoldingPupup(HoldingPopup.gift);
+            OpenHub();
+            GameScene.Send(Hub, "select", Hub + "/select_gui/gift_gui");
             GameScene.Run(1);
             GameScene.Click(Hub, Hub + "/gift_gui/root/30002/bt");
             Assert.True(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
@@ -119,6 +120,11 @@ public class HubTests
             GameScene.Click(Hub, Hub + "/gift_gui/root/30001/bt");
             Assert.False(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
             Assert.Equal("Treadmill", GameScene.Text(Hub + "/buy_gui/des"));
+
+            // Back on the select panel, the gift button is still there.
+            GameScene.Click(Hub, Hub + "/buy_gui/closeBuyBox");
+            GameScene.Click(Hub, Hub + "/gift_gui/close");
+            Assert.True(GameScene.Active(Hub + "/select_gui/gift_gui"));
         }
     }
 
