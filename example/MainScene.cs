@@ -415,20 +415,7 @@ public static class MainScene
         Label(Node(Node(page, "theme").transform, "dia").transform, "Label");
         Button(page, "close");
 
-        shop_gui grid = Add<shop_gui>(s, "ShopGui", false);
-        Transform g = grid.transform;
-        grid.m_boothRoot = Node(g, "boothRoot");
-        grid.m_boothRes = Tab(g);
-        grid.m_pack_res = Cell(g, "pack_res");
-        grid.m_packSlogan_res = Cell(g, "packSlogan_res");
-        grid.m_packApparel_res = Cell(g, "packApparel_res");
-        Grid(g, out grid.m_root, out grid.m_drag_view);
-        grid.m_gold = Label(g, "gold");
-        grid.m_dia = Label(g, "dia");
-        Button(g, "close");
-        Button(g, "closeDress");
-        Button(g, "showRecharge");
-        shop.m_shop = grid;
+        shop.m_shop = ShopPage(s);
 
         buy_dialog_box buy = Add<buy_dialog_box>(s, "BuyDialog", false);
         Transform b = buy.transform;
@@ -443,6 +430,7 @@ public static class MainScene
         shop.m_buyDialog = buy;
 
         shop.m_ysteryGhopPage = Add<MysteryGhopPage>(s, "Mystery", false);
+        shop.m_ysteryGhopPage.m_shop = ShopPage(shop.m_ysteryGhopPage.transform);
         ButtonExhibit exhibit = Add<ButtonExhibit>(s, "BottomExhibit", false);
         exhibit.m_root = Node(exhibit.transform, "root");
         exhibit.m_button = Button(exhibit.transform, "button_res", false);
@@ -451,6 +439,27 @@ public static class MainScene
 
         MakeupPage makeup = Add<MakeupPage>(ui, "MakeupPage");
         makeup.m_gui = Node(makeup.transform, "gui", false);
+    }
+
+    /// <summary>
+    /// A shop page: its tab column, cell templates, grid, balances and buttons.
+    /// </summary>
+    static shop_gui ShopPage(Transform parent)
+    {
+        shop_gui grid = Add<shop_gui>(parent, "ShopGui", false);
+        Transform g = grid.transform;
+        grid.m_boothRoot = Node(g, "boothRoot");
+        grid.m_boothRes = Tab(g);
+        grid.m_pack_res = Cell(g, "pack_res");
+        grid.m_packSlogan_res = Cell(g, "packSlogan_res");
+        grid.m_packApparel_res = Cell(g, "packApparel_res");
+        Grid(g, out grid.m_root, out grid.m_drag_view);
+        grid.m_gold = Label(g, "gold");
+        grid.m_dia = Label(g, "dia");
+        Button(g, "close");
+        Button(g, "closeDress");
+        Button(g, "showRecharge");
+        return grid;
     }
 
     /// <summary>

@@ -73,6 +73,33 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheMysteryPageShowsItsTabsAndBuysFromItsGrid()
+    {
+        using (GameScene game = new GameScene())
+        {
+            StartWith(game, 500);
+            const string Page = "UI/Shop/Mystery/ShopGui";
+            GameScene.Click("UI/TrainMainPage", Main + "/bt_mystrcal");
+            Assert.False(GameScene.Active(Main));
+            Assert.Equal(4, GameScene.Find(Page + "/boothRoot").transform.childCount);
+            Assert.Equal("Lips", GameScene.Text(Page + "/boothRoot/16/Label"));
+
+            GameScene.Click(Page + "/root/16001", Page + "/root/16001");
+            Assert.Equal("Buy Pink lipstick?", GameScene.Text("UI/Shop/BuyDialog/des"));
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
+            Assert.Equal(480, PlayerPrefs.GetInt("dia"));
+            Assert.Equal(1, PlayerPrefs.GetInt("item_16001"));
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
+
+            GameScene.Send(Page, "select", Page + "/boothRoot/17");
+            GameScene.Find(Page + "/root/17001");
+            GameScene.Click(Page, Page + "/close");
+            Assert.False(GameScene.Active("UI/Shop/Mystery"));
+            Assert.True(GameScene.Active(Main));
+        }
+    }
+
+    [Fact]
     public void TooFewDiamondsBuyNothingAndType24GivesFive()
     {
         using (GameScene game = new GameScene())
@@ -173,7 +200,7 @@ public class ShopTests
             Assert.True(GameScene.Active("UI/Shop/Mystery"));
             GameScene.Message("Close_Shop");
             GameScene.Message("UpdateMystrcalGUI");
-            Assert.True(GameScene.Active("UI/Shop/Mystery"));
+            GameScene.Find("UI/Shop/Mystery/ShopGui/root/16001");
 
             s_message buy = new s_message();
             buy.m_type = "buy_item";
