@@ -583,6 +583,8 @@ public static class MainScene
 
         BackpackManager backpack = Add<BackpackManager>(ui, "Backpack");
         backpack.m_gui = Page(backpack.transform);
+        backpack.m_root = Node(backpack.m_gui.transform, "root");
+        backpack.m_pack_res = Cell(backpack.transform, "pack_res");
         CalendarManager calendar = Add<CalendarManager>(ui, "Calendar");
         calendar.m_gui = Page(calendar.transform);
         calendar.m_date = Label(calendar.m_gui.transform, "date");

@@ -221,6 +221,14 @@ public class game_data : MonoBehaviour
         return ids;
     }
 
+    /// <summary>
+    /// Every item, in table order.
+    /// </summary>
+    public List<s_t_item> get_t_itemList()
+    {
+        return m_items;
+    }
+
     public s_t_compose get_t_compose(int id)
     {
         return m_composes.Find(compose => compose.id == id);

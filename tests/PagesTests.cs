@@ -51,7 +51,7 @@ public class PagesTests
     }
 
     [Fact]
-    public void BackpackCalendarAndDressSceneOpenFromTheMainPage()
+    public void CalendarAndDressSceneOpenFromTheMainPage()
     {
         using (GameScene game = new GameScene())
         {
@@ -60,12 +60,6 @@ public class PagesTests
             game.Start();
             Assert.Equal("3", GameScene.Text(Main + "/gui/day"));
             Assert.Equal("August", GameScene.Text(Main + "/gui/month"));
-
-            GameScene.Click(Main, Main + "/gui/bt_lockers");
-            Assert.True(GameScene.Active("UI/Backpack/gui"));
-            Assert.False(GameScene.Active(Main + "/gui"));
-            GameScene.Click("UI/Backpack", "UI/Backpack/gui/close");
-            Assert.True(GameScene.Active(Main + "/gui"));
 
             GameScene.Click(Main, Main + "/gui/bt_calendar");
             Assert.Equal("2020/08/03", GameScene.Text("UI/Calendar/gui/date"));
@@ -77,6 +71,39 @@ public class PagesTests
             GameScene.Run(0.2f);
             Assert.True(GameScene.Active("UI/Loading/gui"));
             Assert.True(GameScene.Logged("LoadSceneAsync 2"));
+        }
+    }
+
+    [Fact]
+    public void BackpackListsOwnedItemsWhoseDialogBuysOneMore()
+    {
+        using (GameScene game = new GameScene())
+        {
+            PlayerPrefs.SetInt("item_9001", 2);
+            PlayerPrefs.SetInt("item_8001", 1);
+            PlayerPrefs.SetInt("dia", 100);
+            game.SaveInGame(36000);
+            game.Start();
+            const string Pack = "UI/Backpack/gui";
+
+            GameScene.Click(Main, Main + "/gui/bt_lockers");
+            Assert.False(GameScene.Active(Main + "/gui"));
+            // The vase, and the meal and water each start gives; the recharge item aside.
+            Assert.Equal(3, GameScene.Find(Pack + "/root").transform.childCount);
+            Assert.Equal("Flower vase", GameScene.Text(Pack + "/root/9001/name"));
+
+            GameScene.Click("UI/Backpack", Pack + "/root/9001/bt");
+            Assert.Equal("Buy Flower vase?", GameScene.Text("UI/Shop/BuyDialog/des"));
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
+            Assert.Equal(3, PlayerPrefs.GetInt("item_9001"));
+            Assert.Equal(80, PlayerPrefs.GetInt("dia"));
+            GameScene.Click("UI/Backpack", Pack + "/root/9001/bt");
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/no");
+            Assert.False(GameScene.Active("UI/Shop/BuyDialog"));
+            Assert.True(GameScene.Active(Pack));
+
+            GameScene.Click("UI/Backpack", Pack + "/close");
+            Assert.True(GameScene.Active(Main + "/gui"));
         }
     }
 
