@@ -109,6 +109,14 @@ public class GameScene : IDisposable
         return Debug.History.Contains(line);
     }
 
+    /// <summary>
+    /// The director script started last ("group,name"), as the director logs it; null before any.
+    /// </summary>
+    public static string Played
+    {
+        get { return Debug.History.FindLast(line => line.StartsWith("play_director "))?.Substring(14); }
+    }
+
     public void Dispose()
     {
         Assert.Empty(PlayerLoop.Exceptions);

@@ -43,7 +43,7 @@ public class GiftPromptTests
             GameScene.Click("UI/GiftManagerPage", "UI/GiftManagerPage/gui/ok");
             Assert.False(GameScene.Active("UI/GiftManagerPage/gui"));
             Assert.Equal(1, PlayerPrefs.GetInt("IsThereTodayGift"));
-            Assert.True(GameScene.Logged("play_director Start_Hostel,GiveGift"));
+            Assert.Equal("Start_Hostel,GiveGift", GameScene.Played);
             Assert.False(GameScene.Active(Main + "/bt_grft"));
 
             // The gift scene ends: the main page comes back, without the button today.
@@ -124,7 +124,7 @@ public class GiftPromptTests
         using (GameScene game = new GameScene())
         {
             game.Start();
-            Assert.True(GameScene.Logged("play_director NewBieGuide,New_BieGuide"));
+            Assert.Equal("NewBieGuide,New_BieGuide", GameScene.Played);
             GameScene.Message("New_BieGuide_Over");
             Assert.Equal(1, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             GameScene.Message("Show_MainGUI");
@@ -145,7 +145,7 @@ public class GiftPromptTests
             Assert.True(GameScene.Active("UI/PromptPage/speakGui/StartGame"));
 
             GameScene.Click("UI/PromptPage", "UI/PromptPage/speakGui/StartGame");
-            Assert.True(GameScene.Logged("play_director game,kaichang2"));
+            Assert.Equal("game,kaichang2", GameScene.Played);
             Assert.Equal(4, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             Assert.Equal(25500, PlayerPrefs.GetInt("game_time"));
             Assert.False(GameScene.Active("UI/PromptPage/speakGui"));

@@ -85,7 +85,7 @@ public class HubTests
             Assert.Equal("Unlocks at 1000 affection.", GameScene.Text(items + "3/Explanation"));
 
             GameScene.Send(Hub + "/memories_gui", "select", items + "2/memory,memory02");
-            Assert.True(GameScene.Logged("play_director memory,memory02"));
+            Assert.Equal("memory,memory02", GameScene.Played);
             Assert.False(GameScene.Active(Hub + "/memories_gui"));
             Assert.False(GameScene.Active(Hub + "/select_gui"));
 
@@ -145,7 +145,7 @@ public class HubTests
             OpenHub();
             PlayerPrefs.SetString("world_time", (timer.now() - 20000).ToString());
             GameScene.Run(25);
-            Assert.True(GameScene.Logged("play_director game,treadmill_run"));
+            Assert.Equal("game,treadmill_run", GameScene.Played);
             Assert.Equal(100, game_player._instance.get_dia());
             Assert.False(PlayerPrefs.HasKey("collectionphoto02"));
 

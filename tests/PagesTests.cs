@@ -120,7 +120,7 @@ public class PagesTests
 
             AppearPage._instance.playDance("dance,folk_dance");
             GameScene.Run(0.1f);
-            Assert.True(GameScene.Logged("play_director dance,folk_dance"));
+            Assert.Equal("dance,folk_dance", GameScene.Played);
             Assert.False(GameScene.Active(Appear + "/gui"));
             Assert.True(GameScene.Active(Appear + "/dance"));
 
@@ -228,7 +228,7 @@ public class PagesTests
             PlayerPrefs.SetInt("produce", 50001);
             game.SaveInGame(36000);
             game.Start();
-            Assert.True(GameScene.Logged("play_director game,songli"));
+            Assert.Equal("game,songli", GameScene.Played);
             Assert.False(ManagerCtrl.IsGameNormalRuntime);
             Assert.Equal(1, game_player._instance.get_item_num("50001"));
 

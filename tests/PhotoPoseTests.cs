@@ -94,7 +94,7 @@ public class PhotoPoseTests
             Assert.True(GameScene.Active(page + "/gui"));
 
             GameScene.Click(page, page + "/gui/bt_main");
-            Assert.True(GameScene.Logged("play_director Start_ViewMode,ViewAction_close"));
+            Assert.Equal("Start_ViewMode,ViewAction_close", GameScene.Played);
             Assert.False(GameScene.Active(page + "/gui"));
         }
     }

@@ -136,7 +136,7 @@ public class ShopTests
             GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
             Assert.Equal(400, PlayerPrefs.GetInt("dia"));
             Assert.Equal(1, PlayerPrefs.GetInt("item_30001"));
-            Assert.True(GameScene.Logged("play_director game,learn_treadmill"));
+            Assert.Equal("game,learn_treadmill", GameScene.Played);
             Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.False(GameScene.Active(Main));
 
@@ -177,7 +177,7 @@ public class ShopTests
             GameScene.Run(1.5f);
             Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.Equal(2001, PlayerPrefs.GetInt("AutonomyItemPart2"));
-            Assert.True(GameScene.Logged("play_director game,change_dress01"));
+            Assert.Equal("game,change_dress01", GameScene.Played);
             Assert.True(GameScene.Find("World/Units/girl01").GetComponent<unit>().m_parts.ContainsKey("dress01"));
         }
     }

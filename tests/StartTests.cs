@@ -9,7 +9,7 @@ public class StartTests
         using (GameScene game = new GameScene())
         {
             game.Start();
-            Assert.True(GameScene.Logged("play_director NewBieGuide,New_BieGuide"));
+            Assert.Equal("NewBieGuide,New_BieGuide", GameScene.Played);
             Assert.Equal(21600, PlayerPrefs.GetInt("game_time"));
         }
     }
