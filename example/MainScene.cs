@@ -174,6 +174,8 @@ public static class MainScene
         Sprite(booth.transform, "icon");
         Set(select, "m_boothRes", booth.gameObject);
         Button(select.transform, "closeHolding");
+        // Outside the list that HoldingSelect_gui rebuilds on each opening.
+        Button(select.transform, "gift_gui");
         holding.select_gui = select.gameObject;
 
         Memories_gui memories = Add<Memories_gui>(h, "memories_gui", false);
@@ -413,20 +415,7 @@ public static class MainScene
         Label(Node(Node(page, "theme").transform, "dia").transform, "Label");
         Button(page, "close");
 
-        shop_gui grid = Add<shop_gui>(s, "ShopGui", false);
-        Transform g = grid.transform;
-        grid.m_boothRoot = Node(g, "boothRoot");
-        grid.m_boothRes = Tab(g);
-        grid.m_pack_res = Cell(g, "pack_res");
-        grid.m_packSlogan_res = Cell(g, "packSlogan_res");
-        grid.m_packApparel_res = Cell(g, "packApparel_res");
-        Grid(g, out grid.m_root, out grid.m_drag_view);
-        grid.m_gold = Label(g, "gold");
-        grid.m_dia = Label(g, "dia");
-        Button(g, "close");
-        Button(g, "closeDress");
-        Button(g, "showRecharge");
-        shop.m_shop = grid;
+        shop.m_shop = ShopPage(s);
 
         buy_dialog_box buy = Add<buy_dialog_box>(s, "BuyDialog", false);
         Transform b = buy.transform;
@@ -441,6 +430,7 @@ public static class MainScene
         shop.m_buyDialog = buy;
 
         shop.m_ysteryGhopPage = Add<MysteryGhopPage>(s, "Mystery", false);
+        shop.m_ysteryGhopPage.m_shop = ShopPage(shop.m_ysteryGhopPage.transform);
         ButtonExhibit exhibit = Add<ButtonExhibit>(s, "BottomExhibit", false);
         exhibit.m_root = Node(exhibit.transform, "root");
         exhibit.m_button = Button(exhibit.transform, "button_res", false);
@@ -449,6 +439,27 @@ public static class MainScene
 
         MakeupPage makeup = Add<MakeupPage>(ui, "MakeupPage");
         makeup.m_gui = Node(makeup.transform, "gui", false);
+    }
+
+    /// <summary>
+    /// A shop page: its tab column, cell templates, grid, balances and buttons.
+    /// </summary>
+    static shop_gui ShopPage(Transform parent)
+    {
+        shop_gui grid = Add<shop_gui>(parent, "ShopGui", false);
+        Transform g = grid.transform;
+        grid.m_boothRoot = Node(g, "boothRoot");
+        grid.m_boothRes = Tab(g);
+        grid.m_pack_res = Cell(g, "pack_res");
+        grid.m_packSlogan_res = Cell(g, "packSlogan_res");
+        grid.m_packApparel_res = Cell(g, "packApparel_res");
+        Grid(g, out grid.m_root, out grid.m_drag_view);
+        grid.m_gold = Label(g, "gold");
+        grid.m_dia = Label(g, "dia");
+        Button(g, "close");
+        Button(g, "closeDress");
+        Button(g, "showRecharge");
+        return grid;
     }
 
     /// <summary>
@@ -525,7 +536,7 @@ public static class MainScene
         joint.m_add = new Vector3(10, 10, 10);
         foreach (char axis in axes)
         {
-            joint.m_range.Add(new Vector3(-30, 30, 0));
+            joint.m_range.Add(new Vector3(30, -30, 0));
         }
         return joint;
     }
@@ -572,6 +583,8 @@ public static class MainScene
 
         BackpackManager backpack = Add<BackpackManager>(ui, "Backpack");
         backpack.m_gui = Page(backpack.transform);
+        backpack.m_root = Node(backpack.m_gui.transform, "root");
+        backpack.m_pack_res = Cell(backpack.transform, "pack_res");
         CalendarManager calendar = Add<CalendarManager>(ui, "Calendar");
         calendar.m_gui = Page(calendar.transform);
         calendar.m_date = Label(calendar.m_gui.transform, "date");

@@ -85,7 +85,7 @@ public class HubTests
             Assert.Equal("Unlocks at 1000 affection.", GameScene.Text(items + "3/Explanation"));
 
             GameScene.Send(Hub + "/memories_gui", "select", items + "2/memory,memory02");
-            Assert.Equal("memory,memory02", director._instance.m_last_director);
+            Assert.Equal("memory,memory02", GameScene.Played);
             Assert.False(GameScene.Active(Hub + "/memories_gui"));
             Assert.False(GameScene.Active(Hub + "/select_gui"));
 
@@ -107,7 +107,8 @@ public class HubTests
             game.Start();
 
             // The gift panel's cells: owned structures open, the others locked.
-            HoldingPageManager._instance.OpenHoldingPupup(HoldingPopup.gift);
+            OpenHub();
+            GameScene.Send(Hub, "select", Hub + "/select_gui/gift_gui");
             GameScene.Run(1);
             GameScene.Click(Hub, Hub + "/gift_gui/root/30002/bt");
             Assert.True(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
@@ -119,6 +120,11 @@ public class HubTests
             GameScene.Click(Hub, Hub + "/gift_gui/root/30001/bt");
             Assert.False(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
             Assert.Equal("Treadmill", GameScene.Text(Hub + "/buy_gui/des"));
+
+            // Back on the select panel, the gift button is still there.
+            GameScene.Click(Hub, Hub + "/buy_gui/closeBuyBox");
+            GameScene.Click(Hub, Hub + "/gift_gui/close");
+            Assert.True(GameScene.Active(Hub + "/select_gui/gift_gui"));
         }
     }
 
@@ -139,7 +145,7 @@ public class HubTests
             OpenHub();
             PlayerPrefs.SetString("world_time", (timer.now() - 20000).ToString());
             GameScene.Run(25);
-            Assert.Equal("game,treadmill_run", director._instance.m_last_director);
+            Assert.Equal("game,treadmill_run", GameScene.Played);
             Assert.Equal(100, game_player._instance.get_dia());
             Assert.False(PlayerPrefs.HasKey("collectionphoto02"));
 

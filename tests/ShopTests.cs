@@ -73,6 +73,33 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheMysteryPageShowsItsTabsAndBuysFromItsGrid()
+    {
+        using (GameScene game = new GameScene())
+        {
+            StartWith(game, 500);
+            const string Page = "UI/Shop/Mystery/ShopGui";
+            GameScene.Click("UI/TrainMainPage", Main + "/bt_mystrcal");
+            Assert.False(GameScene.Active(Main));
+            Assert.Equal(4, GameScene.Find(Page + "/boothRoot").transform.childCount);
+            Assert.Equal("Lips", GameScene.Text(Page + "/boothRoot/16/Label"));
+
+            GameScene.Click(Page + "/root/16001", Page + "/root/16001");
+            Assert.Equal("Buy Pink lipstick?", GameScene.Text("UI/Shop/BuyDialog/des"));
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
+            Assert.Equal(480, PlayerPrefs.GetInt("dia"));
+            Assert.Equal(1, PlayerPrefs.GetInt("item_16001"));
+            Assert.False(GameScene.Active("UI/Shop/ShopGui"));
+
+            GameScene.Send(Page, "select", Page + "/boothRoot/17");
+            GameScene.Find(Page + "/root/17001");
+            GameScene.Click(Page, Page + "/close");
+            Assert.False(GameScene.Active("UI/Shop/Mystery"));
+            Assert.True(GameScene.Active(Main));
+        }
+    }
+
+    [Fact]
     public void TooFewDiamondsBuyNothingAndType24GivesFive()
     {
         using (GameScene game = new GameScene())
@@ -91,17 +118,25 @@ public class ShopTests
     }
 
     [Fact]
-    public void AStructurePlaysItsSceneThenTheShopShowsStructures()
+    public void AStructureFromItsTabPlaysItsSceneThenTheShopShowsStructures()
     {
         using (GameScene game = new GameScene())
         {
             StartWith(game, 500);
             GameScene.Click("UI/TrainMainPage", Main + "/bt_shop");
-            GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/1");
-            Buy(30001); // the treadmill, 100 diamonds
+            GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/2");
+            // Back from the recharge view to the tabs, a tab's grid shows again.
+            GameScene.Click("UI/Shop/ShopGui", "UI/Shop/ShopGui/showRecharge");
+            GameScene.Click("UI/Shop/ShopGui", "UI/Shop/ShopGui/close");
+            GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/24");
+            Assert.True(GameScene.Active("UI/Shop/ShopGui/root"));
+            GameScene.Find(Grid + "24001");
+            GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/30");
+            ClickCell("30001"); // the treadmill, 100 diamonds
+            GameScene.Click("UI/Shop/BuyDialog", "UI/Shop/BuyDialog/ok");
             Assert.Equal(400, PlayerPrefs.GetInt("dia"));
             Assert.Equal(1, PlayerPrefs.GetInt("item_30001"));
-            Assert.Equal("game,learn_treadmill", director._instance.m_last_director);
+            Assert.Equal("game,learn_treadmill", GameScene.Played);
             Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.False(GameScene.Active(Main));
 
@@ -142,7 +177,7 @@ public class ShopTests
             GameScene.Run(1.5f);
             Assert.False(GameScene.Active("UI/Shop/ShopGui"));
             Assert.Equal(2001, PlayerPrefs.GetInt("AutonomyItemPart2"));
-            Assert.Equal("game,change_dress01", director._instance.m_last_director);
+            Assert.Equal("game,change_dress01", GameScene.Played);
             Assert.True(GameScene.Find("World/Units/girl01").GetComponent<unit>().m_parts.ContainsKey("dress01"));
         }
     }
@@ -165,7 +200,7 @@ public class ShopTests
             Assert.True(GameScene.Active("UI/Shop/Mystery"));
             GameScene.Message("Close_Shop");
             GameScene.Message("UpdateMystrcalGUI");
-            Assert.True(GameScene.Active("UI/Shop/Mystery"));
+            GameScene.Find("UI/Shop/Mystery/ShopGui/root/16001");
 
             s_message buy = new s_message();
             buy.m_type = "buy_item";
