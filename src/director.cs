@@ -14,8 +14,6 @@ public class director : MonoBehaviour, IMessage
     public Transform m_tempRoot;
     // Its children are the characters ("girl01"), each with unit, face and Animator.
     public Transform m_unitRoot;
-    // The last script started, "group,name".
-    public string m_last_director;
 
     void Awake()
     {
@@ -37,7 +35,6 @@ public class director : MonoBehaviour, IMessage
 
     public void play_director(string name)
     {
-        m_last_director = name;
         Debug.Log("play_director " + name);
     }
 

@@ -31,8 +31,6 @@ public class ClockTests
         game.Start();
     }
 
-    static string Played => director._instance.m_last_director;
-
     [Fact]
     public void StartCatchesUpThenPlaysTheTaskAndTheClockRuns()
     {
@@ -42,7 +40,7 @@ public class ClockTests
             Start(game, 46800, 1000);
             GameScene.Run(1);
             Assert.Equal("13:50", GameScene.Text(Clock));
-            Assert.Contains(Played, Sleep);
+            Assert.Contains(GameScene.Played, Sleep);
             Assert.Equal(9, PlayerPrefs.GetInt("now_task_id"));
             Assert.True(director._instance.get_unit("girl01").GetComponent<unit>().m_parts.ContainsKey("body12"));
             // countdown to the task's end at 14:30
@@ -57,7 +55,7 @@ public class ClockTests
             Away(300);
             GameScene.Run(20);
             Assert.Equal("14:35", GameScene.Text(Clock));
-            Assert.Equal("game,eat_meal", Played);
+            Assert.Equal("game,eat_meal", GameScene.Played);
             Assert.Equal(10, PlayerPrefs.GetInt("now_task_id"));
             Assert.Equal(50, PlayerPrefs.GetInt("item_2000001"));
         }
@@ -69,7 +67,7 @@ public class ClockTests
         using (GameScene game = new GameScene())
         {
             Start(game, 28800, 0, "NewTrainGameInitValue=1");
-            Assert.Equal("game,kaichang", Played);
+            Assert.Equal("game,kaichang", GameScene.Played);
             Assert.Equal(2, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             Assert.False(GameScene.Find("UI/TrainMainPage/gui").activeSelf);
         }
@@ -77,7 +75,7 @@ public class ClockTests
         {
             // 06:30: the game starts (exercise needs items: leisure)
             Start(game, 23400, 0, "NewTrainGameInitValue=1");
-            Assert.Contains(Played, Leisure);
+            Assert.Contains(GameScene.Played, Leisure);
             Assert.Equal(1, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             Assert.True(GameScene.Find("UI/TrainMainPage/gui").activeSelf);
         }
@@ -94,12 +92,12 @@ public class ClockTests
                 Assert.Equal(clock, GameScene.Text(Clock));
                 if (away < 400)
                 {
-                    Assert.Equal("game,watch_tv", Played);
+                    Assert.Equal("game,watch_tv", GameScene.Played);
                 }
                 else
                 {
                     // chores picked anew
-                    Assert.Contains(Played, new[] { "game,clean_room", "game,water_flowers" });
+                    Assert.Contains(GameScene.Played, new[] { "game,clean_room", "game,water_flowers" });
                     Assert.Equal(9, PlayerPrefs.GetInt("now_schedule_type"));
                 }
             }
@@ -115,7 +113,7 @@ public class ClockTests
             // 410 real s, replayed in 300 s steps, to 13:50:30, the nap
             Start(game, 46800, 1010, "now_task_id=8");
             Assert.Equal("13:50", GameScene.Text(Clock));
-            Assert.Contains(Played, Sleep);
+            Assert.Contains(GameScene.Played, Sleep);
             Assert.Equal(9, PlayerPrefs.GetInt("now_task_id"));
         }
         using (GameScene game = new GameScene())
@@ -135,7 +133,7 @@ public class ClockTests
             Start(game, 57700, 3000, "TrainValue_GoodFeeling=350");
             Assert.Equal("16:00", GameScene.Text(Clock));
             // affection 350 meets two need thresholds: script 03
-            Assert.Equal("game,need_exercise03", Played);
+            Assert.Equal("game,need_exercise03", GameScene.Played);
             Assert.True(GameScene.Find("UI/TrainMainPage/gui/bt_help").activeSelf);
             Assert.Equal(4, PlayerPrefs.GetInt("now_schedule_type"));
         }
@@ -152,7 +150,7 @@ public class ClockTests
             Assert.Equal(4, PlayerPrefs.GetInt("DaysOfGameOperation"));
             Assert.False(PlayerPrefs.HasKey("IsThereTodayGift"));
             Assert.False(PlayerPrefs.HasKey("SuperRewardNum"));
-            Assert.Contains(Played, Sleep);
+            Assert.Contains(GameScene.Played, Sleep);
         }
     }
 
@@ -163,15 +161,15 @@ public class ClockTests
         {
             // 06:06: exercise needs items, the task falls back to leisure
             Start(game, 22000, 0);
-            string first = Played;
+            string first = GameScene.Played;
             Assert.Contains(first, Leisure);
             GameScene.Run(390);
-            Assert.Equal(first, Played);
+            Assert.Equal(first, GameScene.Played);
             GameScene.Run(30);
             Assert.True(GameScene.Logged("刷新随机动作"));
             // a new leisure, never the one just played
-            Assert.Contains(Played, Leisure);
-            Assert.NotEqual(first, Played);
+            Assert.Contains(GameScene.Played, Leisure);
+            Assert.NotEqual(first, GameScene.Played);
         }
     }
 
@@ -191,7 +189,7 @@ public class ClockTests
             GameScene.Click("UI/JumpToNextNode", "UI/JumpToNextNode/dialog/ok");
             Assert.False(GameScene.Find("UI/JumpToNextNode/dialog").activeSelf);
             Assert.Equal("14:30", GameScene.Text(Clock));
-            Assert.Equal("game,eat_meal", Played);
+            Assert.Equal("game,eat_meal", GameScene.Played);
             Assert.Equal(10, PlayerPrefs.GetInt("now_task_id"));
             // the 60 + 40 diamonds left are banked and laid again with 10 for the jump: 60, 41
             GameScene.Run(1);
@@ -210,7 +208,7 @@ public class ClockTests
             ManagerCtrl._instance.JumpToNextNode();
             Assert.Equal("00:00", GameScene.Text(Clock));
             Assert.Equal(0, PlayerPrefs.GetInt("now_task_id"));
-            Assert.Contains(Played, Sleep);
+            Assert.Contains(GameScene.Played, Sleep);
         }
         using (GameScene game = new GameScene())
         {
@@ -220,7 +218,7 @@ public class ClockTests
             ManagerCtrl._instance.JumpToNextNode();
             GameScene.Run(0.1f);
             Assert.Equal("14:30", GameScene.Text(Clock));
-            Assert.Equal("game,need_meal01", Played);
+            Assert.Equal("game,need_meal01", GameScene.Played);
             // until an activity plays again, bt_jump only says so
             GameScene.Click("UI/TrainMainPage", "UI/TrainMainPage/gui/bt_jump");
             Assert.False(GameScene.Find("UI/JumpToNextNode/dialog").activeSelf);

@@ -60,7 +60,7 @@ public class LevelTests
             GameScene.Click("UI/LevelUp", "UI/LevelUp/gui/ok");
             Assert.False(Prompted);
             Assert.False(GameScene.Find("UI/TrainMainPage/gui").activeSelf);
-            Assert.Equal("game,level02", director._instance.m_last_director);
+            Assert.Equal("game,level02", GameScene.Played);
 
             // analytics: the level is reported on pause
             PlayerLoop.SendApplicationPause(true);

@@ -130,7 +130,7 @@ public class WishFoodTests
             ClockTests.Start(game, 63000, 0, "now_task_id=13", "now_action_name=game,water_flowers", "item_22002=1");
             ManagerCtrl._instance.JumpToNextNode();
             GameScene.Run(1);
-            Assert.Equal("game,eat_sandwich", director._instance.m_last_director);
+            Assert.Equal("game,eat_sandwich", GameScene.Played);
             Assert.Equal(0, PlayerPrefs.GetInt("item_22002"));
             Assert.Equal(1, PlayerPrefs.GetInt("SuperRewardNum"));
         }
