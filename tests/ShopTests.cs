@@ -267,7 +267,7 @@ public class ShopTests
             // A buy dialog opened afterwards buys again.
             Buy(9001);
             Assert.Equal(480, PlayerPrefs.GetInt("dia"));
-            Assert.Equal(1, recorder.Types.FindAll(type => type == "FacebookAds").Count);
+            Assert.Single(recorder.Types.FindAll(type => type == "FacebookAds"));
         }
     }
 }
