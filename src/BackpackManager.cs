@@ -4,7 +4,7 @@ using UnityEngine;
 /// The backpack page: opened from the main page's bt_lockers, it hides its caller until closed. It
 /// lists the owned items, recharge items aside; a cell's button opens the backpack dialog.
 /// </summary>
-public class BackpackManager : MonoBehaviour {
+public class BackpackManager : CalledPage {
 
 	public static BackpackManager _instance;
 	public GameObject m_gui;
@@ -13,7 +13,6 @@ public class BackpackManager : MonoBehaviour {
 	public GameObject m_pack_res;
 	public int m_HmaxCount = 7;
 	public float m_offsetX = 143f;
-	GameObject m_callTarget;
 
 	void Awake()
 	{
@@ -24,11 +23,7 @@ public class BackpackManager : MonoBehaviour {
 
 	public GameObject openShopGUI(GameObject CallTarget)
 	{
-		if (CallTarget != null) {
-			m_callTarget = CallTarget;
-			m_callTarget.SetActive (false);
-		}
-		m_gui.SetActive (true);
+		open_page (CallTarget, m_gui);
 		show_items ();
 		return m_gui;
 	}
@@ -55,14 +50,7 @@ public class BackpackManager : MonoBehaviour {
 	void click(GameObject obj)
 	{
 		if (obj.name == "close") {
-			// With no caller recorded, closing shows the main training page.
-			if (m_callTarget) {
-				m_callTarget.SetActive (true);
-			} else {
-				m_callTarget = TrainMainPage._instance.m_gui;
-				m_callTarget.SetActive (true);
-			}
-			m_gui.SetActive (false);
+			close_page (m_gui);
 		} else {
 			// A cell's button: the cell is named with its item's id.
 			s_t_item item = game_data._instance.get_t_item (int.Parse (obj.transform.parent.name));

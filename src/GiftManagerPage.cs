@@ -5,11 +5,10 @@ using UnityEngine;
 /// gift button is hidden and the gift scene starts; the main page comes back when the scene ends
 /// (ManagerCtrl.EndGiftsBehavior).
 /// </summary>
-public class GiftManagerPage : MonoBehaviour {
+public class GiftManagerPage : CalledPage {
 
 	public static GiftManagerPage _instance;
 	public GameObject m_gui;
-	GameObject m_callTarget;
 
 	void Awake()
 	{
@@ -20,11 +19,7 @@ public class GiftManagerPage : MonoBehaviour {
 
 	public GameObject OpenGiftsGUI(GameObject CallTarget)
 	{
-		if (CallTarget != null) {
-			m_callTarget = CallTarget;
-			m_callTarget.SetActive (false);
-		}
-		m_gui.SetActive (true);
+		open_page (CallTarget, m_gui);
 		return m_gui;
 	}
 
@@ -38,14 +33,7 @@ public class GiftManagerPage : MonoBehaviour {
 			m_gui.SetActive (false);
 			ManagerCtrl._instance.StartGiftsBehavior ();
 		} else if (obj.name == "close") {
-			// With no caller recorded, closing shows the main training page.
-			if (m_callTarget) {
-				m_callTarget.SetActive (true);
-			} else {
-				m_callTarget = TrainMainPage._instance.m_gui;
-				m_callTarget.SetActive (true);
-			}
-			m_gui.SetActive (false);
+			close_page (m_gui);
 		}
 	}
 }

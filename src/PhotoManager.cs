@@ -7,12 +7,11 @@ using System.IO;
 /// Photo mode: the camera page, the picture taken with bt_photo (shown in m_photoView) and saving
 /// it as a PNG in the persistent folder, named Girl_yyyy-MM-dd_HH-mm-ss.png as the album reads it.
 /// </summary>
-public class PhotoManager : MonoBehaviour {
+public class PhotoManager : CalledPage {
 
 	public static PhotoManager _instance;
 	public GameObject m_gui;
 	public PhotoView m_photoView;
-	GameObject m_callTarget;
 
 	void Awake()
 	{
@@ -26,11 +25,7 @@ public class PhotoManager : MonoBehaviour {
 	/// </summary>
 	public void openPhotoCam(GameObject callTarget)
 	{
-		if (callTarget != null) {
-			m_callTarget = callTarget;
-			m_callTarget.SetActive (false);
-		}
-		m_gui.SetActive (true);
+		open_page (callTarget, m_gui);
 	}
 
 	/// <summary>

@@ -3,13 +3,12 @@ using UnityEngine;
 /// <summary>
 /// The import and share panels for makeup or pose files; m_type says which kind is shown.
 /// </summary>
-public class ShareManager : MonoBehaviour {
+public class ShareManager : CalledPage {
 
 	public static ShareManager _instance;
 	public GameObject m_importPanel;
 	public GameObject m_sharePanel;
 	public eFileType m_type;
-	GameObject m_callTarget;
 
 	void Awake()
 	{
@@ -31,24 +30,13 @@ public class ShareManager : MonoBehaviour {
 	void open(eFileType type, GameObject CallTarget, GameObject panel)
 	{
 		m_type = type;
-		if (CallTarget != null) {
-			m_callTarget = CallTarget;
-			m_callTarget.SetActive (false);
-		}
-		panel.SetActive (true);
+		open_page (CallTarget, panel);
 	}
 
 	void click(GameObject obj)
 	{
 		if (obj.name == "close") {
-			// With no caller recorded, closing shows the main training page.
-			if (m_callTarget) {
-				m_callTarget.SetActive (true);
-			} else {
-				m_callTarget = TrainMainPage._instance.m_gui;
-				m_callTarget.SetActive (true);
-			}
-			m_importPanel.SetActive (false);
+			close_page (m_importPanel);
 			m_sharePanel.SetActive (false);
 		}
 	}
