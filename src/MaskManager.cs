@@ -136,9 +136,9 @@ public class MaskManager : MonoBehaviour, IMessage
             else if (m_alpha.x < m_alpha.y)
             {
                 m_alpha.x += Time.deltaTime / m_speed;
-                // Overshoot is clamped to the target before the callbacks run, so they fire once,
-                // on the frame the fade-in completes.
-                if (m_alpha.x > m_alpha.y)
+                // Reaching or passing the target clamps to it before the callbacks run, so they
+                // fire once, on the frame the fade-in completes.
+                if (m_alpha.x >= m_alpha.y)
                 {
                     m_alpha.x = m_alpha.y;
                     m_update = false;

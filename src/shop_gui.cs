@@ -263,6 +263,7 @@ public class shop_gui : MonoBehaviour, IMessage
     public void open_shopApparel(List<sBoothTypes> boothType, int startType)
     {
         this.m_IsApparel = true;
+        this.m_type = startType;
         this.initBoothType(boothType, startType, true);
         base.gameObject.SetActive(true);
         this.show_typeApparel(startType);

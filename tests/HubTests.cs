@@ -120,6 +120,7 @@ public class HubTests
             GameScene.Click(Hub, Hub + "/gift_gui/root/30001/bt");
             Assert.False(GameScene.Active(Hub + "/buy_gui/lock/lockl"));
             Assert.Equal("Treadmill", GameScene.Text(Hub + "/buy_gui/des"));
+            Assert.Equal("For running at home.", GameScene.Text(Hub + "/buy_gui/des_2"));
 
             // Back on the select panel, the gift button is still there.
             GameScene.Click(Hub, Hub + "/buy_gui/closeBuyBox");

@@ -167,6 +167,23 @@ public class PagesTests
         }
     }
 
+    [Fact]
+    public void AFadeThatLandsOnItsTargetEnds()
+    {
+        using (GameScene game = new GameScene())
+        {
+            game.SaveInGame(36000);
+            game.Start();
+            // The speed stays 0.25 s after the message: frames of 0.05 s step alpha by 0.2 to 1 exactly.
+            Fade("black_out", "0.25");
+            AppearPage._instance.playDance("dance,folk_dance");
+            GameScene.Run(0.1f);
+            GameScene.Click(Appear, Appear + "/dance/bt_break");
+            GameScene.Run(0.5f);
+            Assert.False(GameScene.Active(Appear + "/dance"));
+        }
+    }
+
     static void Fade(string state, string seconds)
     {
         s_message message = new s_message();

@@ -183,6 +183,20 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheApparelPageRedrawsTheTypeItOpenedOnAfterABuy()
+    {
+        using (GameScene game = new GameScene())
+        {
+            StartWith(game, 500);
+            GameScene.Message("Open_Shop_type", "0");
+            Buy(2001); // the summer dress, on the Clothes tab the page opens on
+            Assert.Equal(1, PlayerPrefs.GetInt("item_2001"));
+            GameScene.Find(Grid + "2001");
+            Assert.Null(PlayerLoop.Find("Scene/" + Grid + "1001"));
+        }
+    }
+
+    [Fact]
     public void TheShopsMessagesOpenCloseAndBuyWithGold()
     {
         using (GameScene game = new GameScene())
