@@ -74,6 +74,11 @@ public class AlbumShow : MonoBehaviour
         if (PosY - viveHeight < pos.y && PosY > pos.y - 300)
         {
             byte[] tempByte = getImageByte(m_photoPath);
+            // A texture dropped on scrolling out is made again on scrolling back in.
+            if (tx == null)
+            {
+                tx = new Texture2D((int)m_photoSize.x, (int)m_photoSize.y);
+            }
             tx.LoadImage(tempByte);
             m_photo.mainTexture = tx;
             tempByte = null;

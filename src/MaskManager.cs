@@ -133,11 +133,12 @@ public class MaskManager : MonoBehaviour, IMessage
                     m_alpha.y = -1;
                 }
             }
-            else if (m_alpha.x < m_alpha.y)
+            else if (m_alpha.x < m_alpha.y || m_alpha.x == 1)
             {
                 m_alpha.x += Time.deltaTime / m_speed;
                 // Reaching or passing the target clamps to it before the callbacks run, so they
-                // fire once, on the frame the fade-in completes.
+                // fire once, on the frame the fade-in completes; a fade-in onto an overlay already
+                // opaque completes on its first frame.
                 if (m_alpha.x >= m_alpha.y)
                 {
                     m_alpha.x = m_alpha.y;

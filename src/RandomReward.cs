@@ -36,6 +36,7 @@ public class RandomReward : MonoBehaviour {
 		isNumOverflow = false;
 
 		CancelInvoke("AddRandomNum");
+		CancelInvoke("UpdateAnimation");
 
 		this.num = num;
 		if (tag == RewardTag.dia) {
@@ -63,9 +64,8 @@ public class RandomReward : MonoBehaviour {
 			
 			Vector3 warterPos = m_warte.transform.localPosition;
 			// The water level rises 90 units from -90 at empty to 0 at full; e.g. 30 of 60 gives
-			// -45. The parameter num is used here, not the clamped field, so the level can pass 0
-			// or drop below -90.
-			warterPos.y = num / (float)m_diaMaxNum * 90 - 90;
+			// -45. The clamped count is used, so the level stays between the two.
+			warterPos.y = this.num / (float)m_diaMaxNum * 90 - 90;
 			m_warte.transform.localPosition = warterPos;
 		} else {
 			for (int i = 0; i < 6; i++)
@@ -88,7 +88,7 @@ public class RandomReward : MonoBehaviour {
 			InvokeRepeating ("AddRandomNum", 2, 2);
 			
 			Vector3 warterPos = m_warte.transform.localPosition;
-			warterPos.y = num / 600f * 90 - 90;
+			warterPos.y = this.num / 600f * 90 - 90;
 			m_warte.transform.localPosition = warterPos;
 		}
 		
@@ -183,8 +183,8 @@ public class RandomReward : MonoBehaviour {
 			// One flying icon per 100 affection or 10 diamonds, at least one.
 			InstantiateReward(num/100,m_good);
 			TrainValueManager._instance.AddValue(num,TrainValueTag.GoodFeeling,1);
+			num = 0;
 			StartCoroutine(ManagerCtrl._instance.DelayFunc(3f, () => {
-				num = 0;
 				TrainMainPage._instance.UpdateLevel();
 			}));
 			StartCoroutine(loseLoadingPopup(false));

@@ -36,7 +36,7 @@ public class photo_page : MonoBehaviour
 		else if (obj.name == "bt_begin")
 		{
 			this.m_gui.SetActive(false);
-			this.openShopGUI(MakeupPage._instance.m_gui);
+			this.openShopGUI(this.m_gui);
 		}
 		else if (obj.name == "bt_cam")
 		{

@@ -181,6 +181,14 @@ public class PagesTests
             GameScene.Click(Appear, Appear + "/dance/bt_break");
             GameScene.Run(0.5f);
             Assert.False(GameScene.Active(Appear + "/dance"));
+
+            // A break while a scene keeps the overlay black ends the dance on the next frame.
+            Fade("black_in", "0.25");
+            GameScene.Run(0.5f);
+            AppearPage._instance.playDance("dance,folk_dance");
+            GameScene.Run(0.1f);
+            GameScene.Click(Appear, Appear + "/dance/bt_break");
+            Assert.False(GameScene.Active(Appear + "/dance"));
         }
     }
 

@@ -84,9 +84,9 @@ public class PhotoPoseTests
             GameScene.Run(0.1f);
             Assert.False(GameScene.Active(page + "/photo_gui"));
             Assert.Equal(0, GameScene.Find(page + "/photo_gui/root").transform.childCount);
-            Assert.True(MakeupPage._instance.m_gui.activeSelf);
+            Assert.True(GameScene.Active(page + "/gui"));
+            Assert.False(MakeupPage._instance.m_gui.activeSelf);
 
-            GameScene.Find(page + "/gui").SetActive(true);
             GameScene.Click(page, page + "/gui/bt_cam");
             Assert.True(GameScene.Active(Photo + "/cam"));
             Assert.False(GameScene.Active(page + "/gui"));

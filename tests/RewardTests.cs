@@ -173,6 +173,13 @@ public class RewardTests
             Assert.Equal(new[] { 60, 60, 40 }, Nums(Dia));
             Assert.Equal(new[] { 600, (600 + 2 * affection - 1200) / 2 }, Nums(Good));
             Assert.Equal(0, PlayerPrefs.GetInt("GameRewardDia"));
+
+            // Affection collected is not banked again when its bubble goes within the three seconds.
+            int banked = PlayerPrefs.GetInt("GameRewardGood");
+            GameScene.Send(Good + "/pickup(Clone)", "select", Good + "/pickup(Clone)/AddGood");
+            Object.Destroy(First(Good).gameObject);
+            GameScene.Run(0.05f);
+            Assert.Equal(banked, PlayerPrefs.GetInt("GameRewardGood"));
         }
     }
 
