@@ -9,11 +9,11 @@ public class PropSynthesisManager : MonoBehaviour {
 
     private bool Probability(float odds) //几率
     {
-        // Odds are a fraction from 0 to 1. Range(0,100) gives 0 to 99, and <= lets 0 pass, so 0.5
-        // succeeds 51 times in 100 and even 0 succeeds once in 100.
+        // Odds are a fraction from 0 to 1. Range(0,100) gives 0 to 99, so 0.5 succeeds 50 times
+        // in 100 and 0 never.
         odds *= 100;
 
-        if (Random.Range(0, 100) <= odds)
+        if (Random.Range(0, 100) < odds)
         {
                 return true;
         }

@@ -13,6 +13,7 @@ public class ShopManager : MonoBehaviour,IMessage
     List<sBoothTypes> m_shopTypes = new List<sBoothTypes>();
     List<sBoothTypes> m_ApparelTypes = new List<sBoothTypes>();//服饰装扮
     List<sBoothTypes> m_SundriesTypes = new List<sBoothTypes>();//道具小铺
+    List<sBoothTypes> m_roomTypes = new List<sBoothTypes>();//room decorations
     List<sBoothTypes> m_rechargeTypes = new List<sBoothTypes>();//充值
     List<sBoothTypes> m_makeupTypes = new List<sBoothTypes>();//化妆品
     List<sBoothTypes> m_danceTypes = new List<sBoothTypes>();//舞蹈
@@ -104,9 +105,15 @@ public class ShopManager : MonoBehaviour,IMessage
         m_makeupTypes.Add(getBoothTarget(game_data._instance.get_t_language("shop_button07"), eBoothType.eyeshadow));
         m_danceTypes.Add(getBoothTarget(game_data._instance.get_t_language("button1_dance"), eBoothType.national));
         cmessage_center._instance.add_handle(this);
-        // Every start sets these two items to 50, overwriting any count already held.
-        game_player._instance.set_item_num(2000001, 50);
-        game_player._instance.set_item_num(2100001, 50);
+        // A save that holds none of these two items gets 50 of each; a count already held is kept.
+        if (!PlayerPrefs.HasKey("item_2000001"))
+        {
+            game_player._instance.set_item_num(2000001, 50);
+        }
+        if (!PlayerPrefs.HasKey("item_2100001"))
+        {
+            game_player._instance.set_item_num(2100001, 50);
+        }
     }
 
     /// <summary>
@@ -194,8 +201,7 @@ public class ShopManager : MonoBehaviour,IMessage
         }
 
         m_openType = eShopType.SHOP;
-        // m_shopTypes is also filled by select case 1 with room categories; whichever runs first
-        // decides its contents, since both build only when empty.
+        // The dress page's categories; the room card (select case 1) keeps its own list.
         if (m_shopTypes.Count == 0)
         {
             m_shopTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_ui02"), eBoothType.decoration));//衣服
@@ -247,14 +253,14 @@ public class ShopManager : MonoBehaviour,IMessage
                 m_shop.open_shopApparel(m_ApparelTypes, eBoothType.decoration);
                 break;
             case 1:
-                if (m_shopTypes.Count == 0)
+                if (m_roomTypes.Count == 0)
                 {
-                    m_shopTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_ui07"), eBoothType.decorations));//装饰
-                    m_shopTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_box_ui03"), eBoothType.wallpaper));//墙纸
-                    m_shopTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_ui21"), eBoothType.Bottom));//底纹
+                    m_roomTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_ui07"), eBoothType.decorations));//装饰
+                    m_roomTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_box_ui03"), eBoothType.wallpaper));//墙纸
+                    m_roomTypes.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_ui21"), eBoothType.Bottom));//底纹
                 }
                 m_selectPage.SetActive(false);
-                m_shop.open_shop(m_shopTypes, eBoothType.decorations);
+                m_shop.open_shop(m_roomTypes, eBoothType.decorations);
                 break;
             case 2:
                 m_selectPage.SetActive(false);
@@ -606,8 +612,10 @@ public class ShopManager : MonoBehaviour,IMessage
         {
 
             m_openType = eShopType.SHOP;
-            if (SelectTypesList.Count == 0)
+            // A list that openShopGUI built lacks the apparel entry: it is built again.
+            if (SelectTypesList.Count == 0 || SelectTypesList[0].index != 0)
             {
+                SelectTypesList.Clear();
                 SelectTypesList.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_Overview01"), game_data._instance.get_t_language("shop_tips1"), "ctg_ui_sdtb01", 0, new int[] { eBoothType.decoration, eBoothType.hair, eBoothType.recharge }));
                 SelectTypesList.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_Overview02"), game_data._instance.get_t_language("shop_tips2"), "ctg_ui_sdtb02", 1, new int[] { eBoothType.decorations, eBoothType.wallpaper, eBoothType.Bottom, eBoothType.recharge }));
                 SelectTypesList.Add(getBoothTarget(game_data._instance.get_t_language("icon_shop_Overview03"), game_data._instance.get_t_language("shop_tips3"), "ctg_ui_sdtb04", 2, new int[] { eBoothType.Sundries, eBoothType.recharge }));
@@ -624,11 +632,11 @@ public class ShopManager : MonoBehaviour,IMessage
         }else if (message.m_type == "Open_Shop_type"&&this.gameObject.activeSelf)
         {
 
-            // A temporary object carries the index as its name for select; it is never destroyed
-            // here.
+            // A temporary object carries the index as its name for select, and is destroyed after.
             GameObject obj = new GameObject();
             obj.name = message.m_string[0].ToString();
             select(obj);
+            Destroy(obj);
         }
         else if (message.m_type == "Close_Shop"&&this.gameObject.activeSelf)
         {

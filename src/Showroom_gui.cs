@@ -119,7 +119,7 @@ public class Showroom_gui : MonoBehaviour {
 
 			// Only tiles in the first five rows fade and slide in, each delayed a further 0.1 s;
 			// later tiles appear at once.
-			int chang_grid = (int)(i / m_HmaxCount);
+			int chang_grid = (int)((i - 1) / m_HmaxCount);
 			if(chang_grid < 5)
 			{
 				packRes.GetComponent<UISprite>().alpha = 0;

@@ -79,13 +79,9 @@ public class buy_dialog_box : MonoBehaviour
         Debug.Log(game_data._instance.get_explain_language("" + item.text));
         this.m_des_2.text = game_data._instance.get_explain_language("" + item.text);
         this.m_icon.mainTexture = Resources.Load("ui/icon/" + item.icon) as Texture;
-        // Colliders are only ever switched off here. A later call with isCollider true does not
-        // turn them back on.
-        if (!isCollider)
-        {
-            this.m_Ok_Button.transform.parent.GetComponent<BoxCollider>().enabled = false;
-            this.m_No_Button.transform.parent.GetComponent<BoxCollider>().enabled = false;
-        }
+        // Each open switches the button colliders on or off as isCollider asks.
+        this.m_Ok_Button.transform.parent.GetComponent<BoxCollider>().enabled = isCollider;
+        this.m_No_Button.transform.parent.GetComponent<BoxCollider>().enabled = isCollider;
         // ResizeFreely lets the label grow to fit long descriptions instead of clipping them.
         this.m_des_2.overflowMethod = UILabel.Overflow.ResizeFreely;
         base.gameObject.SetActive(true);

@@ -255,6 +255,7 @@ public class shop_gui : MonoBehaviour, IMessage
     public void open_shop(List<sBoothTypes> boothType, int startType)
     {
         this.m_IsApparel = false;
+        this.m_type = startType;
         this.initBoothType(boothType, startType, true);
         base.gameObject.SetActive(true);
         this.show_type(startType);
@@ -295,13 +296,14 @@ public class shop_gui : MonoBehaviour, IMessage
         if (this.m_IsApparel)
         {
             this.show_typeApparel(int.Parse(obj.name));
-            // m_type is only updated in apparel mode. Open_show_type and UpdateShowType re-show
-            // this stored type.
+            // m_type is updated in both modes. Open_show_type and UpdateShowType re-show this
+            // stored type.
             this.m_type = int.Parse(obj.name);
         }
         else
         {
             this.show_type(int.Parse(obj.name));
+            this.m_type = int.Parse(obj.name);
         }
     }
 
@@ -630,13 +632,20 @@ public class shop_gui : MonoBehaviour, IMessage
     }
 
     /// <summary>
-    /// Rebuilds with the standard layout even when m_type came from an apparel selection.
+    /// Rebuilds the stored type with the layout of the page that is open.
     /// </summary>
     void IMessage.message(s_message message)
     {
         if (message.m_type == "Open_show_type")
         {
-            this.show_type(this.m_type);
+            if (this.m_IsApparel)
+            {
+                this.show_typeApparel(this.m_type);
+            }
+            else
+            {
+                this.show_type(this.m_type);
+            }
         }
     }
 

@@ -81,9 +81,11 @@ public class PagesTests
         {
             PlayerPrefs.SetInt("item_9001", 2);
             PlayerPrefs.SetInt("item_8001", 1);
+            PlayerPrefs.SetInt("item_2000001", 51);
             PlayerPrefs.SetInt("dia", 100);
             game.SaveInGame(36000);
             game.Start();
+            Assert.Equal(51, PlayerPrefs.GetInt("item_2000001"));
             const string Pack = "UI/Backpack/gui";
 
             GameScene.Click(Main, Main + "/gui/bt_lockers");

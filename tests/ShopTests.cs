@@ -197,6 +197,43 @@ public class ShopTests
     }
 
     [Fact]
+    public void EachShopPageKeepsItsOwnCategoriesTypeAndButtons()
+    {
+        using (GameScene game = new GameScene())
+        {
+            StartWith(game, 500);
+            // The dress page, then the room card: each shows its own categories.
+            ShopManager._instance.openDressGUI();
+            GameScene.Find("UI/Shop/ShopGui/boothRoot/5");
+            ShopManager._instance.closeShopGUI();
+            GameScene.Click("UI/TrainMainPage", Main + "/bt_shop");
+            GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/1");
+            Assert.Equal("Decorations", GameScene.Text("UI/Shop/ShopGui/boothRoot/9/Label"));
+            ShopManager._instance.closeShopGUI();
+            // A select page the shop button built gets the apparel card when a scene asks for it.
+            GameScene.Message("Init_Select_type");
+            Assert.Equal(4, GameScene.Find("UI/Shop/SelectPage/select").transform.childCount);
+
+            // Open_show_type redraws the tab last chosen, in the page's own layout.
+            GameScene.Message("Open_Shop_type", "2");
+            GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/24");
+            GameScene.Message("Open_show_type");
+            GameScene.Find(Grid + "24001");
+            GameScene.Message("Open_Shop_type", "0");
+            GameScene.Send("UI/Shop/ShopGui", "select", "UI/Shop/ShopGui/boothRoot/1");
+            Vector3 cell = GameScene.Find(Grid + "1002").transform.localPosition;
+            GameScene.Message("Open_show_type");
+            GameScene.Near(cell, GameScene.Find(Grid + "1002").transform.localPosition);
+
+            // A dialog opened without its buttons' colliders has them back at the next open.
+            s_t_item vase = game_data._instance.get_t_item(9001);
+            ShopManager._instance.m_buyDialog.openDialog(vase, null, false);
+            ShopManager._instance.OpenBuyDialog(vase);
+            Assert.True(GameScene.Find("UI/Shop/BuyDialog/ok").GetComponent<BoxCollider>().enabled);
+        }
+    }
+
+    [Fact]
     public void TheShopsMessagesOpenCloseAndBuyWithGold()
     {
         using (GameScene game = new GameScene())
