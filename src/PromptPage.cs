@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class PromptPage : MonoBehaviour , IMessage {
 
@@ -11,6 +12,7 @@ public class PromptPage : MonoBehaviour , IMessage {
 	[SerializeField] private Transform m_HideBoxButton;
 	private bool isStart;
 	private bool isUpdateBei;
+	private Coroutine m_reveal;
 	private void Awake()
 	{
 	}
@@ -129,9 +131,9 @@ public class PromptPage : MonoBehaviour , IMessage {
 			if (s.Length >= 3) {
 				Vector3 _pos ;
 				_pos = new Vector3 ();
-				_pos.x = float.Parse (s [0]);
-				_pos.y = float.Parse (s [1]);
-				_pos.z = float.Parse (s [2]);
+				_pos.x = float.Parse (s [0], CultureInfo.InvariantCulture);
+				_pos.y = float.Parse (s [1], CultureInfo.InvariantCulture);
+				_pos.z = float.Parse (s [2], CultureInfo.InvariantCulture);
 				m_SpeakBox.localPosition = _pos;
 			}
 		} else if (message.m_type == "Update_SpeakBox_Image") {
@@ -148,10 +150,12 @@ public class PromptPage : MonoBehaviour , IMessage {
 			if ((TrainMainPage._instance.m_gui.activeInHierarchy || TrainMainPage._instance.m_OpenGui == null) 
 				&& TrainMainPage._instance.isHideOrShow ||speakGui.gameObject.activeInHierarchy)
 			{
-				StopAllCoroutines ();
+				if (m_reveal != null) {
+					StopCoroutine (m_reveal);
+				}
 				// girlBroadcast returns a delay; StartGame is shown 2 s after it ends.
-				// StopAllCoroutines cancels a pending reveal from an earlier call.
-				StartCoroutine (ManagerCtrl._instance.DelayFunc (director._instance.get_unit ("girl01").GetComponent<face> ().girlBroadcast (message.m_string [2].ToString ()) + 2, () => {
+				// A pending reveal from an earlier call is stopped; a pending time start is not.
+				m_reveal = StartCoroutine (ManagerCtrl._instance.DelayFunc (director._instance.get_unit ("girl01").GetComponent<face> ().girlBroadcast (message.m_string [2].ToString ()) + 2, () => {
 			            speakGui.transform.Find ("StartGame").gameObject.SetActive (true);
 				}));
 			

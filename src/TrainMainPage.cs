@@ -358,11 +358,15 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		m_time.GetComponent<LableBlinking>().UpdateTimeRot(Hours, Minutes);
 	}
 
+	Coroutine m_jumpNodeCountdown;
+
 	public void JumpNodeShowTime(int time)
 	{
-		// This ends the previous countdown. It also stops every other coroutine started on this
-		// behaviour, including pending DelayFunc callbacks.
-		StopAllCoroutines();
+		// This ends the previous countdown only; pending DelayFunc callbacks keep running.
+		if (m_jumpNodeCountdown != null)
+		{
+			StopCoroutine(m_jumpNodeCountdown);
+		}
 		// The task end time is in hours. For example, 18.5 gives 66600 seconds. A value of zero or
 		// less counts as the end of day, 86400. The current time is then subtracted, so a past end
 		// time gives no countdown.
@@ -375,7 +379,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 
 		if (ManagerCtrl.IsGameNormalRuntime) 
 		{
-			StartCoroutine(UpdateJumpNodeShowTime(endTime));
+			m_jumpNodeCountdown = StartCoroutine(UpdateJumpNodeShowTime(endTime));
 		}
 	}
 

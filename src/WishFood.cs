@@ -214,7 +214,7 @@ public class WishFood : MonoBehaviour {
 				if (PlayerPrefs.HasKey("WishWaterID")){
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
-					time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					time_actionmWishWater(46800,8,ManagerCtrl._instance.m_schedule.m_schedules);
 					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
@@ -268,7 +268,7 @@ public class WishFood : MonoBehaviour {
 				if (PlayerPrefs.HasKey("WishWaterID")){
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
-					time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					time_actionmWishWater(66600,8,ManagerCtrl._instance.m_schedule.m_schedules);
 					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
@@ -333,7 +333,7 @@ public class WishFood : MonoBehaviour {
             {
                 if (m_schedules[i].m_start_time > m_schedules[i].m_end_time)
                 {
-                    if (m_schedules[i].m_start_time * fSec > fTime)
+                    if (m_schedules[i].m_start_time * fSec > fTime && m_schedules[i].m_end_time * fSec < fTime)
                     {
                         continue;
                     }
@@ -382,7 +382,7 @@ public class WishFood : MonoBehaviour {
             {
                 if (m_schedules[i].m_start_time > m_schedules[i].m_end_time)
                 {
-                    if (m_schedules[i].m_start_time * fSec > fTime)
+                    if (m_schedules[i].m_start_time * fSec > fTime && m_schedules[i].m_end_time * fSec < fTime)
                     {
                         continue;
                     }

@@ -138,10 +138,10 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         float fTime = time;
         for (int i = 0; i < m_tasks.Count; i++)
         {
-			// A start hour above the end hour marks a window that wraps past midnight; only the
-			// start bound is checked.
+			// A start hour above the end hour marks a window that wraps past midnight: it holds
+			// from its start to midnight and from midnight to its end.
 			if(m_tasks[i].m_start_time > m_tasks[i].m_end_time){
-				if (fTime >= m_tasks[i].m_start_time * fSec)
+				if (fTime >= m_tasks[i].m_start_time * fSec || fTime < m_tasks[i].m_end_time * fSec)
 	            {
 	                m_now_task = m_tasks[i];
 	            }
@@ -221,7 +221,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
             if (m_schedules[i].m_start_time != m_schedules[i].m_end_time)
             {
 				if(m_schedules[i].m_start_time > m_schedules[i].m_end_time){
-					if (m_schedules[i].m_start_time * fSec > fTime)
+					if (m_schedules[i].m_start_time * fSec > fTime && m_schedules[i].m_end_time * fSec < fTime)
 					{
 						continue;
 					}
@@ -255,9 +255,9 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         {
             if (m_now_task.m_type.Count > 1)
             {
-                // A type of 0 ends the fallback chain. m_task_index must be reset to 1 by the
-                // caller before each top-level call.
-                if (m_now_task.m_type[m_task_index] == 0)
+                // A type of 0, or the end of the type list, ends the fallback chain. m_task_index
+                // must be reset to 1 by the caller before each top-level call.
+                if (m_task_index >= m_now_task.m_type.Count || m_now_task.m_type[m_task_index] == 0)
                 {
                     return false;
                 }
@@ -292,8 +292,8 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         m_now_schedule = list[UnityEngine.Random.Range(0,list.Count)];
 
         // The same leisure (type 11) activity as the last one saved is rejected and the pick is
-        // redone. This can recurse without end when only one such row fits.
-        if (m_now_schedule.m_type == 11 && PlayerPrefs.GetInt("now_schedule_type") == 11 && m_now_schedule.m_action == PlayerPrefs.GetString("now_action_name"))
+        // redone, unless it is the only row that fits.
+        if (m_now_schedule.m_type == 11 && PlayerPrefs.GetInt("now_schedule_type") == 11 && m_now_schedule.m_action == PlayerPrefs.GetString("now_action_name") && list.Count > 1)
         {
             UpdateLeisureState();
             return time_action(time, type);

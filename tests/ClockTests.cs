@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -273,18 +274,24 @@ public class ClockTests
             Row("t,cost", 93, 0, 0, cost: 22001, costNum: 2, produce: 100);
             Row("t,free", 94, 0, 0, cost: 22001, costNum: 1);
 
-            // window; wrapping past midnight checks only its start
+            // window; wrapping past midnight it holds on both sides of midnight
             Assert.Equal("t,window", Pick(9.5f, 90, 0, 0));
             Assert.Null(Pick(11, 90, 0, 0));
             Assert.Equal("t,night", Pick(23, 91, 0, 0));
             Assert.Null(Pick(12, 91, 0, 0));
-            Assert.Null(Pick(1, 91, 0, 0));
+            Assert.Equal("t,night", Pick(1, 91, 0, 0));
+            // and so does a task's
+            s_t_task night = new s_t_task { m_id = 21, m_start_time = 22, m_end_time = 2 };
+            ((List<s_t_task>)Field("m_tasks")).Add(night);
+            typeof(schedule).GetMethod("get_task", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ManagerCtrl._instance.m_schedule, new object[] { 3600 });
+            Assert.Same(night, ManagerCtrl._instance.m_now_task);
 
             // needs must be owned and are not paid
             Assert.Null(Pick(12, 92, 0, 0));
-            // the fallback through the task's types, ending at 0
+            // the fallback through the task's types, ending at 0 or at the last
             Assert.Equal("t,window", Pick(9.5f, 92, 90, 0));
             Assert.Null(Pick(12, 92, 90, 0));
+            Assert.Null(Pick(12, 92, 90, 95));
             PlayerPrefs.SetInt("item_30001", 1);
             Assert.Equal("t,need", Pick(12, 92, 0, 0));
             Assert.Equal(1, PlayerPrefs.GetInt("item_30001"));
@@ -302,6 +309,12 @@ public class ClockTests
             Assert.Equal("t,free", Pick(12, 94, 0, 0));
             Assert.Equal(0, PlayerPrefs.GetInt("item_22001"));
             Assert.Equal(1, PlayerPrefs.GetInt("behavior_50001"));
+
+            // the last leisure is picked again when it is the only one that fits
+            ManagerCtrl._instance.m_schedule.m_schedules.RemoveAll(row => row.m_type == 11 && row.m_action != "game,watch_tv");
+            PlayerPrefs.SetInt("now_schedule_type", 11);
+            PlayerPrefs.SetString("now_action_name", "game,watch_tv");
+            Assert.Equal("game,watch_tv", Pick(12, 11, 0, 0));
         }
     }
 }

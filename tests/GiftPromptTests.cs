@@ -102,6 +102,7 @@ public class GiftPromptTests
 
             GameScene.Click("UI/TrainMainPage", Main + "/bt_help");
             Assert.False(GameScene.Find(Main + "/bt_help").GetComponent<BoxCollider>().enabled);
+            ManagerCtrl._instance.GameUpdateTime(59400); // a clock tick within the second
             GameScene.Run(1.5f);
             Assert.Equal("Time to exercise.", GameScene.Text(Speak));
             Assert.True(GameScene.Find(Main + "/bt_help").GetComponent<BoxCollider>().enabled);
@@ -160,6 +161,13 @@ public class GiftPromptTests
             MoveWorldTimeBack(100);
             GameScene.Click("UI/PromptPage", "UI/PromptPage/speakGui/StartGame");
             Assert.Equal(25800, PlayerPrefs.GetInt("game_time"));
+
+            // A learn text within the second after Show_MainGUI leaves its clock start standing.
+            MoveWorldTimeBack(100);
+            GameScene.Message("Show_MainGUI");
+            GameScene.Message("show_learn_text", "", "waltman_hint05", "learn01", "", "1");
+            GameScene.Run(1f);
+            Assert.Equal(26100, PlayerPrefs.GetInt("game_time"));
         }
     }
 

@@ -63,6 +63,12 @@ namespace UnityEngine
 
         public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this);
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+            PlayerLoop.coroutines.Remove(routine);
+        }
+
         public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, 0f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
