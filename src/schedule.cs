@@ -123,9 +123,14 @@ s_t_schedule m_now_schedule = new s_t_schedule();
 
     public void StartUpdateTime()
     {
+        // The activity is played again unless time_update has just played a new task's one.
+        int taskId = PlayerPrefs.GetInt("now_task_id");
         time_update();
         InvokeRepeating("time_update", 20f, 20f);
-        now_schedule();
+        if (PlayerPrefs.GetInt("now_task_id") == taskId)
+        {
+            now_schedule();
+        }
     }
 
     /// <summary>
@@ -547,9 +552,13 @@ s_t_schedule m_now_schedule = new s_t_schedule();
 
     public void StartTimeUpdate()
     {
+        int taskId = PlayerPrefs.GetInt("now_task_id");
         time_update();
         InvokeRepeating("time_update", 20f, 20f);
-        now_schedule();
+        if (PlayerPrefs.GetInt("now_task_id") == taskId)
+        {
+            now_schedule();
+        }
     }
 
     public void StopTimeUpdate()
