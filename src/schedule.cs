@@ -507,6 +507,8 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         // Assumes task ids equal their list index, because the id plus 1 is used as an index.
         if (m_now_task.m_id + 1 >= m_tasks.Count)
         {
+            // From the day's last task the jump passes midnight: a new game day.
+            ManagerCtrl._instance.GameRuntimeDsy();
             m_now_task = m_tasks[0];
         }
         else

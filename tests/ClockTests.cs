@@ -208,6 +208,7 @@ public class ClockTests
             Start(game, 84000, 0);
             ManagerCtrl._instance.JumpToNextNode();
             Assert.Equal("00:00", GameScene.Text(Clock));
+            Assert.Equal(2, PlayerPrefs.GetInt("DaysOfGameOperation"));
             Assert.Equal(0, PlayerPrefs.GetInt("now_task_id"));
             Assert.Contains(GameScene.Played, Sleep);
         }
