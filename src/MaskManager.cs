@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Full-screen fade overlay. m_alpha.x is the current sprite alpha, m_alpha.y the target; a target
@@ -85,7 +86,7 @@ public class MaskManager : MonoBehaviour, IMessage
             string state = (string)message.m_string[0];
             // Seconds for a full 0-to-1 fade; a value of 2 moves alpha by deltaTime/2 each frame.
             // Zero makes the step infinite, which finishes the fade in one frame.
-            m_speed = float.Parse((string)message.m_string[1]);
+            m_speed = float.Parse((string)message.m_string[1], CultureInfo.InvariantCulture);
 
             if (state == "black_in")
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -65,8 +66,8 @@ s_t_schedule m_now_schedule = new s_t_schedule();
             item.m_icon = d.get(2, i);
             item.m_action = d.get(3, i).Replace("\"", string.Empty);
             item.m_type = int.Parse(d.get(4, i));
-            item.m_start_time = float.Parse(d.get(5, i));
-            item.m_end_time = float.Parse(d.get(6, i));
+            item.m_start_time = float.Parse(d.get(5, i), CultureInfo.InvariantCulture);
+            item.m_end_time = float.Parse(d.get(6, i), CultureInfo.InvariantCulture);
             // Need ids parse leniently; an empty cell becomes 0, and get_item_num treats id 0 as
             // always owned.
             int.TryParse(d.get(7, i), out item.m_need_id_0);
@@ -102,8 +103,8 @@ s_t_schedule m_now_schedule = new s_t_schedule();
             item.m_type.Add(int.Parse(d_task.get(3, i)));
             item.m_type.Add(int.Parse(d_task.get(4, i)));
             item.m_type.Add(int.Parse(d_task.get(5, i)));
-            item.m_start_time = float.Parse(d_task.get(6, i));
-            item.m_end_time = float.Parse(d_task.get(7, i));
+            item.m_start_time = float.Parse(d_task.get(6, i), CultureInfo.InvariantCulture);
+            item.m_end_time = float.Parse(d_task.get(7, i), CultureInfo.InvariantCulture);
             m_tasks.Add(item);
         }
     }
