@@ -211,7 +211,8 @@ public class ShopManager : MonoBehaviour,IMessage
             m_shopTypes.Add(getBoothTarget(game_data._instance.get_t_language("shop_button09"), eBoothType.glasses));//眼镜
             m_shopTypes.Add(getBoothTarget(game_data._instance.get_t_language("shop_button10"), eBoothType.recharge));//充值
         }
-        m_shop.open_shopApparel(m_shopTypes, m_shopType);
+        // A type the room tabs recorded is not one of the dress page's: it opens on clothes then.
+        m_shop.open_shopApparel(m_shopTypes, getBoothIndex(m_shopType) < 0 ? eBoothType.decoration : m_shopType);
     }
 
     public GameObject openShopGUI(GameObject CallTarget = null)

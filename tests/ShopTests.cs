@@ -210,6 +210,9 @@ public class ShopTests
             GameScene.Send("UI/Shop", "select", "UI/Shop/SelectPage/select/1");
             Assert.Equal("Decorations", GameScene.Text("UI/Shop/ShopGui/boothRoot/9/Label"));
             ShopManager._instance.closeShopGUI();
+            ShopManager._instance.openDressGUI();
+            GameScene.Find(Grid + "2001");
+            ShopManager._instance.closeShopGUI();
             // A select page the shop button built gets the apparel card when a scene asks for it.
             GameScene.Message("Init_Select_type");
             Assert.Equal(4, GameScene.Find("UI/Shop/SelectPage/select").transform.childCount);
