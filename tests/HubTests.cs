@@ -162,17 +162,25 @@ public class HubTests
             GameScene.Run(6);
             Assert.Equal(130, game_player._instance.get_dia());
         }
-        using (GameScene game = new GameScene())
+        // A start that reaches the exercise plays it once and pays once. The treadmill's produce
+        // roll (20 in 100) plays the gift scene instead; such a start is tried again.
+        for (bool gift = true; gift;)
         {
-            // A start that reaches the exercise plays it once and pays once.
-            PlayerPrefs.SetInt("now_task_id", 0);
-            PlayerPrefs.SetString("now_action_name", "game,sleep");
-            PlayerPrefs.SetInt("item_30001", 1);
-            PlayerPrefs.SetInt("dia", 100);
-            game.SaveInGame(21570, 20);
-            game.Start(6);
-            Assert.Single(Debug.History.FindAll(line => line == "play_director game,treadmill_run"));
-            Assert.Equal(130, game_player._instance.get_dia());
+            using (GameScene game = new GameScene())
+            {
+                PlayerPrefs.SetInt("now_task_id", 0);
+                PlayerPrefs.SetString("now_action_name", "game,sleep");
+                PlayerPrefs.SetInt("item_30001", 1);
+                PlayerPrefs.SetInt("dia", 100);
+                game.SaveInGame(21570, 20);
+                game.Start(6);
+                gift = PlayerPrefs.HasKey("produce");
+                if (!gift)
+                {
+                    Assert.Single(Debug.History.FindAll(line => line == "play_director game,treadmill_run"));
+                    Assert.Equal(130, game_player._instance.get_dia());
+                }
+            }
         }
     }
 
