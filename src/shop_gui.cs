@@ -67,36 +67,33 @@ public class shop_gui : MonoBehaviour, IMessage
     /// </summary>
     private void init()
     {
-        float num1 = sys._instance.m_phoneViewWid;
-        float num2 = 834.24f;
+        float viewWidth = sys._instance.m_phoneViewWid;
+        float viewHeight = 834.24f;
         // ScreenRatio 189 gets its own offsets and panel rect. Every other ratio uses the else
         // branch.
-        if (UIManager._instance.ScreenRatio() == 0xbd)
+        if (UIManager._instance.ScreenRatio() == 189)
         {
-            this.m_root.transform.localPosition = new Vector3(175f - (num1 / 2f), 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(num1 * 0.5f, 0f);
-            this.m_root.GetComponent<UIPanel>().SetRect(0f, (num2 * -0.5f) + 30f, num1, num2 - 30f);
+            this.m_root.transform.localPosition = new Vector3(175f - (viewWidth / 2f), 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(viewWidth * 0.5f, 0f);
+            this.m_root.GetComponent<UIPanel>().SetRect(0f, (viewHeight * -0.5f) + 30f, viewWidth, viewHeight - 30f);
         }
         else
         {
-            this.m_root.transform.localPosition = new Vector3(192f - (num1 / 2f), 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(num1 * 0.5f, 0f);
-            this.m_root.GetComponent<UIPanel>().SetRect(-50f, (num2 * -0.5f) + 35f, num1, num2 - 30f);
+            this.m_root.transform.localPosition = new Vector3(192f - (viewWidth / 2f), 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(viewWidth * 0.5f, 0f);
+            this.m_root.GetComponent<UIPanel>().SetRect(-50f, (viewHeight * -0.5f) + 35f, viewWidth, viewHeight - 30f);
         }
-        this.m_drag_view.transform.localPosition = new Vector3(110f - (num1 / 2f), this.m_root.transform.localPosition.y, 0f);
+        this.m_drag_view.transform.localPosition = new Vector3(110f - (viewWidth / 2f), this.m_root.transform.localPosition.y, 0f);
         // Integer division throughout, so a drag width under 143 gives zero columns. The later
         // divisions by m_HmaxCount would then fail.
-        int num3 = (int)(num1 - 160f);
-        int num4 = 0x343;
-        this.m_drag_view.GetComponent<UISprite>().width = num3;
-        this.m_drag_view.GetComponent<UISprite>().height = num4;
-        this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2((float)num3, (float)num4);
-        this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2((float)(num3 / 2), (float)(num4 / -2));
-        // num5 and num6 are computed but not used.
-        int num5 = ((int)num2) - 0x69 - 20;
-        int num6 = num5 / 0xd6;
-        this.m_HmaxCount = num3 / 0x8f;
-        this.m_offsetX = 0x8a + ((num3 - (this.m_HmaxCount * 0x8c)) / this.m_HmaxCount);
+        int dragWidth = (int)(viewWidth - 160f);
+        int dragHeight = 835;
+        this.m_drag_view.GetComponent<UISprite>().width = dragWidth;
+        this.m_drag_view.GetComponent<UISprite>().height = dragHeight;
+        this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2(dragWidth, dragHeight);
+        this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2(dragWidth / 2, dragHeight / -2);
+        this.m_HmaxCount = dragWidth / 143;
+        this.m_offsetX = 138 + ((dragWidth - (this.m_HmaxCount * 140)) / this.m_HmaxCount);
     }
 
     /// <summary>
@@ -106,32 +103,32 @@ public class shop_gui : MonoBehaviour, IMessage
     /// </summary>
     private void initB()
     {
-        float num1 = sys._instance.m_phoneViewWid;
-        float num2 = 834.24f;
-        this.m_root.GetComponent<UIPanel>().SetRect(0f, (num2 * -0.5f) + 30f, num1, num2 - 30f);
+        float viewWidth = sys._instance.m_phoneViewWid;
+        float viewHeight = 834.24f;
+        this.m_root.GetComponent<UIPanel>().SetRect(0f, (viewHeight * -0.5f) + 30f, viewWidth, viewHeight - 30f);
         int w = 0;
-        if (UIManager._instance.ScreenRatio() == 0xbd)
+        if (UIManager._instance.ScreenRatio() == 189)
         {
-            this.m_root.transform.localPosition = new Vector3(-((num1 - 28f) / 2f), 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2((num1 - 28f) * 0.5f, 0f);
-            this.m_drag_view.transform.localPosition = new Vector3(-((num1 - 20f) / 2f), this.m_root.transform.localPosition.y, 0f);
-            w = (int)(num1 - 20f);
+            this.m_root.transform.localPosition = new Vector3(-((viewWidth - 28f) / 2f), 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2((viewWidth - 28f) * 0.5f, 0f);
+            this.m_drag_view.transform.localPosition = new Vector3(-((viewWidth - 20f) / 2f), this.m_root.transform.localPosition.y, 0f);
+            w = (int)(viewWidth - 20f);
         }
         else
         {
-            this.m_root.transform.localPosition = new Vector3((-num1 / 2f) + 34f, 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2((num1 - 34f) * 0.5f, 0f);
-            this.m_drag_view.transform.localPosition = new Vector3(-((num1 - 20f) / 2f), this.m_root.transform.localPosition.y, 0f);
-            w = (int)(num1 - 50f);
+            this.m_root.transform.localPosition = new Vector3((-viewWidth / 2f) + 34f, 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2((viewWidth - 34f) * 0.5f, 0f);
+            this.m_drag_view.transform.localPosition = new Vector3(-((viewWidth - 20f) / 2f), this.m_root.transform.localPosition.y, 0f);
+            w = (int)(viewWidth - 50f);
         }
-        int num4 = 0x343;
+        int dragHeight = 835;
         this.m_drag_view.GetComponent<UISprite>().width = w;
-        this.m_drag_view.GetComponent<UISprite>().height = num4;
+        this.m_drag_view.GetComponent<UISprite>().height = dragHeight;
         // The collider uses the full view width, while the sprite uses the narrower w.
-        this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2(num1, (float)num4);
-        this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2(num1 / 2f, (float)(num4 / -2));
-        this.m_HmaxCount = w / 0x91;
-        this.m_offsetX = 0x91 + ((w - (this.m_HmaxCount * 0x8f)) / this.m_HmaxCount);
+        this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2(viewWidth, dragHeight);
+        this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2(viewWidth / 2f, dragHeight / -2);
+        this.m_HmaxCount = w / 145;
+        this.m_offsetX = 145 + ((w - (this.m_HmaxCount * 143)) / this.m_HmaxCount);
     }
 
     /// <summary>
@@ -140,43 +137,43 @@ public class shop_gui : MonoBehaviour, IMessage
     /// </summary>
     private void initC()
     {
-        float num1 = sys._instance.m_phoneViewWid;
-        float num2 = 834.24f;
-        if (UIManager._instance.ScreenRatio() == 0xbd)
+        float viewWidth = sys._instance.m_phoneViewWid;
+        float viewHeight = 834.24f;
+        if (UIManager._instance.ScreenRatio() == 189)
         {
-            this.m_root.transform.localPosition = new Vector3(175f - (num1 / 2f), 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(num1 * 0.45f, 0f);
-            this.m_root.GetComponent<UIPanel>().SetRect(0f, (num2 * -0.5f) + 35f, num1, num2 - 30f);
+            this.m_root.transform.localPosition = new Vector3(175f - (viewWidth / 2f), 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(viewWidth * 0.45f, 0f);
+            this.m_root.GetComponent<UIPanel>().SetRect(0f, (viewHeight * -0.5f) + 35f, viewWidth, viewHeight - 30f);
         }
-        else if (UIManager._instance.ScreenRatio() == 0x6d9c0)
+        else if (UIManager._instance.ScreenRatio() == 448960)
         {
-            this.m_root.transform.localPosition = new Vector3(168f - (num1 / 2f), 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(num1 * 0.5f, 0f);
-            this.m_root.GetComponent<UIPanel>().SetRect(-50f, (num2 * -0.5f) + 35f, num1 + 20f, num2 - 30f);
+            this.m_root.transform.localPosition = new Vector3(168f - (viewWidth / 2f), 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(viewWidth * 0.5f, 0f);
+            this.m_root.GetComponent<UIPanel>().SetRect(-50f, (viewHeight * -0.5f) + 35f, viewWidth + 20f, viewHeight - 30f);
             // Ratio 448960 also shrinks apparel cells to 90 percent.
             this.itemScale = new Vector3(0.9f, 0.9f, 0.9f);
         }
         else
         {
-            this.m_root.transform.localPosition = new Vector3(205f - (num1 / 2f), 0f, 0f);
-            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(num1 * 0.5f, 0f);
-            this.m_root.GetComponent<UIPanel>().SetRect(-50f, (num2 * -0.5f) + 35f, num1 + 20f, num2 - 30f);
+            this.m_root.transform.localPosition = new Vector3(205f - (viewWidth / 2f), 0f, 0f);
+            this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(viewWidth * 0.5f, 0f);
+            this.m_root.GetComponent<UIPanel>().SetRect(-50f, (viewHeight * -0.5f) + 35f, viewWidth + 20f, viewHeight - 30f);
         }
-        this.m_drag_view.transform.localPosition = new Vector3(110f - (num1 / 2f), this.m_root.transform.localPosition.y, 0f);
-        int num3 = (int)(num1 - 160f);
-        int num4 = 0x2fd;
-        this.m_drag_view.GetComponent<UISprite>().width = num3;
-        this.m_drag_view.GetComponent<UISprite>().height = num4;
-        this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2((float)num3, (float)num4);
-        this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2((float)(num3 / 2), (float)(num4 / -2));
-        this.m_HmaxCount = num3 / 0x122;
+        this.m_drag_view.transform.localPosition = new Vector3(110f - (viewWidth / 2f), this.m_root.transform.localPosition.y, 0f);
+        int dragWidth = (int)(viewWidth - 160f);
+        int dragHeight = 765;
+        this.m_drag_view.GetComponent<UISprite>().width = dragWidth;
+        this.m_drag_view.GetComponent<UISprite>().height = dragHeight;
+        this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2(dragWidth, dragHeight);
+        this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2(dragWidth / 2, dragHeight / -2);
+        this.m_HmaxCount = dragWidth / 290;
         if (this.m_HmaxCount <= 0)
         {
             this.m_HmaxCount = 1;
         }
-        // For example, num3 = 1120 gives 3 columns, 1120 - 900 = 220, 220/3 = 73, so the step is
-        // 300 + 73 = 373.
-        this.m_offsetX = 0x12c + ((num3 - (this.m_HmaxCount * 300)) / this.m_HmaxCount);
+        // For example, a drag width of 1120 gives 3 columns, 1120 - 900 = 220, 220/3 = 73, so the
+        // step is 300 + 73 = 373.
+        this.m_offsetX = 300 + ((dragWidth - (this.m_HmaxCount * 300)) / this.m_HmaxCount);
     }
 
     /// <summary>
@@ -188,33 +185,32 @@ public class shop_gui : MonoBehaviour, IMessage
         this.m_boothRoot.SetActive(true);
         sys._instance.remove_child(this.m_boothRoot);
         int num = 0;
-        int item = type;
         foreach (sBoothTypes types in boothType)
         {
-            // Type 2 tabs are hidden while m_review is 1. Skipped tabs do not advance num, so no
+            // Clothes tabs are hidden while m_review is 1. Skipped tabs do not advance num, so no
             // gap is left.
-            if ((types.iType == 2) && (game_data._instance.m_review == 1))
+            if ((types.iType == eBoothType.decoration) && (game_data._instance.m_review == 1))
             {
                 continue;
             }
-            GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.m_boothRes);
-            obj2.transform.parent = this.m_boothRoot.transform;
-            obj2.transform.localPosition = new Vector3(0f, (float)(10 - (80 * num)), 0f);
-            obj2.transform.localEulerAngles = Vector3.zero;
-            obj2.transform.localScale = Vector3.one;
+            GameObject tab = UnityEngine.Object.Instantiate<GameObject>(this.m_boothRes);
+            tab.transform.parent = this.m_boothRoot.transform;
+            tab.transform.localPosition = new Vector3(0f, 10 - (80 * num), 0f);
+            tab.transform.localEulerAngles = Vector3.zero;
+            tab.transform.localScale = Vector3.one;
             // The tab's name holds its type number. select parses it back with int.Parse, so it
             // must stay numeric.
-            obj2.transform.name = types.iType.ToString();
-            obj2.SetActive(true);
-            obj2.transform.Find("Label").GetComponent<UILabel>().text = types.sName;
+            tab.transform.name = types.iType.ToString();
+            tab.SetActive(true);
+            tab.transform.Find("Label").GetComponent<UILabel>().text = types.sName;
             if (!isCollider)
             {
-                obj2.GetComponent<BoxCollider>().enabled = false;
+                tab.GetComponent<BoxCollider>().enabled = false;
             }
             if (num == 0)
             {
-                this.m_selectedType = obj2;
-                obj2.transform.GetComponent<UISprite>().spriteName = "ctg_ui_026";
+                this.m_selectedType = tab;
+                tab.transform.GetComponent<UISprite>().spriteName = "ctg_ui_026";
             }
             num++;
         }
@@ -283,7 +279,7 @@ public class shop_gui : MonoBehaviour, IMessage
     /// </summary>
     private void select(GameObject obj)
     {
-        if ((bool) this.m_selectedType)
+        if (this.m_selectedType)
         {
             this.normal(this.m_selectedType);
         }
@@ -324,7 +320,7 @@ public class shop_gui : MonoBehaviour, IMessage
         int num = 0;
         List<int> itemIdList = game_data._instance.get_itemList(type);
         this.m_pos.Clear();
-        int num2 = 0;
+        int row = 0;
         int index = 0;
         // Slots are added a full row at a time, so m_pos can exceed the item count by up to
         // m_HmaxCount - 1. This leaves room for every item.
@@ -332,86 +328,82 @@ public class shop_gui : MonoBehaviour, IMessage
         {
             for (int i = 0; i < this.m_HmaxCount; i++)
             {
-                this.m_pos.Add(new Vector3(this.m_offsetX * i, (float)(-214 * num2), 0f));
+                this.m_pos.Add(new Vector3(this.m_offsetX * i, -214 * row, 0f));
                 index++;
             }
-            num2++;
+            row++;
         }
         // Type 30 skips all filters and orders items by showLevel ascending.
         if (type == 30)
         {
-            List<s_t_item> list2 = new List<s_t_item>();
+            List<s_t_item> items = new List<s_t_item>();
             for (int j = 0; j < itemIdList.Count; j++)
             {
                 s_t_item item = game_data._instance.get_t_item(itemIdList[j]);
-                list2.Add(item);
+                items.Add(item);
             }
-            list2.Sort((x,y) => x.showLevel.CompareTo(y.showLevel));
-            for (int k = 0; k < list2.Count; k++)
+            items.Sort((x,y) => x.showLevel.CompareTo(y.showLevel));
+            for (int k = 0; k < items.Count; k++)
             {
-                s_t_item item2 = list2[k];
-                GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
-                obj2.transform.name = item2.id.ToString();
-                obj2.transform.parent = this.m_root.transform;
-                obj2.transform.localPosition = this.m_pos[num];
-                obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-                obj2.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-                obj2.SetActive(true);
-                obj2.GetComponent<pack_res>().init(item2.id, num);
+                s_t_item item = items[k];
+                GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
+                cell.transform.name = item.id.ToString();
+                cell.transform.parent = this.m_root.transform;
+                cell.transform.localPosition = this.m_pos[num];
+                cell.transform.localScale = new Vector3(1f, 1f, 1f);
+                cell.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+                cell.SetActive(true);
+                cell.GetComponent<pack_res>().init(item.id, num);
                 // Only the first five rows fade and slide in, each item delayed 0.1s more than the
                 // one before. Item 12 starts after 1.2s.
-                int num4 = num / this.m_HmaxCount;
-                if (num4 < 5)
+                if (num / this.m_HmaxCount < 5)
                 {
-                    obj2.GetComponent<UISprite>().alpha = 0f;
-                    sys._instance.add_pos_anim(obj2, 0.6f, new Vector3(0f, 100f, 0f), ((float) num) * 0.1f);
-                    sys._instance.add_alpha_anim(obj2, 0.6f, 0f, 1f, ((float) num) * 0.1f);
+                    cell.GetComponent<UISprite>().alpha = 0f;
+                    sys._instance.add_pos_anim(cell, 0.6f, new Vector3(0f, 100f, 0f), num * 0.1f);
+                    sys._instance.add_alpha_anim(cell, 0.6f, 0f, 1f, num * 0.1f);
                 }
                 num++;
             }
-            list2.Clear();
+            items.Clear();
         }
         else
         {
             for (int m = 0; m < itemIdList.Count; m++)
             {
-                int n = itemIdList[m];
-                s_t_item test2 = game_data._instance.get_t_item(n);
-                // Type 8 shows only items with type_ex 1. Other types skip items with source 0,
+                int id = itemIdList[m];
+                s_t_item item = game_data._instance.get_t_item(id);
+                // Recharge shows only items with type_ex 1. Other types skip items with source 0,
                 // and review mode hides sexy items.
-                if ((type == 8) && (test2.type_ex != 1))
+                if ((type == eBoothType.recharge) && (item.type_ex != 1))
                 {
                     continue;
                 }
-                if ((test2.source == 0) && (type != 8))
+                if ((item.source == 0) && (type != eBoothType.recharge))
                 {
                     continue;
                 }
-                if ((game_data._instance.m_review == 1) && (test2.isSexy > 0))
+                if ((game_data._instance.m_review == 1) && (item.isSexy > 0))
                 {
                     continue;
                 }
                 // These two ids are always excluded from the grid.
-                if ((n == 0x1e8481) || (n == 0x200b21))
+                if ((id == 2000001) || (id == 2100001))
                 {
                     continue;
                 }
-                // The owned count is fetched but not used.
-                int itemNum = game_player._instance.get_item_num(n.ToString());
-                GameObject obj3 = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
-                obj3.transform.name = test2.id.ToString();
-                obj3.transform.parent = this.m_root.transform;
-                obj3.transform.localPosition = this.m_pos[num];
-                obj3.transform.localScale = new Vector3(1f, 1f, 1f);
-                obj3.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-                obj3.SetActive(true);
-                obj3.GetComponent<pack_res>().init(test2.id, num);
-                int num6 = num / this.m_HmaxCount;
-                if (num6 < 5)
+                GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
+                cell.transform.name = item.id.ToString();
+                cell.transform.parent = this.m_root.transform;
+                cell.transform.localPosition = this.m_pos[num];
+                cell.transform.localScale = new Vector3(1f, 1f, 1f);
+                cell.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+                cell.SetActive(true);
+                cell.GetComponent<pack_res>().init(item.id, num);
+                if (num / this.m_HmaxCount < 5)
                 {
-                    obj3.GetComponent<UISprite>().alpha = 0f;
-                    sys._instance.add_pos_anim(obj3, 0.6f, new Vector3(0f, 100f, 0f), ((float) num) * 0.1f);
-                    sys._instance.add_alpha_anim(obj3, 0.6f, 0f, 1f, ((float) num) * 0.1f);
+                    cell.GetComponent<UISprite>().alpha = 0f;
+                    sys._instance.add_pos_anim(cell, 0.6f, new Vector3(0f, 100f, 0f), num * 0.1f);
+                    sys._instance.add_alpha_anim(cell, 0.6f, 0f, 1f, num * 0.1f);
                 }
                 num++;
             }
@@ -436,7 +428,7 @@ public class shop_gui : MonoBehaviour, IMessage
         sys._instance.remove_child(this.m_root);
         this.initB();
         int num = 0;
-        int num2 = 0;
+        int row = 0;
         for (int i = 0; i < type.Length; i++)
         {
             List<int> itemIdList = game_data._instance.get_itemList(type[i]);
@@ -445,7 +437,7 @@ public class shop_gui : MonoBehaviour, IMessage
             {
                 for (int j = 0; j < this.m_HmaxCount; j++)
                 {
-                    this.m_pos.Add(new Vector3(this.m_offsetX * j, (float)(-214 * num2), 0f));
+                    this.m_pos.Add(new Vector3(this.m_offsetX * j, -214 * row, 0f));
                     index++;
                     // Unlike the single-type view, a row stops at the last item, so the next type
                     // starts on a new row.
@@ -454,39 +446,38 @@ public class shop_gui : MonoBehaviour, IMessage
                         break;
                     }
                 }
-                num2++;
+                row++;
             }
             if (type[i] == 30)
             {
-                List<s_t_item> list2 = new List<s_t_item>();
+                List<s_t_item> items = new List<s_t_item>();
                 for (int k = 0; k < itemIdList.Count; k++)
                 {
-                    s_t_item item2 = game_data._instance.get_t_item(itemIdList[k]);
-                    list2.Add(item2);
+                    s_t_item item = game_data._instance.get_t_item(itemIdList[k]);
+                    items.Add(item);
                 }
-                list2.Sort((x,y) => x.showLevel.CompareTo(y.showLevel));
-                for (int m = 0; m < list2.Count; m++)
+                items.Sort((x,y) => x.showLevel.CompareTo(y.showLevel));
+                for (int m = 0; m < items.Count; m++)
                 {
-                    s_t_item item3 = list2[m];
-                    GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
-                    obj2.transform.name = item3.id.ToString();
-                    obj2.transform.parent = this.m_root.transform;
-                    obj2.transform.localPosition = this.m_pos[num];
-                    obj2.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj2.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-                    obj2.SetActive(true);
-                    obj2.GetComponent<pack_res>().init(item3.id, num);
-                    int num7 = num / this.m_HmaxCount;
-                    if (num7 < 5)
+                    s_t_item item = items[m];
+                    GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
+                    cell.transform.name = item.id.ToString();
+                    cell.transform.parent = this.m_root.transform;
+                    cell.transform.localPosition = this.m_pos[num];
+                    cell.transform.localScale = new Vector3(1f, 1f, 1f);
+                    cell.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+                    cell.SetActive(true);
+                    cell.GetComponent<pack_res>().init(item.id, num);
+                    if (num / this.m_HmaxCount < 5)
                     {
-                        obj2.GetComponent<UISprite>().alpha = 0f;
-                        sys._instance.add_pos_anim(obj2, 0.6f, new Vector3(0f, 100f, 0f), ((float) num) * 0.1f);
-                        sys._instance.add_alpha_anim(obj2, 0.6f, 0f, 1f, ((float) num) * 0.1f);
+                        cell.GetComponent<UISprite>().alpha = 0f;
+                        sys._instance.add_pos_anim(cell, 0.6f, new Vector3(0f, 100f, 0f), num * 0.1f);
+                        sys._instance.add_alpha_anim(cell, 0.6f, 0f, 1f, num * 0.1f);
                     }
                     num++;
                 }
                 Resources.UnloadUnusedAssets();
-                list2.Clear();
+                items.Clear();
                 // Returns right after a type 30 block, so later types and the page sound are
                 // skipped.
                 return;
@@ -495,31 +486,29 @@ public class shop_gui : MonoBehaviour, IMessage
             {
                 for (int n = 0; n < itemIdList.Count; n++)
                 {
-                    int num9 = itemIdList[n];
-                    s_t_item item4 = game_data._instance.get_t_item(num9);
-                    if ((type[i] == 8) && (item4.type_ex != 1))
+                    int id = itemIdList[n];
+                    s_t_item item = game_data._instance.get_t_item(id);
+                    if ((type[i] == eBoothType.recharge) && (item.type_ex != 1))
                     {
                         continue;
                     }
-                    if ((num9 == 0x1e8481) || (num9 == 0x200b21))
+                    if ((id == 2000001) || (id == 2100001))
                     {
                         continue;
                     }
-                    int num10 = game_player._instance.get_item_num(num9.ToString());
-                    GameObject obj3 = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
-                    obj3.transform.name = item4.id.ToString();
-                    obj3.transform.parent = this.m_root.transform;
-                    obj3.transform.localPosition = this.m_pos[num];
-                    obj3.transform.localScale = new Vector3(1f, 1f, 1f);
-                    obj3.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-                    obj3.SetActive(true);
-                    obj3.GetComponent<pack_res>().init(item4.id, num);
-                    int num11 = num / this.m_HmaxCount;
-                    if (num11 < 5)
+                    GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
+                    cell.transform.name = item.id.ToString();
+                    cell.transform.parent = this.m_root.transform;
+                    cell.transform.localPosition = this.m_pos[num];
+                    cell.transform.localScale = new Vector3(1f, 1f, 1f);
+                    cell.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+                    cell.SetActive(true);
+                    cell.GetComponent<pack_res>().init(item.id, num);
+                    if (num / this.m_HmaxCount < 5)
                     {
-                        obj3.GetComponent<UISprite>().alpha = 0f;
-                        sys._instance.add_pos_anim(obj3, 0.6f, new Vector3(0f, 100f, 0f), ((float) num) * 0.1f);
-                        sys._instance.add_alpha_anim(obj3, 0.6f, 0f, 1f, ((float) num) * 0.1f);
+                        cell.GetComponent<UISprite>().alpha = 0f;
+                        sys._instance.add_pos_anim(cell, 0.6f, new Vector3(0f, 100f, 0f), num * 0.1f);
+                        sys._instance.add_alpha_anim(cell, 0.6f, 0f, 1f, num * 0.1f);
                     }
                     num++;
                 }
@@ -542,46 +531,44 @@ public class shop_gui : MonoBehaviour, IMessage
         int num = 0;
         List<int> itemIdList = game_data._instance.get_itemList(type);
         this.m_pos.Clear();
-        int num2 = 0;
+        int row = 0;
         int index = 0;
         while (index < itemIdList.Count)
         {
             for (int i = 0; i < this.m_HmaxCount; i++)
             {
                 // Apparel rows are 180 apart instead of 214.
-                this.m_pos.Add(new Vector3(this.m_offsetX * i, (float)(-180 * num2), 0f));
+                this.m_pos.Add(new Vector3(this.m_offsetX * i, -180 * row, 0f));
                 index++;
             }
-            num2++;
+            row++;
         }
 
         for (int j = 0; j < itemIdList.Count; j++)
         {
-            int num5 = itemIdList[j];
-            s_t_item test2 = game_data._instance.get_t_item(num5);
-            if ((type == 8) && (test2.type_ex != 1))
+            s_t_item item = game_data._instance.get_t_item(itemIdList[j]);
+            if ((type == eBoothType.recharge) && (item.type_ex != 1))
             {
                 continue;
             }
-            if ((game_data._instance.m_review == 1) && (test2.isSexy > 0))
+            if ((game_data._instance.m_review == 1) && (item.isSexy > 0))
             {
                 continue;
             }
-            int itemNum = game_player._instance.get_item_num(num5.ToString());
-            GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.m_packApparel_res);
-            obj2.transform.name = test2.id.ToString();
-            obj2.transform.parent = this.m_root.transform;
-            obj2.transform.localPosition = this.m_pos[num];
-            obj2.transform.localScale = this.itemScale;
-            obj2.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-            obj2.SetActive(true);
-            obj2.GetComponent<pack_res>().init(test2.id, num);
+            GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.m_packApparel_res);
+            cell.transform.name = item.id.ToString();
+            cell.transform.parent = this.m_root.transform;
+            cell.transform.localPosition = this.m_pos[num];
+            cell.transform.localScale = this.itemScale;
+            cell.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+            cell.SetActive(true);
+            cell.GetComponent<pack_res>().init(item.id, num);
             // Here the fade applies to the first five items, not the first five rows.
             if (num < 5)
             {
-                obj2.GetComponent<UISprite>().alpha = 0f;
-                sys._instance.add_pos_anim(obj2, 0.6f, new Vector3(0f, 100f, 0f), ((float) num) * 0.1f);
-                sys._instance.add_alpha_anim(obj2, 0.6f, 0f, 1f, ((float) num) * 0.1f);
+                cell.GetComponent<UISprite>().alpha = 0f;
+                sys._instance.add_pos_anim(cell, 0.6f, new Vector3(0f, 100f, 0f), num * 0.1f);
+                sys._instance.add_alpha_anim(cell, 0.6f, 0f, 1f, num * 0.1f);
             }
             num++;
         }
@@ -599,7 +586,7 @@ public class shop_gui : MonoBehaviour, IMessage
         {
             this.m_boothRoot.SetActive(false);
             this.m_root.SetActive(true);
-            this.show_type(new int[] { 8 });
+            this.show_type(new int[] { eBoothType.recharge });
         }
         else
         {
