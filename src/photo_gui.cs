@@ -36,13 +36,13 @@ public class photo_gui : MonoBehaviour, IMessage
 	private void Start()
 	{
 		float phoneViewWid = sys._instance.m_phoneViewWid;
-		float num = 834.24f;
-		this.m_root.GetComponent<UIPanel>().SetRect(0f, num * -0.5f, phoneViewWid, num);
+		float height = 834.24f;
+		this.m_root.GetComponent<UIPanel>().SetRect(0f, height * -0.5f, phoneViewWid, height);
 		List<sBoothTypes> list = new List<sBoothTypes>();
-		sBoothTypes sBoothTypes = new sBoothTypes();
-		sBoothTypes.sName = "Pose";
-		sBoothTypes.iType = 19;
-		list.Add(sBoothTypes);
+		sBoothTypes poseType = new sBoothTypes();
+		poseType.sName = "Pose";
+		poseType.iType = 19;
+		list.Add(poseType);
 		this.open_shop(list, 19);
 		cmessage_center._instance.add_handle(this);
 	}
@@ -64,20 +64,18 @@ public class photo_gui : MonoBehaviour, IMessage
 		this.m_root.transform.localPosition = new Vector3(110f - phoneViewWid / 2f, 0f, 0f);
 		this.m_root.GetComponent<UIPanel>().clipOffset = new Vector2(phoneViewWid * 0.5f, 0f);
 		this.m_drag_view.transform.localPosition = new Vector3(110f - phoneViewWid / 2f, this.m_root.transform.localPosition.y, 0f);
-		int num = (int)(phoneViewWid - 110f);
-		int num2 = 835;
-		this.m_drag_view.GetComponent<UISprite>().width = num;
-		this.m_drag_view.GetComponent<UISprite>().height = num2;
-		this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2((float)num, (float)num2);
-		this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2((float)(num / 2), (float)(num2 / -2));
-		int num3 = Screen.height - 105 - 20;
+		int dragWidth = (int)(phoneViewWid - 110f);
+		int dragHeight = 835;
+		this.m_drag_view.GetComponent<UISprite>().width = dragWidth;
+		this.m_drag_view.GetComponent<UISprite>().height = dragHeight;
+		this.m_drag_view.GetComponent<BoxCollider>().size = new Vector2(dragWidth, dragHeight);
+		this.m_drag_view.GetComponent<BoxCollider>().center = new Vector2(dragWidth / 2, dragHeight / -2);
 		// Cells per row, each at least 143 wide; zero when the view is under 143 wide, which would
 		// make the grid loop never end and the row division fail.
-		this.m_HmaxCount = num / 143;
-		int num4 = num3 / 214;
-		// Spreads the leftover width evenly, e.g. num 500: 3 columns, 500-429=71, 71/3=23, so
-		// cells sit 166 apart.
-		this.m_offsetX = (float)(143 + (num - this.m_HmaxCount * 143) / this.m_HmaxCount);
+		this.m_HmaxCount = dragWidth / 143;
+		// Spreads the leftover width evenly, e.g. a drag width of 500: 3 columns, 500-429=71,
+		// 71/3=23, so cells sit 166 apart.
+		this.m_offsetX = 143 + (dragWidth - this.m_HmaxCount * 143) / this.m_HmaxCount;
 	}
 
 	private void show_type(int type)
@@ -104,7 +102,7 @@ public class photo_gui : MonoBehaviour, IMessage
 			list = game_data._instance.get_itemList(type);
 		}
 		this.m_pos.Clear();
-		int num2 = 0;
+		int row = 0;
 		int i = 0;
 		// Fills whole rows, so m_pos can hold up to m_HmaxCount-1 extra slots past the item count;
 		// every listed item gets a slot even if filtered out later.
@@ -112,38 +110,36 @@ public class photo_gui : MonoBehaviour, IMessage
 		{
 			for (int j = 0; j < this.m_HmaxCount; j++)
 			{
-				this.m_pos.Add(new Vector3(this.m_offsetX * (float)j, (float)(-(float)(214 * num2)), 0f));
+				this.m_pos.Add(new Vector3(this.m_offsetX * j, -214 * row, 0f));
 				i++;
 			}
-			num2++;
+			row++;
 		}
 		for (int k = 0; k < list.Count; k++)
 		{
 			int iItemID = list[k];
 			s_t_item t_item = game_data._instance.get_t_item(iItemID);
-			// Category 8 keeps only type_ex 1 items, and when m_review is 1 items with isSexy
+			// Recharge keeps only type_ex 1 items, and when m_review is 1 items with isSexy
 			// above zero are hidden.
-			if ((type != 8 || t_item.type_ex == 1) && (game_data._instance.m_review != 1 || t_item.isSexy <= 0))
+			if ((type != eBoothType.recharge || t_item.type_ex == 1) && (game_data._instance.m_review != 1 || t_item.isSexy <= 0))
 			{
-				int num3 = game_player._instance.get_item_num(iItemID.ToString());
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
-				gameObject.name = t_item.id.ToString();
-				gameObject.transform.parent = this.m_root.transform;
+				GameObject cell = UnityEngine.Object.Instantiate<GameObject>(this.m_pack_res);
+				cell.name = t_item.id.ToString();
+				cell.transform.parent = this.m_root.transform;
 				// num counts only shown items, so filtered items leave no gaps in the grid.
-				gameObject.transform.localPosition = this.m_pos[num];
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-				gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-				gameObject.SetActive(true);
-				gameObject.GetComponent<pack_res>().init(t_item.id, num);
+				cell.transform.localPosition = this.m_pos[num];
+				cell.transform.localScale = new Vector3(1f, 1f, 1f);
+				cell.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+				cell.SetActive(true);
+				cell.GetComponent<pack_res>().init(t_item.id, num);
 				// Only the first five rows animate; later rows start off screen and appear at once
 				// at full alpha.
-				int num4 = num / this.m_HmaxCount;
-				if (num4 < 5)
+				if (num / this.m_HmaxCount < 5)
 				{
-					gameObject.GetComponent<UISprite>().alpha = 0f;
+					cell.GetComponent<UISprite>().alpha = 0f;
 					// Delay grows 0.1s per cell, so the grid fades in one cell after another.
-					sys._instance.add_pos_anim(gameObject, 0.6f, new Vector3(0f, 100f, 0f), (float)num * 0.1f);
-					sys._instance.add_alpha_anim(gameObject, 0.6f, 0f, 1f, (float)num * 0.1f);
+					sys._instance.add_pos_anim(cell, 0.6f, new Vector3(0f, 100f, 0f), num * 0.1f);
+					sys._instance.add_alpha_anim(cell, 0.6f, 0f, 1f, num * 0.1f);
 				}
 				num++;
 			}
@@ -200,30 +196,24 @@ public class photo_gui : MonoBehaviour, IMessage
 	{
 		sys._instance.remove_child(this.m_boothRoot);
 		int num = 0;
-		int num2 = 0;
-		using (List<sBoothTypes>.Enumerator enumerator = boothType.GetEnumerator())
+		foreach (sBoothTypes current in boothType)
 		{
-			while (enumerator.MoveNext())
+			GameObject tab = UnityEngine.Object.Instantiate<GameObject>(this.m_boothRes);
+			tab.transform.parent = this.m_boothRoot.transform;
+			// Tabs stack downward 70 units apart, the first at y 10.
+			tab.transform.localPosition = new Vector3(0f, 10 - 70 * num, 0f);
+			tab.transform.localEulerAngles = Vector3.zero;
+			tab.transform.localScale = Vector3.one;
+			tab.name = current.iType.ToString();
+			tab.SetActive(true);
+			tab.transform.Find("Label").GetComponent<UILabel>().text = current.sName;
+			// The first tab is always the one marked selected, whatever type is passed.
+			if (num == 0)
 			{
-				sBoothTypes current = enumerator.Current;
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_boothRes);
-				gameObject.transform.parent = this.m_boothRoot.transform;
-				// Tabs stack downward 70 units apart, the first at y 10.
-				gameObject.transform.localPosition = new Vector3(0f, (float)(10 - 70 * num), 0f);
-				gameObject.transform.localEulerAngles = Vector3.zero;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.name = current.iType.ToString();
-				gameObject.SetActive(true);
-				gameObject.transform.Find("Label").GetComponent<UILabel>().text = current.sName;
-				// num2 stays 0, so the first tab is always the one marked selected, whatever type
-				// is passed.
-				if (num == num2)
-				{
-					this.m_selectedType = gameObject;
-					gameObject.transform.GetComponent<UISprite>().enabled = false;
-				}
-				num++;
+				this.m_selectedType = tab;
+				tab.transform.GetComponent<UISprite>().enabled = false;
 			}
+			num++;
 		}
 	}
 
