@@ -185,18 +185,18 @@ public static class MainScene
         Button(memories.transform, "close");
         holding.memories_gui = memories.gameObject;
 
-        AlbumShaer shaer = Add<AlbumShaer>(h, "AlbumShaer", false);
-        shaer.m_photo = Texture(shaer.transform, "photo");
-        shaer.m_data = Label(shaer.transform, "data");
-        shaer.m_reward = Label(shaer.transform, "reward");
-        shaer.BackDock = Node(shaer.transform, "BackDock", false);
-        shaer.bt_share = Button(shaer.transform, "bt_share");
-        shaer.bt_share.AddComponent<UISprite>();
-        shaer.bt_seve = Button(shaer.transform, "bt_seve");
-        shaer.bt_seve.AddComponent<UISprite>();
-        shaer.m_lock = Node(shaer.transform, "lock", false);
-        Button(shaer.transform, "close");
-        holding.m_albumShaer = shaer;
+        AlbumShare share = Add<AlbumShare>(h, "AlbumShare", false);
+        share.m_photo = Texture(share.transform, "photo");
+        share.m_data = Label(share.transform, "data");
+        share.m_reward = Label(share.transform, "reward");
+        share.BackDock = Node(share.transform, "BackDock", false);
+        share.bt_share = Button(share.transform, "bt_share");
+        share.bt_share.AddComponent<UISprite>();
+        share.bt_seve = Button(share.transform, "bt_seve");
+        share.bt_seve.AddComponent<UISprite>();
+        share.m_lock = Node(share.transform, "lock", false);
+        Button(share.transform, "close");
+        holding.m_albumShaer = share;
 
         Album_gui album = Add<Album_gui>(h, "album_gui", false);
         Grid(album.transform, out album.m_root, out album.m_drag_view);
@@ -208,7 +208,7 @@ public static class MainScene
         show.m_time = Label(show.transform, "time");
         show.m_Mask = Node(show.transform, "Mask");
         album.m_pack_res = show.gameObject;
-        album.m_albumShaer = shaer;
+        album.m_albumShaer = share;
         Button(album.transform, "close");
         holding.album_gui = album.gameObject;
 
@@ -277,7 +277,7 @@ public static class MainScene
         Set(prompt, "m_EventButton", eventButton.transform);
         Set(prompt, "m_HideBoxButton", hideButton.transform);
 
-        LeverUpgradePrompt level = Add<LeverUpgradePrompt>(ui, "LevelUp");
+        LevelUpgradePrompt level = Add<LevelUpgradePrompt>(ui, "LevelUp");
         level.m_gui = Node(level.transform, "gui", false);
         level.m_Grid = Node(level.m_gui.transform, "Grid");
         UIGrid grid = level.m_Grid.AddComponent<UIGrid>();
@@ -429,7 +429,7 @@ public static class MainScene
         buy.m_No_Button = Label(Button(b, "no").transform, "Label");
         shop.m_buyDialog = buy;
 
-        shop.m_ysteryGhopPage = Add<MysteryGhopPage>(s, "Mystery", false);
+        shop.m_ysteryGhopPage = Add<MysteryShopPage>(s, "Mystery", false);
         shop.m_ysteryGhopPage.m_shop = ShopPage(shop.m_ysteryGhopPage.transform);
         ButtonExhibit exhibit = Add<ButtonExhibit>(s, "BottomExhibit", false);
         exhibit.m_root = Node(exhibit.transform, "root");

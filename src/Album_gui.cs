@@ -27,7 +27,7 @@ public class Album_gui : MonoBehaviour
     #region Version 2.0
     public GameObject m_pack_res;
 	public GameObject m_root;
-    public AlbumShaer m_albumShaer;
+    public AlbumShare m_albumShaer;
 	private int m_HmaxCount;
 	public GameObject m_drag_view;
 

@@ -11,7 +11,7 @@ public class HoldingPageManager : MonoBehaviour
     public GameObject memories_gui;
     public GameObject album_gui;
     public GameObject showroom_gui;
-    public AlbumShaer m_albumShaer;
+    public AlbumShare m_albumShaer;
     public GameObject gift_gui;
     public GameObject buy_gui;
     GameObject current_gui;

@@ -67,7 +67,7 @@ public class InitTalkingData : MonoBehaviour {
 			// On every pause the server name is fixed to "Google" and the current level is sent,
 			// whatever the channel.
 			account.SetGameServer("Google");
-			account.SetLevel(TrainMainPage._instance.GetNowLever());
+			account.SetLevel(TrainMainPage._instance.GetNowLevel());
 			Debug.Log("等级上传");
 		}
 	}

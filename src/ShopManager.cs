@@ -24,7 +24,7 @@ public class ShopManager : MonoBehaviour,IMessage
     public static ShopManager _instance = null;
     public buy_dialog_box m_buyDialog = null;
     public shop_gui m_shop = null;
-    public MysteryGhopPage m_ysteryGhopPage = null;//神秘商品layer
+    public MysteryShopPage m_ysteryGhopPage = null;//神秘商品layer
     public ButtonExhibit m_bottomExhibit = null;//底部展示小类型
     public GameObject m_callTarget;
     /// <summary>

@@ -441,7 +441,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 	#region --亲密度等级--
 	public string lever;
 
-	s_t_level tmpe_level = new s_t_level();
+	s_t_level now_level = new s_t_level();
 
     /// <summary>
     /// 升级后，更新界面里面的数据，等级更新
@@ -458,10 +458,10 @@ public class TrainMainPage : MonoBehaviour, IMessage
 			m_feel.transform.Find("BG/lever").GetComponent<UILabel>().text = "0";
 
 			bgBcheduleW = m_feel.transform.Find("BG/bg_schedule").GetComponent<UISprite>().width;
-			float schedulePorpor = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) / (float)levlist[0].experience;
-			m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = (int)(bgBcheduleW * schedulePorpor);
-			m_feel.transform.Find("BG/experience").GetComponent<UILabel>().text = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) + " / " + String.Format("{0}", levlist[0].experience)+" ("+ String.Format("{0}", (schedulePorpor*100).ToString("0")+"%") +")";
-			tmpe_level = levlist[0];
+			float scheduleRatio = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) / (float)levlist[0].experience;
+			m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = (int)(bgBcheduleW * scheduleRatio);
+			m_feel.transform.Find("BG/experience").GetComponent<UILabel>().text = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) + " / " + String.Format("{0}", levlist[0].experience)+" ("+ String.Format("{0}", (scheduleRatio*100).ToString("0")+"%") +")";
+			now_level = levlist[0];
 			return;
 		}
 		else if (levlist[levlist.Count - 1].experience <= TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling))
@@ -471,7 +471,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 			m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = bgBcheduleW;
 			// The max-level label is the literal 50, independent of the last table entry's level.
 			m_feel.transform.Find("BG/lever").GetComponent<UILabel>().text = 50.ToString();
-			tmpe_level = levlist[levlist.Count - 1];
+			now_level = levlist[levlist.Count - 1];
 			return;
 		}
 
@@ -486,22 +486,22 @@ public class TrainMainPage : MonoBehaviour, IMessage
 
                 // Progress is measured within the current level. For example, thresholds 100 and
                 // 250 with value 160 show "60 / 150 (40%)".
-                float SchedulLever = levlist[i].experience - levlist[i-1].experience;
-				float currentLever = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) - (float)levlist[i-1].experience;
-                var schedulePorpor = currentLever / SchedulLever;
-				m_feel.transform.Find("BG/experience").GetComponent<UILabel>().text = currentLever + " / " + String.Format("{0}", SchedulLever)+" ("+ String.Format("{0}", (schedulePorpor*100).ToString("0")+"%") +")";
+                float levelSpan = levlist[i].experience - levlist[i-1].experience;
+				float levelProgress = TrainValueManager._instance.GetValue(TrainValueTag.GoodFeeling) - (float)levlist[i-1].experience;
+                var scheduleRatio = levelProgress / levelSpan;
+				m_feel.transform.Find("BG/experience").GetComponent<UILabel>().text = levelProgress + " / " + String.Format("{0}", levelSpan)+" ("+ String.Format("{0}", (scheduleRatio*100).ToString("0")+"%") +")";
 
 				// This keeps the fill from growing past the background width.
-				if (bgBcheduleW * schedulePorpor <= bgBcheduleW)
+				if (bgBcheduleW * scheduleRatio <= bgBcheduleW)
 				{
 						
-					m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = (int)(bgBcheduleW * schedulePorpor);
+					m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = (int)(bgBcheduleW * scheduleRatio);
 				}
 				else
 				{
 					m_feel.transform.Find("BG/bg_schedule/schedule").GetComponent<UISprite>().width = bgBcheduleW;
 				}
-				tmpe_level = levlist[i-1];
+				now_level = levlist[i-1];
 				break;  
 			}
 		}
@@ -535,13 +535,13 @@ public class TrainMainPage : MonoBehaviour, IMessage
 	public void UpgradePrompt()
 	{
 		Debug.Log("升级");
-		// The sound is delayed 0.2 s so it plays after the prompt is shown. tmpe_level is the
+		// The sound is delayed 0.2 s so it plays after the prompt is shown. now_level is the
 		// level set by the last UpdateLevel call.
 		StartCoroutine(ManagerCtrl._instance.DelayFunc(0.2f, delegate
 		{
 			sys._instance.play_sound("sound/Others/tapwindows");
 		}));
-		LeverUpgradePrompt._instance.ShowUpgradePrompt(tmpe_level);
+		LevelUpgradePrompt._instance.ShowUpgradePrompt(now_level);
 	}
 
     /// <summary>
@@ -565,7 +565,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		}
     }
 
-    public int GetNowLever()
+    public int GetNowLevel()
     {
 		// Before UpdateLevel has run, lever is unset and the level reads as 0.
 		if (lever == null || lever == string.Empty)

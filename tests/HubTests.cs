@@ -41,9 +41,9 @@ public class HubTests
             Assert.False(GameScene.Active(Hub + "/album_gui/root/1/Mask"));
             Assert.Equal("33%", GameScene.Text(Hub + "/album_gui/scheduleNum"));
             GameScene.Click(Hub + "/album_gui/root/1", Hub + "/album_gui/root/1");
-            Assert.True(GameScene.Active(Hub + "/AlbumShaer"));
-            Assert.False(GameScene.Active(Hub + "/AlbumShaer/lock"));
-            GameScene.Click(Hub + "/AlbumShaer", Hub + "/AlbumShaer/close");
+            Assert.True(GameScene.Active(Hub + "/AlbumShare"));
+            Assert.False(GameScene.Active(Hub + "/AlbumShare/lock"));
+            GameScene.Click(Hub + "/AlbumShare", Hub + "/AlbumShare/close");
             GameScene.Click(Hub, Hub + "/album_gui/close");
             Assert.True(GameScene.Active(Hub + "/select_gui"));
 
@@ -156,8 +156,8 @@ public class HubTests
             Assert.Equal("130", GameScene.Text(Main + "/gui/dia/Label"));
             Assert.Equal(1, PlayerPrefs.GetInt("collectionphoto02"));
             Assert.Equal(PlayerPrefs.GetInt("DaysOfGameOperation"), PlayerPrefs.GetInt("collectionphoto02_time"));
-            Assert.True(GameScene.Active(Hub + "/AlbumShaer"));
-            Assert.Equal("Reward: 30 diamonds", GameScene.Text(Hub + "/AlbumShaer/reward"));
+            Assert.True(GameScene.Active(Hub + "/AlbumShare"));
+            Assert.Equal("Reward: 30 diamonds", GameScene.Text(Hub + "/AlbumShare/reward"));
 
             GameScene.Run(6);
             Assert.Equal(130, game_player._instance.get_dia());
@@ -194,26 +194,26 @@ public class HubTests
             PlayerPrefs.SetInt("dia", 100);
             game.SaveInGame(36000);
             game.Start();
-            AlbumShaer shaer = HoldingPageManager._instance.m_albumShaer;
+            AlbumShare share = HoldingPageManager._instance.m_albumShaer;
             s_t_value photo = game_data._instance.get_t_Album()[0];
 
             // Stage 3 at level 3: no pay, the stage stays.
             PlayerPrefs.SetInt("NewTrainGameInitValue", 3);
-            Assert.False(shaer.ShowAlbumMessage(photo));
+            Assert.False(share.ShowAlbumMessage(photo));
             Assert.Equal(3, PlayerPrefs.GetInt("NewTrainGameInitValue"));
 
             // Level 4: still no pay, but the stage moves to 4 for the next try.
             PlayerPrefs.SetInt("TrainValue_GoodFeeling", 1000);
             TrainMainPage._instance.UpdateLevel();
-            Assert.False(shaer.ShowAlbumMessage(photo));
+            Assert.False(share.ShowAlbumMessage(photo));
             Assert.Equal(4, PlayerPrefs.GetInt("NewTrainGameInitValue"));
             Assert.Equal(100, game_player._instance.get_dia());
             Assert.False(PlayerPrefs.HasKey("collectionphoto01"));
 
-            Assert.True(shaer.ShowAlbumMessage(photo));
+            Assert.True(share.ShowAlbumMessage(photo));
             Assert.Equal(120, game_player._instance.get_dia());
             Assert.Equal(5, PlayerPrefs.GetInt("collectionphoto01_time"));
-            Assert.Equal("Reading time", GameScene.Text(Hub + "/AlbumShaer/data"));
+            Assert.Equal("Reading time", GameScene.Text(Hub + "/AlbumShare/data"));
         }
     }
 }

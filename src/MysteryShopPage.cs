@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Mystery shop page: shows its categories and items in a shop page of its own, and keeps the
 /// categories it was opened with so it can open again with them.
 /// </summary>
-public class MysteryGhopPage : MonoBehaviour
+public class MysteryShopPage : MonoBehaviour
 {
     public shop_gui m_shop;
     List<sBoothTypes> m_types;

@@ -6,11 +6,11 @@ using System.Collections.Generic;
 /// Popup shown when the relationship level rises, listing the reward items of that level; its OK
 /// button can start the level's story scene.
 /// </summary>
-public class LeverUpgradePrompt : MonoBehaviour
+public class LevelUpgradePrompt : MonoBehaviour
 {
 
-	public static LeverUpgradePrompt _instance;
-	private s_t_level m_tmpe_level;
+	public static LevelUpgradePrompt _instance;
+	private s_t_level m_level;
 	public GameObject m_gui;
 	public GameObject m_Grid;
 	public GameObject m_item;
@@ -27,33 +27,33 @@ public class LeverUpgradePrompt : MonoBehaviour
 
 	void Start ()
 	{
-		m_tmpe_level = new s_t_level ();
+		m_level = new s_t_level ();
 	}
 	
-	public void ShowUpgradePrompt (s_t_level tmpe_level)
+	public void ShowUpgradePrompt (s_t_level new_level)
 	{
 		// Clears icons from an earlier prompt before the new level's items are added.
 		sys._instance.remove_child (m_Grid);
-		m_tmpe_level = tmpe_level;
-		m_LevelNum.text = game_data._instance.get_t_language ("level_up2") + " LV" + tmpe_level.level.ToString ();
+		m_level = new_level;
+		m_LevelNum.text = game_data._instance.get_t_language ("level_up2") + " LV" + new_level.level.ToString ();
 
 		List<int> items = new List<int> ();
 		// A zero item slot means "no reward" and is skipped, so the list holds at most five ids in
 		// slot order.
-		if (m_tmpe_level.item_ID1 != 0) {
-			items.Add (m_tmpe_level.item_ID1);
+		if (m_level.item_ID1 != 0) {
+			items.Add (m_level.item_ID1);
 		}
-		if (m_tmpe_level.item_ID2 != 0) {
-			items.Add (m_tmpe_level.item_ID2);
+		if (m_level.item_ID2 != 0) {
+			items.Add (m_level.item_ID2);
 		}
-		if (m_tmpe_level.item_ID3 != 0) {
-			items.Add (m_tmpe_level.item_ID3);
+		if (m_level.item_ID3 != 0) {
+			items.Add (m_level.item_ID3);
 		}
-		if (m_tmpe_level.item_ID4 != 0) {
-			items.Add (m_tmpe_level.item_ID4);
+		if (m_level.item_ID4 != 0) {
+			items.Add (m_level.item_ID4);
 		}
-		if (m_tmpe_level.item_ID5 != 0) {
-			items.Add (m_tmpe_level.item_ID5);
+		if (m_level.item_ID5 != 0) {
+			items.Add (m_level.item_ID5);
 		}
 
 		// A level with no reward items shows no popup, and its story scene cannot be reached from
@@ -89,16 +89,16 @@ public class LeverUpgradePrompt : MonoBehaviour
 		if (obj.name == "ok") {
 			m_gui.SetActive (false);
 			// 好感等级提升的剧情
-			if (m_tmpe_level.PlayScript != string.Empty && m_tmpe_level.PlayScript != null) {
+			if (m_level.PlayScript != string.Empty && m_level.PlayScript != null) {
 				
 				// PlayScript must hold at least two comma-separated parts; only the first two go
 				// into the "play_director" message, e.g. "a,b,c" sends "a" and "b".
-				string[] temp = m_tmpe_level.PlayScript.Split (',');	
+				string[] temp = m_level.PlayScript.Split (',');	
 				if (temp.Length > 1) {
 					TrainMainPage._instance.m_gui.SetActive (false);
 					s_t_item FinalCard = new s_t_item ();
 					ManagerCtrl._instance.StopTimeUpdate ();
-                    UnityEngine.Debug.Log("播放动作脚本  ： " + m_tmpe_level.PlayScript);
+                    UnityEngine.Debug.Log("播放动作脚本  ： " + m_level.PlayScript);
 					s_message temp_message = new s_message (); 
 					temp_message.m_type = "play_director"; 
 					temp_message.m_string.Add (temp [0]);

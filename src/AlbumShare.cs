@@ -6,7 +6,7 @@ using UnityEngine.Events;
 /// Album photo viewer; the s_t_value overload also pays a one-time gem reward and records the photo
 /// as collected.
 /// </summary>
-public class AlbumShaer : MonoBehaviour
+public class AlbumShare : MonoBehaviour
 {
     public UITexture m_photo;
     public UILabel m_data;
@@ -99,7 +99,7 @@ public class AlbumShaer : MonoBehaviour
         {
             // Once the main page level is past 3, the init value is set to 4 so a later call can
             // pay the reward.
-            if(TrainMainPage._instance && TrainMainPage._instance.GetNowLever() >3)
+            if(TrainMainPage._instance && TrainMainPage._instance.GetNowLevel() >3)
             {
                 PlayerPrefs.SetInt("NewTrainGameInitValue", 4);
             }
