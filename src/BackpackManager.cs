@@ -54,7 +54,7 @@ public class BackpackManager : CalledPage {
 		} else {
 			// A cell's button: the cell is named with its item's id.
 			s_t_item item = game_data._instance.get_t_item (int.Parse (obj.transform.parent.name));
-			ShopManager._instance.m_buyDialog.opeBackpacklog (item, m_gui);
+			ShopManager._instance.m_buyDialog.openBackpackDialog (item, m_gui);
 		}
 	}
 }

@@ -68,32 +68,32 @@ public class Gift_gui : MonoBehaviour
         sys._instance.remove_child(m_root);
 		init ();
 		int temp_i = 0;
-		List<int> grift_list;
+		List<int> gift_list;
         // Type -1 lists two fixed item ids instead of a table lookup.
         if(type==-1)
         {
-            grift_list = new List<int>() ;
-            grift_list.Add(90001);
-            grift_list.Add(90002);
+            gift_list = new List<int>() ;
+            gift_list.Add(90001);
+            gift_list.Add(90002);
         }else
         {
-            grift_list = game_data._instance.get_itemList(type);
+            gift_list = game_data._instance.get_itemList(type);
         }
 		m_pos.Clear();
 	// Float total so the owned ratio is not cut to zero by integer division; an empty list still
 	// gives 0/0.
-	float length=grift_list.Count;
+	float length=gift_list.Count;
 	int temp_row = 0;
-	for (int j = 0; j < grift_list.Count;) {
+	for (int j = 0; j < gift_list.Count;) {
 		for (int k = 0; k < m_HmaxCount; k++) {
 				m_pos.Add (new Vector3 (m_offsetX * k, -214 * temp_row-30, 0));
 				j++;
 		}
 		temp_row++;
 	}
-	for (int i = 0; i < grift_list.Count; i++)
+	for (int i = 0; i < gift_list.Count; i++)
         {
-            int temp_type = grift_list[i];
+            int temp_type = gift_list[i];
             s_t_item temp_value = game_data._instance.get_t_item(temp_type);
             int gift_num = game_player._instance.get_item_num(temp_type.ToString());
             // This first pass places only owned gifts, so they fill the earliest slots.
@@ -130,9 +130,9 @@ public class Gift_gui : MonoBehaviour
 
         // Second pass places gifts with count zero or less after the owned ones, using the locked
         // prefab.
-        for (int i = 0; i < grift_list.Count; i++)
+        for (int i = 0; i < gift_list.Count; i++)
         {
-            int temp_type = grift_list[i];
+            int temp_type = gift_list[i];
             s_t_item temp_value = game_data._instance.get_t_item(temp_type);
             int gift_num = game_player._instance.get_item_num(temp_type.ToString());
             if (gift_num <=0)

@@ -36,7 +36,7 @@ public class HoldingPageManager : MonoBehaviour
     /// The returned object is always select_gui whatever panel was opened, so callers that store it
     /// keep a reference to the selection panel.
     /// </summary>
-    public GameObject OpenHoldingPupup(HoldingPopup PopupType, GameObject currentGui = null)
+    public GameObject OpenHoldingPopup(HoldingPopup PopupType, GameObject currentGui = null)
     {
         // The caller's own object is hidden first; with no caller object, current_gui keeps its
         // previous value.
@@ -98,7 +98,7 @@ public class HoldingPageManager : MonoBehaviour
     {
         if (obj.transform.name == "close")
         {
-            OpenHoldingPupup(HoldingPopup.select);
+            OpenHoldingPopup(HoldingPopup.select);
             return;
         }
         if(obj.transform.name == "closeBuyBox")
@@ -155,29 +155,29 @@ public class HoldingPageManager : MonoBehaviour
     {
         if (obj.name == "select")
         {
-            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.select, obj);
+            TrainMainPage._instance.m_OpenGui = OpenHoldingPopup(HoldingPopup.select, obj);
         }
         else
        if (obj.name == "memories_gui")
         {
-            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.memories, obj);
+            TrainMainPage._instance.m_OpenGui = OpenHoldingPopup(HoldingPopup.memories, obj);
         }
         else
        if (obj.name == "album_gui")
         {
-            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.album, obj);
+            TrainMainPage._instance.m_OpenGui = OpenHoldingPopup(HoldingPopup.album, obj);
         }
         else
        if (obj.name == "gift_gui")
         {
             // The gift button lies outside the rebuilt list: the panel it lies on is hidden, not
             // the button.
-            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.gift, select_gui);
+            TrainMainPage._instance.m_OpenGui = OpenHoldingPopup(HoldingPopup.gift, select_gui);
         }
         else
        if (obj.name == "showroom_gui")
         {
-            TrainMainPage._instance.m_OpenGui = OpenHoldingPupup(HoldingPopup.showroom, obj);
+            TrainMainPage._instance.m_OpenGui = OpenHoldingPopup(HoldingPopup.showroom, obj);
         }
     }
 

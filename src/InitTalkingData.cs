@@ -55,10 +55,10 @@ public class InitTalkingData : MonoBehaviour {
 		TalkingDataGA.OnEnd();
 	}
 
-    public void AddDie(int die)
+    public void AddDia(int dia)
     {
         // Diamonds granted are reported with today's time string as the reason field.
-        TDGAVirtualCurrency.OnReward(die, timer.last_time_today().ToString());
+        TDGAVirtualCurrency.OnReward(dia, timer.last_time_today().ToString());
     }
 
 	void OnApplicationPause(bool pause)

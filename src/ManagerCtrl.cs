@@ -301,7 +301,7 @@ public class ManagerCtrl : MonoBehaviour
     /// Runs when the game reaches a new day: the first call sets the counter to 1, and the daily
     /// gift and super-reward keys are cleared.
     /// </summary>
-    public void GameRuntimeDsy()
+    public void GameRuntimeDay()
     {
 
         if (PlayerPrefs.HasKey("DaysOfGameOperation"))
@@ -395,7 +395,7 @@ public class ManagerCtrl : MonoBehaviour
         return new_schedule;
     }
 
-    int idnex = 0;
+    int index = 0;
 
     /// <summary>
     /// Plays a schedule step: the outfit resets at 1s and the schedule type's dress applies 0.8s
@@ -517,7 +517,7 @@ public class ManagerCtrl : MonoBehaviour
     /// Plays a need script whose suffix is 1 plus the count of tag-1 thresholds the good-feeling
     /// value meets, capped at 5, giving names such as dir + "03".
     /// </summary>
-    public void PlayerNideDirector(string dir)
+    public void PlayerNeedDirector(string dir)
     {
         TrainMainPage._instance.ShowHelpGUI();
         if (PlayerPrefs.GetInt("NewTrainGameInitValue") == 1)
@@ -594,13 +594,13 @@ public class ManagerCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Steps through m_schedules by idnex with no bounds check, so it throws once idnex passes the
+    /// Steps through m_schedules by index with no bounds check, so it throws once index passes the
     /// end of the list.
     /// </summary>
     public void tempNext()
     {
         StopTimeUpdate();
-        s_t_schedule m_schedules = m_schedule.m_schedules[idnex];
+        s_t_schedule m_schedules = m_schedule.m_schedules[index];
         StartCoroutine(DelayFunc(1f, delegate ()
         {
             director._instance.get_unit("girl01").GetComponent<unit>().change_part("body00", 0);
@@ -643,7 +643,7 @@ public class ManagerCtrl : MonoBehaviour
             cmessage_center._instance.add_message(msg);
         }
 
-        idnex++;
+        index++;
     }
 
     public void tempRun()

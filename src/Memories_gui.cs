@@ -3,19 +3,19 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Memory row; m_godFeel holds the affection needed as an integer string and m_playSctrpt the scene
+/// Memory row; m_goodFeel holds the affection needed as an integer string and m_playScript the scene
 /// script.
 /// </summary>
 public class s_t_memory
 {
     public int m_id;
     public string m_index;
-    public string m_godFeel;
+    public string m_goodFeel;
     public string m_icon;
     public string m_slogan;
     public string m_UnlockExplan;
     public string m_lockExplan;
-    public string m_playSctrpt;
+    public string m_playScript;
 }
 
 /// <summary>
@@ -54,17 +54,17 @@ public class Memories_gui : MonoBehaviour {
 			int temp_id = memoryList [i];
 			s_t_memory temp_memory = game_data._instance.get_t_memory (temp_id);
 			// int.Parse throws if the threshold text is not a number.
-			int tempGodAdd = int.Parse (temp_memory.m_godFeel);
+			int needFeel = int.Parse (temp_memory.m_goodFeel);
             GameObject temp_Memory;
             // Equal affection already unlocks the memory.
-            if (tempGodAdd <= TrainValueManager._instance.GetValue (TrainValueTag.GoodFeeling)) 
+            if (needFeel <= TrainValueManager._instance.GetValue (TrainValueTag.GoodFeeling)) 
             {
                 temp_Memory = Instantiate (unlockGUI) as GameObject;
                 temp_Memory.transform.Find("Explanation").GetComponent<UILabel>().text= game_data._instance.get_t_language(temp_memory.m_UnlockExplan);
                 temp_Memory.transform.Find("Icon").GetComponent<UITexture>().mainTexture = Resources.Load<Texture>(temp_memory.m_icon);
 				// The click child is renamed to the script text, so select() can read the scene
 				// from the object name.
-				temp_Memory.transform.Find ("Click").name = temp_memory.m_playSctrpt.ToString();
+				temp_Memory.transform.Find ("Click").name = temp_memory.m_playScript.ToString();
 			} else 
             {
                 temp_Memory = Instantiate (lockGUI) as GameObject;
@@ -116,12 +116,12 @@ public class Memories_gui : MonoBehaviour {
     {
         ManagerCtrl._instance.StopTimeUpdate();
         Debug.Log("播放动作脚本  ： " + obj.name);
-        // The name must contain a comma; with fewer than two parts, reading tempPath[1] throws.
-        string[] tempPath = obj.name.Split(new char[] { ',' });
+        // The name must contain a comma; with fewer than two parts, reading directors[1] throws.
+        string[] directors = obj.name.Split(new char[] { ',' });
         s_message temp_message = new s_message();
         temp_message.m_type = "play_director";
-        temp_message.m_string.Add(tempPath[0]);
-        temp_message.m_string.Add(tempPath[1]);
+        temp_message.m_string.Add(directors[0]);
+        temp_message.m_string.Add(directors[1]);
         cmessage_center._instance.add_message(temp_message);
 
         HoldingPageManager._instance.CloseAllGui();

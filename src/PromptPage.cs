@@ -11,7 +11,7 @@ public class PromptPage : MonoBehaviour , IMessage {
 	[SerializeField] private Transform m_EventButton;
 	[SerializeField] private Transform m_HideBoxButton;
 	private bool isStart;
-	private bool isUpdateBei;
+	private bool isUpgradePrompt;
 	private Coroutine m_reveal;
 	private void Awake()
 	{
@@ -57,11 +57,11 @@ public class PromptPage : MonoBehaviour , IMessage {
             }
             
 			isStart = true;
-		}else if(obj.name == "StartGame" && isUpdateBei)
+		}else if(obj.name == "StartGame" && isUpgradePrompt)
 		{
 			ManagerCtrl._instance.StartTimeUpdate();
 			speakGui.gameObject.SetActive(false);
-			isUpdateBei = false;
+			isUpgradePrompt = false;
 		}
 		else if (obj.name == "StartGame" && isStart) 
 		{
@@ -193,7 +193,7 @@ public class PromptPage : MonoBehaviour , IMessage {
 			}));
 		}else if(message.m_type=="Update_Upgrade_Prompt")
 		{
-			isUpdateBei = true;
+			isUpgradePrompt = true;
 		}
 	}
 

@@ -195,7 +195,7 @@ public class RandomReward : MonoBehaviour {
 
             if (InitTalkingData._instance)
             {
-                InitTalkingData._instance.AddDie((int)num);
+                InitTalkingData._instance.AddDia((int)num);
             }
 			game_player._instance.add_dia((int)num);
             num = 0;

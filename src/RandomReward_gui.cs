@@ -195,7 +195,7 @@ public class RandomReward_gui : MonoBehaviour
             }
             if (DiaRoot.GetComponentsInChildren<RandomReward>().Length < 1)
             {
-                StartCoroutine(WeitAddRandom(10f, 10, RewardTag.dia));
+                StartCoroutine(WaitAddRandom(10f, 10, RewardTag.dia));
                 return;
 
             }
@@ -209,7 +209,7 @@ public class RandomReward_gui : MonoBehaviour
             // nothing is added.
             if (temp / m_diaMaxNum >= DiaRoot.GetComponentsInChildren<RandomReward>().Length)
             {
-                StartCoroutine(WeitAddRandom(10f, 10, RewardTag.dia));
+                StartCoroutine(WaitAddRandom(10f, 10, RewardTag.dia));
             }
         }
         else
@@ -220,7 +220,7 @@ public class RandomReward_gui : MonoBehaviour
             }
             if (GoodRoot.GetComponentsInChildren<RandomReward>().Length < 1)
             {
-                StartCoroutine(WeitAddRandom(2f, 1, RewardTag.good));
+                StartCoroutine(WaitAddRandom(2f, 1, RewardTag.good));
                 return;
 
             }
@@ -232,7 +232,7 @@ public class RandomReward_gui : MonoBehaviour
 
             if (temp / 600 >= GoodRoot.GetComponentsInChildren<RandomReward>().Length)
             {
-                StartCoroutine(WeitAddRandom(2f, 1, RewardTag.good));
+                StartCoroutine(WaitAddRandom(2f, 1, RewardTag.good));
             }
         }
     }
@@ -272,7 +272,7 @@ public class RandomReward_gui : MonoBehaviour
             }
             if (GoodRoot.GetComponentsInChildren<RandomReward>().Length < 1)
             {
-                StartCoroutine(WeitAddRandom(2, 1, RewardTag.good));
+                StartCoroutine(WaitAddRandom(2, 1, RewardTag.good));
                 return;
 
             }
@@ -284,7 +284,7 @@ public class RandomReward_gui : MonoBehaviour
          
             if (temp / 600 >= GoodRoot.GetComponentsInChildren<RandomReward>().Length)
             {
-                StartCoroutine(WeitAddRandom(2, 1, RewardTag.good));
+                StartCoroutine(WaitAddRandom(2, 1, RewardTag.good));
             }
         }
         else
@@ -299,7 +299,7 @@ public class RandomReward_gui : MonoBehaviour
     /// The fill condition is checked again after the wait, because pickups may have been collected
     /// or added during it.
     /// </summary>
-    IEnumerator WeitAddRandom(float time, int num, RewardTag tag, bool isdia = true)
+    IEnumerator WaitAddRandom(float time, int num, RewardTag tag, bool isdia = true)
     {
         yield return new WaitForSeconds(time);
         int temp = 0;
@@ -331,12 +331,11 @@ public class RandomReward_gui : MonoBehaviour
     /// rest divided by 10, e.g. 1500 gives 60, 60, 30. Past 6 pickups the last one holds all the
     /// overflow.
     /// </summary>
-    void UpdateReward(int nume, RewardTag tag)
+    void UpdateReward(int total, RewardTag tag)
     {
-        int Nume = nume;
         if (tag == RewardTag.dia)
         {
-            int i = (int)Math.Ceiling(Nume / 600.0d);
+            int i = (int)Math.Ceiling(total / 600.0d);
             if (i > 6)
             {
                 i = 6;
@@ -351,18 +350,18 @@ public class RandomReward_gui : MonoBehaviour
                 obj.transform.localScale = Vector3.one;
                 obj.GetComponent<RandomReward>().Init(j, tag, 60);
                 obj.transform.SetParent(DiaRoot.transform);
-                Nume -= 600;
+                total -= 600;
             }
             GameObject obj1 = GetObject();
             obj1.transform.localScale = Vector3.one;
-            obj1.GetComponent<RandomReward>().Init(i - 1, tag, Nume / 10);
+            obj1.GetComponent<RandomReward>().Init(i - 1, tag, total / 10);
             obj1.transform.SetParent(DiaRoot.transform);
         }
         else
         {
             // Affection: one pickup per 1200 units, at most 6, each full one worth 600 and the
             // last holding the rest halved, e.g. 2500 gives 600, 600, 50.
-            int i = (int)Math.Ceiling(Nume / 1200.0d);
+            int i = (int)Math.Ceiling(total / 1200.0d);
             if (i > 6)
             {
                 i = 6;
@@ -377,11 +376,11 @@ public class RandomReward_gui : MonoBehaviour
                 obj.transform.localScale = Vector3.one;
                 obj.GetComponent<RandomReward>().Init(j, tag, 600);
                 obj.transform.SetParent(GoodRoot.transform);
-                Nume -= 1200;
+                total -= 1200;
             }
             GameObject obj1 = GetObject();
             obj1.transform.localScale = Vector3.one;
-            obj1.GetComponent<RandomReward>().Init(i - 1, tag, Nume / 2);
+            obj1.GetComponent<RandomReward>().Init(i - 1, tag, total / 2);
             obj1.transform.SetParent(GoodRoot.transform);
         }
     }
@@ -436,17 +435,17 @@ public class RandomReward_gui : MonoBehaviour
     {
         if (m_pos.Count == 0)
         {
-            float vill = sys._instance.m_phoneViewWid;
-            float limitedVill = vill - 40;
+            float viewWidth = sys._instance.m_phoneViewWid;
+            float usableWidth = viewWidth - 40;
 
-            m_HmaxCount = (int)(limitedVill / 90);
+            m_HmaxCount = (int)(usableWidth / 90);
 
-            float vilh = sys._instance.m_phoneViewHegith;
-            float limitedvilh = vilh - 80;
-            int vilhight = (int)(limitedvilh / 100);
+            float viewHeight = sys._instance.m_phoneViewHegith;
+            float usableHeight = viewHeight - 80;
+            int rowCount = (int)(usableHeight / 100);
 
             m_pos.Clear();
-            for (int i = 1; i < vilhight; i++)
+            for (int i = 1; i < rowCount; i++)
             {
                 for (int j = 1; j < m_HmaxCount; j++)
                 {

@@ -83,14 +83,14 @@ public class ShopManager : MonoBehaviour,IMessage
         };
     }
 
-    sBoothTypes getBoothTarget(string name, string slogan, string iocn, int index, int[] itemType)
+    sBoothTypes getBoothTarget(string name, string slogan, string icon, int index, int[] itemType)
     {
         return new sBoothTypes()
         {
             sName = name,
             sSlogan = slogan,
             index = index,
-            icon = iocn,
+            icon = icon,
             itmeType = itemType
         };
     }
@@ -409,14 +409,14 @@ public class ShopManager : MonoBehaviour,IMessage
         m_openType = eShopType.NULL;
     }
 
-    public void buyItem(s_t_item item,bool isColseShopGUI = true)
+    public void buyItem(s_t_item item,bool isCloseShopGUI = true)
     {
         if (game_player._instance.isDiaEnough(item.dia_cost, null, item, null, null))
         {
             game_player._instance.cost_dia(item.dia_cost);
             game_player._instance.add_item(item.id);
             sys._instance.use_item(item);
-            if (isColseShopGUI)
+            if (isCloseShopGUI)
             {
                 closeShopGUI();
             }
@@ -427,7 +427,7 @@ public class ShopManager : MonoBehaviour,IMessage
     /// Unlike the overload above, this does not call use_item; on too few diamonds it runs func
     /// instead.
     /// </summary>
-    public void buyItem(s_t_item item, bool isColseShopGUI = true,GameObject pageObj = null, UnityAction func = null)
+    public void buyItem(s_t_item item, bool isCloseShopGUI = true,GameObject pageObj = null, UnityAction func = null)
     {
         if (game_player._instance.isDiaEnough(item.dia_cost, pageObj, item, null, null))
         {
@@ -444,7 +444,7 @@ public class ShopManager : MonoBehaviour,IMessage
             
             sys._instance.prompt_dialog_box(item.name + game_data._instance.get_t_language("label_random_tips89"));
 
-            if (isColseShopGUI)
+            if (isCloseShopGUI)
             {
                 closeShopGUI();
             }

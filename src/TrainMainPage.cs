@@ -116,7 +116,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		}
 		else if (obj.name == "bt_Dress")
 		{
-			LoadButto();
+			LoadDressScene();
 		}
 		else if (obj.name == "bt_grft")
 		{
@@ -178,7 +178,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		else if (obj.name == "bt_memory")
 		{
 			Debug.Log("打开收藏界面");
-			m_OpenGui = HoldingPageManager._instance.OpenHoldingPupup(HoldingPopup.select, m_gui);
+			m_OpenGui = HoldingPageManager._instance.OpenHoldingPopup(HoldingPopup.select, m_gui);
 		}
 		else if (obj.name == "bt_lockers")
 		{
@@ -213,7 +213,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		}
 	}
 
-	void LoadButto()
+	void LoadDressScene()
 	{ 
 		Loading._instance.showGui();
 		StartCoroutine(LoadScene());

@@ -155,7 +155,7 @@ public class WishFood : MonoBehaviour {
 			// m_waterID and m_foodID.
 			if (m_foodTyge != 1)
 			{
-				time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+				time_action_water(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
 				time_action(34200,5,ManagerCtrl._instance.m_schedule.m_schedules);
 				Debug.Log(m_foodTime);
 				Debug.Log(m_foodName);
@@ -180,7 +180,7 @@ public class WishFood : MonoBehaviour {
 				if (PlayerPrefs.HasKey("WishWaterID")){
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
-					time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					time_action_water(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
 					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
@@ -193,7 +193,7 @@ public class WishFood : MonoBehaviour {
 			if (m_foodTyge != 3)
 			{
 				time_action(45000,5,ManagerCtrl._instance.m_schedule.m_schedules);
-				time_actionmWishWater(46800,8,ManagerCtrl._instance.m_schedule.m_schedules);
+				time_action_water(46800,8,ManagerCtrl._instance.m_schedule.m_schedules);
 				PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				PlayerPrefs.SetInt("WishFoodID",m_foodID);
 				m_foodTyge = 3;
@@ -214,7 +214,7 @@ public class WishFood : MonoBehaviour {
 				if (PlayerPrefs.HasKey("WishWaterID")){
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
-					time_actionmWishWater(46800,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					time_action_water(46800,8,ManagerCtrl._instance.m_schedule.m_schedules);
 					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
@@ -245,7 +245,7 @@ public class WishFood : MonoBehaviour {
 		{
 			if (m_foodTyge != 6)
 			{
-				time_actionmWishWater(66600,8,ManagerCtrl._instance.m_schedule.m_schedules);
+				time_action_water(66600,8,ManagerCtrl._instance.m_schedule.m_schedules);
 				time_action(64800,5,ManagerCtrl._instance.m_schedule.m_schedules);
 				PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				PlayerPrefs.SetInt("WishFoodID",m_foodID);
@@ -268,7 +268,7 @@ public class WishFood : MonoBehaviour {
 				if (PlayerPrefs.HasKey("WishWaterID")){
 					m_waterID = PlayerPrefs.GetInt ("WishWaterID");
 				}else{
-					time_actionmWishWater(66600,8,ManagerCtrl._instance.m_schedule.m_schedules);
+					time_action_water(66600,8,ManagerCtrl._instance.m_schedule.m_schedules);
 					PlayerPrefs.SetInt("WishWaterID",m_waterID);
 				}
 			}
@@ -280,7 +280,7 @@ public class WishFood : MonoBehaviour {
         {
 			if (m_foodTyge != 1)
 			{
-				time_actionmWishWater(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
+				time_action_water(36000,8,ManagerCtrl._instance.m_schedule.m_schedules);
 				time_action(34200,5,ManagerCtrl._instance.m_schedule.m_schedules);
 				Debug.Log(m_foodTime);
 				Debug.Log(m_foodName);
@@ -366,7 +366,7 @@ public class WishFood : MonoBehaviour {
     /// <summary>
     /// Same as time_action but for drinks: it skips rows costing 2100001 and sets m_waterID.
     /// </summary>
-    private bool time_actionmWishWater(int time, int type, List<s_t_schedule> m_schedules)
+    private bool time_action_water(int time, int type, List<s_t_schedule> m_schedules)
     {
 
         float fSec = 60 * 60;

@@ -91,7 +91,7 @@ public class buy_dialog_box : MonoBehaviour
     /// Backpack variant. The explain text is looked up by item id instead of item.text, and the
     /// icon and collider state are left as they were.
     /// </summary>
-    public void opeBackpacklog(s_t_item item, GameObject callTarget = null)
+    public void openBackpackDialog(s_t_item item, GameObject callTarget = null)
     {
         sys._instance.play_sound("sound/Others/Page Jump-2");
         this.is_Primaryclothing = false;

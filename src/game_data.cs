@@ -120,12 +120,12 @@ public class game_data : MonoBehaviour
             s_t_memory memory = new s_t_memory();
             memory.m_id = int.Parse(d.get(0, i));
             memory.m_index = d.get(1, i);
-            memory.m_godFeel = d.get(2, i);
+            memory.m_goodFeel = d.get(2, i);
             memory.m_icon = d.get(3, i);
             memory.m_slogan = d.get(4, i);
             memory.m_UnlockExplan = d.get(5, i);
             memory.m_lockExplan = d.get(6, i);
-            memory.m_playSctrpt = d.get(7, i);
+            memory.m_playScript = d.get(7, i);
             m_memories.Add(memory);
         }
     }

@@ -464,7 +464,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
     {
         if (time > m_all_day)
         {
-			ManagerCtrl._instance.GameRuntimeDsy();
+			ManagerCtrl._instance.GameRuntimeDay();
             time -= m_all_day;
         }
         return time;
@@ -494,7 +494,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
                 ManagerCtrl._instance.GameUpdateTime((int)(m_now_task.m_start_time * 60 * 60));
                 PlayerPrefs.SetInt("game_time", (int)(m_now_task.m_start_time * 60 * 60));
                 PlayerPrefs.SetString("world_time", timer.now().ToString());
-                ManagerCtrl._instance.PlayerNideDirector(m_now_task.m_need_action);
+                ManagerCtrl._instance.PlayerNeedDirector(m_now_task.m_need_action);
                 return;
             }
         }
@@ -509,7 +509,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         if (m_now_task.m_id + 1 >= m_tasks.Count)
         {
             // From the day's last task the jump passes midnight: a new game day.
-            ManagerCtrl._instance.GameRuntimeDsy();
+            ManagerCtrl._instance.GameRuntimeDay();
             m_now_task = m_tasks[0];
         }
         else
@@ -530,7 +530,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
             ManagerCtrl._instance.GameUpdateTime((int)(m_now_task.m_start_time * 60 * 60));
             PlayerPrefs.SetInt("game_time", (int)(m_now_task.m_start_time * 60 * 60));
             PlayerPrefs.SetString("world_time", timer.now().ToString());
-            ManagerCtrl._instance.PlayerNideDirector(m_now_task.m_need_action);
+            ManagerCtrl._instance.PlayerNeedDirector(m_now_task.m_need_action);
             return;
         }
 
