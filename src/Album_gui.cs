@@ -193,8 +193,7 @@ public class Album_gui : MonoBehaviour
 
 		int temp_i = 0;
 		m_pos.Clear ();
-		List<s_t_value> temp_collect = null;
-		temp_collect = game_data._instance.get_t_Album ();
+		List<s_t_value> temp_collect = game_data._instance.get_t_Album ();
 		int temp_row = 0;
 
 	
@@ -215,7 +214,7 @@ public class Album_gui : MonoBehaviour
 			// Only pictures with a saved "collection"+key entry are placed, packed into
 			// consecutive slots with no gaps.
 			if (PlayerPrefs.HasKey (temp_key)) {
-				GameObject photoShow=  Instantiate (m_pack_res) as GameObject;
+				GameObject photoShow=  Instantiate (m_pack_res);
 				photoShow.transform.name = temp_collect [i].id.ToString ();
 				photoShow.transform.parent = m_root.transform;
 				photoShow.transform.localPosition = m_pos[temp_i];
@@ -246,5 +245,4 @@ public class Album_gui : MonoBehaviour
         isUpdate = true;
     }
     #endregion
-    private string m_kaca = string.Empty;
 }

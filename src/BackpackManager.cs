@@ -36,7 +36,7 @@ public class BackpackManager : CalledPage {
 			if (item.type == eBoothType.recharge || game_player._instance.get_item_num (item.id.ToString ()) <= 0) {
 				continue;
 			}
-			GameObject unit = Instantiate (m_pack_res) as GameObject;
+			GameObject unit = Instantiate (m_pack_res);
 			unit.transform.name = item.id.ToString ();
 			unit.transform.parent = m_root.transform;
 			unit.transform.localPosition = new Vector3 (m_offsetX * (i % m_HmaxCount), -214 * (i / m_HmaxCount), 0);

@@ -20,7 +20,7 @@ public class ButtonExhibit : MonoBehaviour
         int i = 0;
         foreach (sBoothTypes types in boothType)
         {
-            GameObject button = Instantiate(m_button) as GameObject;
+            GameObject button = Instantiate(m_button);
             button.transform.parent = m_root.transform;
             button.transform.localPosition = new Vector3(m_offsetX * i, 0f, 0f);
             button.transform.localEulerAngles = Vector3.zero;

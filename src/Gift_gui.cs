@@ -99,7 +99,7 @@ public class Gift_gui : MonoBehaviour
             // This first pass places only owned gifts, so they fill the earliest slots.
             if (gift_num > 0)
             {
-                GameObject unit = Instantiate(m_pack_res) as GameObject;
+                GameObject unit = Instantiate(m_pack_res);
                 unit.transform.name = temp_value.id.ToString();
                 unit.transform.parent = m_root.transform;
                 unit.transform.localPosition = m_pos[temp_i];
@@ -137,7 +137,7 @@ public class Gift_gui : MonoBehaviour
             int gift_num = game_player._instance.get_item_num(temp_type.ToString());
             if (gift_num <=0)
             {
-                GameObject unit2 = Instantiate(m_lock_res) as GameObject;
+                GameObject unit2 = Instantiate(m_lock_res);
                 unit2.transform.name = temp_value.id.ToString();
                 unit2.transform.parent = m_root.transform;
                 unit2.transform.localPosition = m_pos[temp_i];

@@ -122,8 +122,7 @@ public class HoldingPageManager : MonoBehaviour
 
         // Any other clicked object must sit under a parent whose name is an integer id, or
         // int.Parse throws; the parent must also carry a pack_res component.
-        s_t_item item = new s_t_item();
-        item = game_data._instance.get_t_item(int.Parse(obj.transform.parent.name));
+        s_t_item item = game_data._instance.get_t_item(int.Parse(obj.transform.parent.name));
         if (item == null)
         {
            // An id missing from the item table is looked up as a compose entry and wrapped in a
@@ -188,8 +187,6 @@ public class HoldingPageManager : MonoBehaviour
     public void openDialog(s_t_item item,bool islock=false)
     {
         buy_gui.SetActive(false);
-        // The split result is never read, but get_explain_language still runs once on item.text.
-        string[] str = game_data._instance.get_explain_language(item.text).Split('/');
         buy_gui.transform.Find("des").GetComponent<UILabel>().text = item.name;
         if (islock)
         {

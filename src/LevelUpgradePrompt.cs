@@ -67,7 +67,7 @@ public class LevelUpgradePrompt : MonoBehaviour
 		for (int i = 0; i < items.Count; i++) {
 			int temp_id = items [i];
 			s_t_item temp = game_data._instance.get_t_item (temp_id);
-			var tempItem = Instantiate (m_item) as GameObject;
+			var tempItem = Instantiate (m_item);
 			tempItem.transform.name = temp.id.ToString ();
 			tempItem.transform.parent = m_Grid.transform;
 			tempItem.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -96,7 +96,6 @@ public class LevelUpgradePrompt : MonoBehaviour
 				string[] temp = m_level.PlayScript.Split (',');	
 				if (temp.Length > 1) {
 					TrainMainPage._instance.m_gui.SetActive (false);
-					s_t_item FinalCard = new s_t_item ();
 					ManagerCtrl._instance.StopTimeUpdate ();
                     UnityEngine.Debug.Log("播放动作脚本  ： " + m_level.PlayScript);
 					s_message temp_message = new s_message (); 

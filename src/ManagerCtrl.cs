@@ -681,12 +681,10 @@ public class ManagerCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// False when any required item is missing or any cost item is short; the list created at the
-    /// start is never used.
+    /// False when any required item is missing or any cost item is short.
     /// </summary>
     bool time_action(s_t_schedule m_schedules)
     {
-        List<s_t_schedule> list = new List<s_t_schedule>();
         //判断ID2需求物品是否有
         if (
            (get_item_num(m_schedules.m_need_id_0) == 0) ||

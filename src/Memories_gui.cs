@@ -59,7 +59,7 @@ public class Memories_gui : MonoBehaviour {
             // Equal affection already unlocks the memory.
             if (needFeel <= TrainValueManager._instance.GetValue (TrainValueTag.GoodFeeling)) 
             {
-                temp_Memory = Instantiate (unlockGUI) as GameObject;
+                temp_Memory = Instantiate (unlockGUI);
                 temp_Memory.transform.Find("Explanation").GetComponent<UILabel>().text= game_data._instance.get_t_language(temp_memory.m_UnlockExplan);
                 temp_Memory.transform.Find("Icon").GetComponent<UITexture>().mainTexture = Resources.Load<Texture>(temp_memory.m_icon);
 				// The click child is renamed to the script text, so select() can read the scene
@@ -67,7 +67,7 @@ public class Memories_gui : MonoBehaviour {
 				temp_Memory.transform.Find ("Click").name = temp_memory.m_playScript.ToString();
 			} else 
             {
-                temp_Memory = Instantiate (lockGUI) as GameObject;
+                temp_Memory = Instantiate (lockGUI);
 				// Locked entries name their click child "lock" so clicks on them start no scene.
 				temp_Memory.transform.Find ("Click").name = "lock";
 				temp_Memory.transform.Find ("Explanation").GetComponent<UILabel> ().text =game_data._instance.get_t_language ( temp_memory.m_lockExplan);

@@ -136,7 +136,7 @@ public class RandomReward : MonoBehaviour {
 			num += 1;
 			
 			Vector3 warterPos = m_warte.transform.localPosition;
-			warterPos.y = num / (float)600 * 90 - 90;
+			warterPos.y = num / 600f * 90 - 90;
 			m_warte.transform.localPosition = warterPos;
 			
 			if (num >= 600) {
@@ -195,9 +195,9 @@ public class RandomReward : MonoBehaviour {
 
             if (InitTalkingData._instance)
             {
-                InitTalkingData._instance.AddDia((int)num);
+                InitTalkingData._instance.AddDia(num);
             }
-			game_player._instance.add_dia((int)num);
+			game_player._instance.add_dia(num);
             num = 0;
 			StartCoroutine(loseLoadingPopup(true));
 		}else if (obj.gameObject.name == "AddDiaNewbie") {
@@ -258,7 +258,7 @@ public class RandomReward : MonoBehaviour {
 			num=1;
 		
 		for(int i=0 ; i<num ; i++){
-			GameObject go = (GameObject)Instantiate(obj);
+			GameObject go = Instantiate(obj);
 			go.transform.SetParent(transform);
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;

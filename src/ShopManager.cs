@@ -311,7 +311,7 @@ public class ShopManager : MonoBehaviour,IMessage
         int i = 0;
         foreach (sBoothTypes boothTarget in boothType)
         {
-            GameObject gui = Instantiate(res) as GameObject;
+            GameObject gui = Instantiate(res);
             gui.transform.parent = group.transform;
             // Cards stack 190 units apart downward, so the third card sits at y = -380.
             gui.transform.localPosition = new Vector3(0.0f, -190 * i, 0.0f);
@@ -491,7 +491,7 @@ public class ShopManager : MonoBehaviour,IMessage
                 }
             }
             //购买完物品刷新界面
-            if (item.type == eBoothType.hair || item.type == eBoothType.decoration || item.type == 5 || item.type == eBoothType.shoes || item.type == eBoothType.headwear)
+            if (item.type == eBoothType.hair || item.type == eBoothType.decoration || item.type == eBoothType.glasses || item.type == eBoothType.shoes || item.type == eBoothType.headwear)
             {
                 // pageObj must not be null for these types, or this throws.
                 if (pageObj.GetComponent<shop_gui>())
@@ -573,10 +573,10 @@ public class ShopManager : MonoBehaviour,IMessage
     {
         if (message.m_type == "recharge2")
         {
-            s_t_item item = game_data._instance.get_t_item((int)message.m_ints[0]);
+            s_t_item item = game_data._instance.get_t_item(message.m_ints[0]);
             game_player._instance.add_dia(int.Parse(item.value_0));
             // Item 80000 credits diamonds without the prompt.
-            if ((int)message.m_ints[0] != 80000)
+            if (message.m_ints[0] != 80000)
             {
                 sys._instance.prompt_dialog_box(game_data._instance.get_t_language("remind_10"));
             }

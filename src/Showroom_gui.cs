@@ -103,7 +103,7 @@ public class Showroom_gui : MonoBehaviour {
 				continue;
 			}
 
-			GameObject packRes = (GameObject)Instantiate(m_pack_res);
+			GameObject packRes = Instantiate(m_pack_res);
 			packRes.transform.name = _compose.id.ToString();
 
 			packRes.transform.parent = m_root.transform;
@@ -119,7 +119,7 @@ public class Showroom_gui : MonoBehaviour {
 
 			// Only tiles in the first five rows fade and slide in, each delayed a further 0.1 s;
 			// later tiles appear at once.
-			int chang_grid = (int)((i - 1) / m_HmaxCount);
+			int chang_grid = (i - 1) / m_HmaxCount;
 			if(chang_grid < 5)
 			{
 				packRes.GetComponent<UISprite>().alpha = 0;

@@ -27,7 +27,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 	void Start()
 	{
 		// This registers for message-center broadcasts. OnDestroy removes the registration again.
-		cmessage_center._instance.add_handle(this as IMessage);
+		cmessage_center._instance.add_handle(this);
 
 		_instance.UpdateCalendar();
 
@@ -515,7 +515,7 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		{
             PlayerPrefs.SetInt("IsClickAppRating", 1);
             GameObject mobj = (GameObject)Resources.Load("ui/UIPrefab/AppRating");    
-            GameObject mNextDeskRpg = (GameObject)GameObject.Instantiate(mobj);
+            GameObject mNextDeskRpg = Instantiate(mobj);
 
             mNextDeskRpg.transform.SetParent(this.transform);
             mNextDeskRpg.transform.localPosition = Vector3.zero;

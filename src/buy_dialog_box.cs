@@ -74,8 +74,6 @@ public class buy_dialog_box : MonoBehaviour
         this.m_Ok_Button.text = game_data._instance.get_t_language("button1_shopping02");
         this.m_No_Button.text = game_data._instance.get_t_language("button_confirm09");
         this.m_des.text = game_data._instance.get_t_language("icon_gift_ui11").Replace("{0}", item.name);
-        // This price text is built but never assigned to a label.
-        string str = this.m_text_3.Replace("{n}", item.dia_cost.ToString());
         Debug.Log(game_data._instance.get_explain_language("" + item.text));
         this.m_des_2.text = game_data._instance.get_explain_language("" + item.text);
         this.m_icon.mainTexture = Resources.Load("ui/icon/" + item.icon) as Texture;
@@ -132,10 +130,7 @@ public class buy_dialog_box : MonoBehaviour
         }
         this.is_Primaryclothing = true;
         this.m_hade_1.text = game_data._instance.get_t_language("button_know04");
-        string str = game_data._instance.get_t_language("facebook_01");
-        // The split result is never used. The whole unsplit string is shown.
-        string[] strArray = str.Split(new char[] { ',' });
-        this.m_des_2.text = str;
+        this.m_des_2.text = game_data._instance.get_t_language("facebook_01");
         this.m_Ok_Button.text = game_data._instance.get_t_language("button_know02");
         this.m_No_Button.text = game_data._instance.get_t_language("button_know03");
         this.m_ok_message = new s_message();

@@ -39,7 +39,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
         if (!PlayerPrefs.HasKey("game_time"))
         {
             // A new save starts game time at 06:00, which is 21600 seconds.
-            PlayerPrefs.SetInt("game_time", (int)(6 * 60 * 60));
+            PlayerPrefs.SetInt("game_time", 6 * 60 * 60);
         }
 
         if (!PlayerPrefs.HasKey("now_task_id"))
@@ -113,7 +113,7 @@ s_t_schedule m_now_schedule = new s_t_schedule();
     {
         if (!PlayerPrefs.HasKey("game_time"))
         {
-            PlayerPrefs.SetInt("game_time", (int)(6 * 60 * 60));
+            PlayerPrefs.SetInt("game_time", 6 * 60 * 60);
         }
         else
         {
