@@ -287,20 +287,20 @@ public class TrainMainPage : MonoBehaviour, IMessage
 	{
 		if (go.name == "new")
 		{
-			EventDelegate eventDate1 = new EventDelegate();
-			eventDate1.target = save_file._instance;
-			eventDate1.methodName = "openMakeupDialog";
-			eventDate1.parameters[0].value = m_gui;
+			EventDelegate leftEvent = new EventDelegate();
+			leftEvent.target = save_file._instance;
+			leftEvent.methodName = "openMakeupDialog";
+			leftEvent.parameters[0].value = m_gui;
 
-			EventDelegate eventDate2 = new EventDelegate();
-			eventDate2.target = this;
-			eventDate2.methodName = "initMakeup";
+			EventDelegate rightEvent = new EventDelegate();
+			rightEvent.target = this;
+			rightEvent.methodName = "initMakeup";
 
 			string title = game_data._instance.get_t_language("button_know04");
 			string message = game_data._instance.get_t_language("prompt_list2");
 			string left = game_data._instance.get_t_language("button_know02");
 			string right = game_data._instance.get_t_language("button_know03");
-			select_dialog_box._instance.openSelectDialogBox(title, message, left, right, eventDate1, eventDate2);
+			select_dialog_box._instance.openSelectDialogBox(title, message, left, right, leftEvent, rightEvent);
 
 		}
 		else if (go.name == "save")
@@ -514,14 +514,14 @@ public class TrainMainPage : MonoBehaviour, IMessage
 		if (!PlayerPrefs.HasKey("IsClickAppRating") && int.Parse(lever) > 2 && !GoodSuperRandom._instance.m_SuperReward.activeInHierarchy)
 		{
             PlayerPrefs.SetInt("IsClickAppRating", 1);
-            GameObject mobj = (GameObject)Resources.Load("ui/UIPrefab/AppRating");    
-            GameObject mNextDeskRpg = Instantiate(mobj);
+            GameObject appRatingRes = (GameObject)Resources.Load("ui/UIPrefab/AppRating");    
+            GameObject appRating = Instantiate(appRatingRes);
 
-            mNextDeskRpg.transform.SetParent(this.transform);
-            mNextDeskRpg.transform.localPosition = Vector3.zero;
-            mNextDeskRpg.transform.localScale = Vector3.one;
-            mNextDeskRpg.transform.SetParent(this.transform);
-            mNextDeskRpg.SetActive (true);
+            appRating.transform.SetParent(this.transform);
+            appRating.transform.localPosition = Vector3.zero;
+            appRating.transform.localScale = Vector3.one;
+            appRating.transform.SetParent(this.transform);
+            appRating.SetActive (true);
 
             PlayerPrefs.SetInt("Luna_Feel_Lever", int.Parse(lever));
         }
@@ -730,20 +730,20 @@ public class PosePage : MonoBehaviour
 		{
 			// The first delegate gets m_gui as its single parameter. The second resets the pose
 			// through PoseManager.init.
-			EventDelegate eventDate1 = new EventDelegate();
-			eventDate1.target = save_file._instance;
-			eventDate1.methodName = "openPoseDialog";
-			eventDate1.parameters[0].value = m_gui;
+			EventDelegate leftEvent = new EventDelegate();
+			leftEvent.target = save_file._instance;
+			leftEvent.methodName = "openPoseDialog";
+			leftEvent.parameters[0].value = m_gui;
 
-			EventDelegate eventDate2 = new EventDelegate();
-			eventDate2.target = PoseManager._instance;
-			eventDate2.methodName = "init";
+			EventDelegate rightEvent = new EventDelegate();
+			rightEvent.target = PoseManager._instance;
+			rightEvent.methodName = "init";
 
 			string title = game_data._instance.get_t_language("button_know04");
 			string message = game_data._instance.get_t_language("prompt_list3");
 			string left = game_data._instance.get_t_language("button_know02");
 			string right = game_data._instance.get_t_language("button_know03");
-			select_dialog_box._instance.openSelectDialogBox(title, message, left, right, eventDate1, eventDate2);
+			select_dialog_box._instance.openSelectDialogBox(title, message, left, right, leftEvent, rightEvent);
 
 		}
 		else if (go.name == "save")

@@ -26,11 +26,11 @@ public class photo_page : MonoBehaviour
 	{
 		if (obj.name == "bt_main")
 		{
-			s_message s_message = new s_message();
-			s_message.m_type = "play_director";
-			s_message.m_string.Add("Start_ViewMode");
-			s_message.m_string.Add("ViewAction_close");
-			cmessage_center._instance.add_message(s_message);
+			s_message message = new s_message();
+			message.m_type = "play_director";
+			message.m_string.Add("Start_ViewMode");
+			message.m_string.Add("ViewAction_close");
+			cmessage_center._instance.add_message(message);
 			this.m_gui.SetActive(false);
 		}
 		else if (obj.name == "bt_begin")
@@ -51,9 +51,9 @@ public class photo_page : MonoBehaviour
 			Application.OpenURL(game_data._instance.m_AttentionURL);
 		}
 		// Sent after every click, including names matched by no branch.
-		s_message s_message2 = new s_message();
-		s_message2.m_type = "Click_Any_Button";
-		cmessage_center._instance.add_message(s_message2);
+		s_message clickMessage = new s_message();
+		clickMessage.m_type = "Click_Any_Button";
+		cmessage_center._instance.add_message(clickMessage);
 	}
 
 	/// <summary>
@@ -67,10 +67,10 @@ public class photo_page : MonoBehaviour
 			this.m_callTarget.SetActive(false);
 		}
 		List<sBoothTypes> list = new List<sBoothTypes>();
-		sBoothTypes sBoothTypes = new sBoothTypes();
-		sBoothTypes.sName = "Pose";
-		sBoothTypes.iType = 19;
-		list.Add(sBoothTypes);
+		sBoothTypes poseType = new sBoothTypes();
+		poseType.sName = "Pose";
+		poseType.iType = 19;
+		list.Add(poseType);
 		this.m_photo_gui.GetComponent<photo_gui>().open_shop(list, 19);
 	}
 

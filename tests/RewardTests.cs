@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 3 (reward pickups): laid for the time away, growing, collected, refilled, banked on destroy
+/// Reward pickups: laid for the time away, growing, collected, refilled, banked on destroy
 /// and pause; super reward pickups.
 /// </summary>
 public class RewardTests

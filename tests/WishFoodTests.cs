@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 5, wish food: the wish bands, the bt_Time page and a satisfied wish.
+/// Wish food: the wish bands, the bt_Time page and a satisfied wish.
 /// </summary>
 public class WishFoodTests
 {
