@@ -352,10 +352,10 @@ public class RandomReward_gui : MonoBehaviour
                 obj.transform.SetParent(DiaRoot.transform);
                 total -= 600;
             }
-            GameObject obj1 = GetObject();
-            obj1.transform.localScale = Vector3.one;
-            obj1.GetComponent<RandomReward>().Init(i - 1, tag, total / 10);
-            obj1.transform.SetParent(DiaRoot.transform);
+            GameObject last = GetObject();
+            last.transform.localScale = Vector3.one;
+            last.GetComponent<RandomReward>().Init(i - 1, tag, total / 10);
+            last.transform.SetParent(DiaRoot.transform);
         }
         else
         {
@@ -378,10 +378,10 @@ public class RandomReward_gui : MonoBehaviour
                 obj.transform.SetParent(GoodRoot.transform);
                 total -= 1200;
             }
-            GameObject obj1 = GetObject();
-            obj1.transform.localScale = Vector3.one;
-            obj1.GetComponent<RandomReward>().Init(i - 1, tag, total / 2);
-            obj1.transform.SetParent(GoodRoot.transform);
+            GameObject last = GetObject();
+            last.transform.localScale = Vector3.one;
+            last.GetComponent<RandomReward>().Init(i - 1, tag, total / 2);
+            last.transform.SetParent(GoodRoot.transform);
         }
     }
 
