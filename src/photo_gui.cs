@@ -23,7 +23,7 @@ public class photo_gui : MonoBehaviour, IMessage
 
 	private int m_HmaxCount;
 
-	private Color m_gray = new Color(0.65882355f, 0.6627451f, 0.67058825f, 1f);
+	private Color m_gray = new Color(168f / 255f, 169f / 255f, 171f / 255f, 1f);
 
 	public UILabel m_gold;
 
